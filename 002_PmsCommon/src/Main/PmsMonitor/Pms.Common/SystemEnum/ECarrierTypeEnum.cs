@@ -1,0 +1,10 @@
+namespace Pms.Common.SystemEnum
+{
+    /// <summary>
+    /// 物件类型
+    /// </summary>
+    public enum ECarrierType
+    {       
+        Default = 0
+    }
+}

@@ -1,0 +1,36 @@
+namespace Pms.Common.SystemEnum
+{
+    /// <summary>
+    /// 系统订单状态
+    /// </summary>
+    public enum EOrderState
+    {
+        DEFAULT = 0,
+        // 添加
+        Added = 1,
+        // 正在创建业务书（更新task表订单状态库中的任务状态）
+        Create = 2,
+        // 创建完成
+        Queuing = 3,
+        // 搬运工已分配
+        Assigning = 4,
+        // 订单移动中
+        Moving = 5,
+        // 批次订单操作中
+        Operating = 6,
+        // 批次订单完成
+        Finished = 7,
+        // 订单取消
+        Canceled = 8,
+        // 订单处理--作废
+        Handled = 9,
+        // 订单追加---废弃的
+        Append = 10,
+        // 订单追加---废弃的
+        AppendCreate = 11,
+        // 信号驱动状态
+        ExceptionEvent = 254,
+        // 订单异常
+        Exception = 255
+    }
+}

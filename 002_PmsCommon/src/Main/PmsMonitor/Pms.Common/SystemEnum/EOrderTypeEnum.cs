@@ -1,0 +1,8 @@
+namespace Pms.Common.SystemEnum
+{
+    public enum EOrderType
+    {
+        DEFAULT = 0
+
+    }
+}

@@ -1,0 +1,335 @@
+using System;
+using System.Collections.Generic;
+using Maticsoft.DBUtility;
+using Pms.Common.TaskDBInterface;
+using PluginInterface;
+using ProjectManagingSystem;
+
+namespace Pms.BussinessLibrary.DataAnalyze
+{
+    public class CHistroyDataAnalyze
+    {
+        public Dictionary<int,bool> CarrierDic = new Dictionary<int, bool>();
+        public CHistroyDataAnalyze()
+        {
+            if (Pms.Common.SystemConfig.CConfigManager.Instance.SystemConfig.RestartRecoveryOrder)
+            {
+                AnalyzeTaskData();
+            }
+            else
+            {
+                RestoreTaskData();
+            }
+        }
+        public void LoopProcess()
+        {
+        }
+
+        private void AnalyzeTaskData()
+        {
+           
+            List<PmsCoreDB.Model.PMS_mid_OrderData> TmpList = PmsCoreDB.DBHost.Instance.OrderData.GetModelList("");
+            if (null != TmpList && TmpList.Count > 0)
+            {
+                foreach (var OrderData in TmpList)
+                {
+                    if (OrderData.OrderState == (int)Pms.Common.TaskDBInterface.COrderData.EOrderState.Complete ||
+                        OrderData.OrderState == (int)Pms.Common.TaskDBInterface.COrderData.EOrderState.Cancel ||
+                        OrderData.OrderState == (int)Pms.Common.TaskDBInterface.COrderData.EOrderState.Terminate)
+                    {
+                        DeleteTask(OrderData);
+                        PmsCoreDB.DBHost.Instance.TransformOrderDataToHis(OrderData.OrderID);
+                    }
+                    else if (OrderData.OrderState == (int)Pms.Common.TaskDBInterface.COrderData.EOrderState.Exception ||
+                             OrderData.OrderState == (int)Pms.Common.TaskDBInterface.COrderData.EOrderState.ExceptionHandle)
+                    {
+                        continue;
+                    }
+                    else
+                    {
+                        int iTemp = Pms.EventHost.COrderEventExecute.Instance.RestartHisOrderExecute(OrderData);
+                        if (0 == iTemp)
+                        {
+                            ContinueTask(OrderData);
+                        }
+                        else if (1 == iTemp)
+                        {
+                            DeleteTask(OrderData);
+                            if (OrderData.OrderState != (int)Pms.Common.TaskDBInterface.COrderData.EOrderState.Exception && OrderData.OrderState != (int)Pms.Common.TaskDBInterface.COrderData.EOrderState.ExceptionHandle)
+                            {
+                                OrderData.ErrorCode = (int)ECarrierOrderError.CarrierDataHisRestartError;
+                                CTaskExceptionManager.Instance.SetOrderException(OrderData);
+                            }
+                        }
+                        else if (2 == iTemp)
+                        {
+                            DeleteTask(OrderData);
+                            OrderReStart(OrderData);
+                        }
+                        else if (3 == iTemp)
+                        {
+                            DeleteTask(OrderData);
+                            if (OrderData.OrderState != (int)Pms.Common.TaskDBInterface.COrderData.EOrderState.Exception && OrderData.OrderState != (int)Pms.Common.TaskDBInterface.COrderData.EOrderState.ExceptionHandle)
+                            {
+                                OrderData.ErrorCode = (int)ECarrierOrderError.CarrierDataHisRestartError;
+                            }
+                            PmsCoreDB.DBHost.Instance.TransformOrderDataToHis(OrderData.OrderID);
+                        }
+                        else if (4 == iTemp)
+                        {
+                            ContinueTask(OrderData);
+                        }
+                        else
+                        {
+                            ContinueTask(OrderData);
+                        }
+                    }
+                }
+            }
+            //恢复没有任务的小车调度模式
+            int tmpdispatchresult = 0;
+            foreach (ICarrier carrier in CAgvsInterface.Instance.Carriers.Carriers)
+            {
+
+                if (!CarrierDic.ContainsKey(carrier.Index))
+                {
+                    bool rtn =
+                        ProjectManagingSystem.
+                            CAgvsInterface.Instance.SetDispatchMode(carrier.Index, 0,
+                                ref tmpdispatchresult);
+                    string stemp = String.Format("小车无任务，恢复小车调度模式-{0}:carrerindex = {1},DispatchMode = 0", rtn ? "成功" : "失败",carrier.Index);
+                    CAgvsInterface.AppendDebug("Carrier", stemp);
+                }
+            }
+        }
+
+        private void DeleteTask(PmsCoreDB.Model.PMS_mid_OrderData sOrderData)
+        {
+            string strWhere = string.Format("OrderID = '{0}'", sOrderData.OrderID);
+            List<PmsCoreDB.Model.PMS_mid_TaskBook> TaskList = PmsCoreDB.DBHost.Instance.TaskBook.GetModelList(strWhere);
+            if (null != TaskList && TaskList.Count > 0)
+            {
+                foreach (var bookData in TaskList)
+                {
+                    PmsCoreDB.DBHost.Instance.TransformTaskBookToHis(bookData.BookGuid);
+                }
+            }
+            List<PmsCoreDB.Model.PMS_mid_StepBook> StepList = PmsCoreDB.DBHost.Instance.StepBook.GetModelList(strWhere);
+            if (null != StepList && StepList.Count > 0)
+            {
+                foreach (var Model in StepList)
+                {
+                    PmsCoreDB.DBHost.Instance.TransformStepBookToHis(Model.StepGuid);
+                }
+            }
+        }
+
+        private void ContinueTask(PmsCoreDB.Model.PMS_mid_OrderData sOrderData)
+        {
+            if (sOrderData.OrderState == (int)Pms.Common.TaskDBInterface.COrderData.EOrderState.Pending ||
+                sOrderData.OrderState == (int)Pms.Common.TaskDBInterface.COrderData.EOrderState.Loading ||
+                sOrderData.OrderState == (int)Pms.Common.TaskDBInterface.COrderData.EOrderState.Running)
+            {
+                return;
+            }
+            string strWhere = string.Format("BookState = {0} and  OrderID = '{1}'", (int)Pms.Common.TaskDBInterface.CTaskBook.EBookState.Running, sOrderData.OrderID);
+
+            List<PmsCoreDB.Model.PMS_mid_TaskBook> TaskList = PmsCoreDB.DBHost.Instance.TaskBook.GetModelList(strWhere);
+            if (null == TaskList) return;
+            foreach (var taskmodel in TaskList)
+            {
+
+                //加载TaskBook.S
+
+                var tmpStepList = GetListByBookGuid(taskmodel.BookGuid);
+
+                var dataDic = new Dictionary<int, Pms.Common.TaskDBInterface.CStepBook>();
+                foreach (var step in tmpStepList)
+                {
+                    var _tempstep = new Pms.Common.TaskDBInterface.CStepBook(step);
+                    dataDic.Add(_tempstep.StepID, _tempstep);
+                }
+
+                var _tmptaskBook = new Pms.Common.TaskDBInterface.CTaskBook(taskmodel, dataDic);
+                if (null == _tmptaskBook) return;
+
+               
+                if (
+                    Pms.BussinessLibrary.TaskFactory.CTaskManagement.Instance.m_TaskBookCDic.TryAdd(_tmptaskBook.TaskID, _tmptaskBook
+                        ))
+                {
+                    if (_tmptaskBook.StepBookDic[_tmptaskBook.StepID]!=null&& _tmptaskBook.StepBookDic[_tmptaskBook.StepID].AgvBehavior != (int)EAgvsAction.None)
+                    {
+                        _tmptaskBook.StepBookDic[_tmptaskBook.StepID].CarrierStepStateRestart();
+                        _tmptaskBook.StepBookDic[_tmptaskBook.StepID].StepStart();
+                        _tmptaskBook.StepBookDic[_tmptaskBook.StepID].UpdateToDB();
+                    }
+                    //恢复小车操作权限
+                    if (_tmptaskBook.Carrier!=0&&_tmptaskBook.Token!=-1)
+                    {
+                        _tmptaskBook.Token = 0;
+                        _tmptaskBook.RestartWaitCarrierRecovery = true;
+                        _tmptaskBook.UpdateToDB();
+
+                        CarrierDic.Add(_tmptaskBook.Carrier,true);
+
+                        sOrderData.Token = 0;
+                        PmsCoreDB.DBHost.Instance.OrderData.Update(sOrderData);
+                    }
+
+                    string strTemp = string.Format("OrderID = {0},TaskID = {1},BookID = {2}！", _tmptaskBook.OrderID, _tmptaskBook.TaskID, _tmptaskBook.BookID);
+                    CAgvsInterface.AppendTaskDebug("重启加载任务成功", strTemp);
+                }
+                else
+                {
+                    CTaskExceptionManager.Instance.ReStartLoadTaskBookFailed(_tmptaskBook);
+                }
+                //加载TaskBook.E
+            }
+        }
+
+        public List<PmsCoreDB.Model.PMS_mid_StepBook> GetListByBookGuid(Guid BookGuid)
+        {
+            string strTemp =
+                "BookGuid = '" + BookGuid + " '";
+            return PmsCoreDB.DBHost.Instance.StepBook.GetModelList(strTemp);
+        }
+
+        private void RestoreTaskData()
+        {
+            try
+            {
+                TransformTaskBook();
+                TranFormTaskStepBook();
+
+                List<PmsCoreDB.Model.PMS_mid_OrderData> OrderDataList =
+                        PmsCoreDB.DBHost.Instance.OrderData.GetModelList("");
+                if (null != OrderDataList && OrderDataList.Count > 0)
+                {
+                    foreach (var Model in OrderDataList)
+                    {
+                        int iTemp = Pms.EventHost.COrderEventExecute.Instance.RestartHisOrderExecute(Model);
+
+                        if (0 == iTemp)
+                        {
+                            DefaultExecute(Model);
+                        }
+                        else if (1 == iTemp)
+                        {
+                            if (Model.OrderState != (int)Pms.Common.TaskDBInterface.COrderData.EOrderState.Exception)
+                            {
+                                Model.ErrorCode = (int)ECarrierOrderError.CarrierDataHisRestartError;
+                                CTaskExceptionManager.Instance.SetOrderException(Model);
+                            }
+                        }
+                        else if (2 == iTemp)
+                        {
+                            OrderReStart(Model);
+                        }
+                        else if (3 == iTemp)
+                        {
+                            if (Model.OrderState != (int)Pms.Common.TaskDBInterface.COrderData.EOrderState.Exception)
+                            {
+                                Model.ErrorCode = (int)ECarrierOrderError.CarrierDataHisRestartError;
+                            }
+                            
+                                PmsCoreDB.DBHost.Instance.TransformOrderDataToHis(Model.OrderID);
+                            
+                            
+                        }
+                        else
+                        {
+                            DefaultExecute(Model);
+                        }
+
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+                string strTemp = @"任务初始化异常：" + e.Message + e.StackTrace;
+                CAgvsInterface.AppendDebug("Error",strTemp);
+            }
+        }
+
+        private void DefaultExecute(PmsCoreDB.Model.PMS_mid_OrderData sOrderData)
+        {
+            var _sysTime = DateTime.Now;
+            var _chkCalledTime = sOrderData.CalledTime;
+            double _daysInterval = (_sysTime - _chkCalledTime).TotalDays;
+
+            
+
+            if (_daysInterval > 1)
+            {
+                switch (sOrderData.OrderState)
+                {
+                   
+                    case (int)Pms.Common.TaskDBInterface.COrderData.EOrderState.Complete:
+                    case (int)Pms.Common.TaskDBInterface.COrderData.EOrderState.Cancel:
+                    case (int)Pms.Common.TaskDBInterface.COrderData.EOrderState.Terminate:
+                    case (int)Pms.Common.TaskDBInterface.COrderData.EOrderState.Exception:
+                        PmsCoreDB.DBHost.Instance.TransformOrderDataToHis(sOrderData.OrderID);
+                        break;
+                    default:
+                        sOrderData.ErrorCode = (int)ECarrierOrderError.CarrierDataHisRestartError;
+                        CTaskExceptionManager.Instance.SetOrderException(sOrderData);
+                        break;
+                }
+            }
+            else
+            {
+                switch (sOrderData.OrderState)
+                {
+                    case (int)Pms.Common.TaskDBInterface.COrderData.EOrderState.Pending:
+                    case (int)Pms.Common.TaskDBInterface.COrderData.EOrderState.AA:
+                        break;
+                    case (int)Pms.Common.TaskDBInterface.COrderData.EOrderState.Loading:
+                    case (int)Pms.Common.TaskDBInterface.COrderData.EOrderState.Running:
+                    case (int)Pms.Common.TaskDBInterface.COrderData.EOrderState.AB:
+                        OrderReStart(sOrderData);
+                        break;
+                    case (int)Pms.Common.TaskDBInterface.COrderData.EOrderState.Complete:
+                    case (int)Pms.Common.TaskDBInterface.COrderData.EOrderState.Cancel:
+                    case (int)Pms.Common.TaskDBInterface.COrderData.EOrderState.Terminate:
+                    case (int)Pms.Common.TaskDBInterface.COrderData.EOrderState.Exception:
+                        PmsCoreDB.DBHost.Instance.TransformOrderDataToHis(sOrderData.OrderID);
+                        break;
+                    default:
+                        sOrderData.ErrorCode = (int)ECarrierOrderError.CarrierDataHisRestartError;
+                        CTaskExceptionManager.Instance.SetOrderException(sOrderData);
+                        break;
+                }
+            }
+        }
+
+        private void TransformTaskBook()
+        {
+            List<PmsCoreDB.Model.PMS_mid_TaskBook> TaskList = PmsCoreDB.DBHost.Instance.TaskBook.GetModelList("");
+            if (null != TaskList && TaskList.Count > 0)
+            {
+                foreach (var bookData in TaskList)
+                {
+                    PmsCoreDB.DBHost.Instance.TransformTaskBookToHis(bookData.BookGuid);
+                }
+            }
+        }
+
+        private void TranFormTaskStepBook()
+        {
+            string sql = " insert into PMS_his_HistoryStepBook select * from PMS_mid_StepBook";
+            if (0 < DbHelperSQL.ExecuteSql(sql))
+            {
+                sql = " delete from PMS_mid_StepBook";
+                DbHelperSQL.ExecuteSql(sql);
+            }
+        }
+
+        private void OrderReStart(PmsCoreDB.Model.PMS_mid_OrderData sOrderData)
+        {
+
+            sOrderData.OrderState = (int)Pms.Common.TaskDBInterface.COrderData.EOrderState.Pending;
+            PmsCoreDB.DBHost.Instance.OrderData.Update(sOrderData);
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Pms.BussinessLibrary.TaskFactory
+{
+    public interface IOrderFactory
+    {
+        void LoopProcess();
+    }
+}

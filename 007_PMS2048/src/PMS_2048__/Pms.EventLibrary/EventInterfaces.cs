@@ -1,0 +1,8 @@
+namespace Pms.EventLibrary
+{
+    public interface IPmsEvent
+    {
+        void Dispose();
+        void Initial();
+    }
+}

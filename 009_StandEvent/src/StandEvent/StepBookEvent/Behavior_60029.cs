@@ -1,0 +1,48 @@
+using Pms.Common.SystemEnum;
+using Pms.EventLibrary.TaskEvent;
+using Pms.EventLibrary.TaskEventArgs;
+using Pms.InternalInterface.Controllers;
+
+namespace Pms.StandEvent.StepBookEvent
+{
+    /// <summary>
+    /// 给Lgv旋转的60029指令设置点位
+    /// </summary>
+    public class Behavior_60029 : BaseStepBookEvent
+    {
+        public Behavior_60029() : base((int)ECommand.CMD_ROTATE_60029)
+        { }
+
+        protected override void StepBookCreate(object sender, P_StepBookCreateEventArgs e)
+        {
+            int vertex = 0;
+            Pms.InternalInterface.Controllers.CMapController mp = new CMapController();
+            if (!mp.GetStationVertex(e.Warehouse.StationID, ref vertex))
+            {
+                e.errorcode = EErrorCode.TaskCreate106;
+                e.strMsg = "地图中不存在，库位的活动站点【" + e.Warehouse.StationID.ToString() + "】！";
+                e.IsSuccess = false;
+                return;
+            }
+            else
+            {
+                e.StepBook.Vertex = vertex;
+                e.StepBook.StationID = 0;
+                e.IsSuccess = true;
+            }
+
+            e.IsCreateNewStep = true;
+        }
+        protected override void StepBookStarted(object sender, P_StepBookExecuteEventArgs e)
+        {
+        }
+
+        protected override void StepBookExecuting(object sender, P_StepBookExecuteEventArgs e)
+        {
+        }
+
+        protected override void StepBookEnd(object sender, P_StepBookExecuteEventArgs e)
+        {
+        }
+    }
+}

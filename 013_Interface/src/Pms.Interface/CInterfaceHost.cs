@@ -1,0 +1,7 @@
+using Pms.Interface.ResultModels;
+
+namespace Pms.Interface
+{
+    public class CInterfaceHost
+    { }
+}

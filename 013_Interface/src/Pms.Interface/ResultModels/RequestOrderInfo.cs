@@ -1,0 +1,16 @@
+using System;
+
+namespace Pms.Interface.ResultModels
+{
+    public class RequestOrderInfo
+    {
+        public string OrderID = "";
+        public string ParentOrderID = "";
+        public int CarrierType = 0;
+        public int Priority = 0;
+        public string PosArr = "";
+        public int PosArrLength = 0;
+        public string OtherTaskData = "";
+        public string CallTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+    }
+}

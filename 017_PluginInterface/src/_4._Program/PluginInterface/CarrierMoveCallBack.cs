@@ -1,0 +1,5 @@
+namespace PluginInterface
+{
+    public delegate void CarrierMoveCallBack(ICarrierMoveArgs args);
+
+}

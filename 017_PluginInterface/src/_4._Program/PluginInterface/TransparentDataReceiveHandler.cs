@@ -1,0 +1,4 @@
+namespace PluginInterface
+{
+    public delegate bool TransparentDataReceiveHandler(byte[] data, int len);
+}
