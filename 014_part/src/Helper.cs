@@ -173,7 +173,7 @@ namespace Helper{
             {
                 dr.dateStart = new DateTime(year, 1, 1);
                 Mondy = dr.dateStart;
-                if (Mondy.DayOfWeek != System.DayOfWeek.Sunday)
+                while (Mondy.DayOfWeek != System.DayOfWeek.Sunday)
                     Mondy = Mondy.AddDays(1);
                 dr.dateEnd = Mondy;
                 return dr;
@@ -182,7 +182,7 @@ namespace Helper{
             {
                 dr.dateEnd = day;
                 Mondy = dr.dateEnd;
-                if (Mondy.DayOfWeek != System.DayOfWeek.Monday)
+                while (Mondy.DayOfWeek != System.DayOfWeek.Monday)
                     Mondy = Mondy.AddDays(-1);
                 dr.dateStart = Mondy;
                 return dr;

@@ -73,7 +73,7 @@ namespace CaltaRel.SystemLog
                 CreateDir(strDir);
             }
             String fileName = uFileName + ".txt";
-            String filefullpath = strDir + "\\" + fileName;
+            String filefullpath = strDir + "/" + fileName;
             FileInfo fi = new FileInfo(filefullpath);
             if (fi.Exists && fi.Length > FILE_LENGTH)
             {
@@ -125,7 +125,7 @@ namespace CaltaRel.SystemLog
         {
             m_MutexSection.WaitOne();
 
-            FileInfo fi = new FileInfo(strDir + "\\" + uFileName + ".txt");
+            FileInfo fi = new FileInfo(strDir + "/" + uFileName + ".txt");
             StreamWriter sw = fi.CreateText();
             sw.WriteLine(fileContext);
             sw.Close();
@@ -138,7 +138,7 @@ namespace CaltaRel.SystemLog
             m_MutexSection.WaitOne();
             try
             {
-                FileInfo fi = new FileInfo(strDir + "\\" + uFileName + ".txt");
+                FileInfo fi = new FileInfo(strDir + "/" + uFileName + ".txt");
                 StreamWriter sw = fi.AppendText();
                 sw.WriteLine(fileContext);
                 sw.Close();
@@ -212,7 +212,7 @@ namespace CaltaRel.SystemLog
         private void DelBakFile(int n, string ID, string strText)
         {
             mFileList.Clear();
-            string bakfilename = strBakDir + "\\";
+            string bakfilename = strBakDir + "/";
 
             int num = GetBakFileNum(ID);
             mFileList.Sort();
@@ -240,7 +240,7 @@ namespace CaltaRel.SystemLog
             }
             else if (num == 0)
             {
-                string filename = strBakDir + "\\";
+                string filename = strBakDir + "/";
                 filename += GetSysTime();
                 filename += "_" + ID;
                 filename += "_";
@@ -258,7 +258,7 @@ namespace CaltaRel.SystemLog
                 FileInfo fi = new FileInfo(lastPath);
                 if (fi.Length > FILE_BACK_LENGTH)
                 {
-                    string filename = strBakDir + "\\";
+                    string filename = strBakDir + "/";
                     filename += GetSysTime();
                     filename += "_" + ID;
                     filename += "_";

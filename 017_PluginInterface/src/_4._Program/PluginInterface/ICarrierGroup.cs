@@ -271,6 +271,13 @@ namespace PluginInterface
         /// <param name="areaId">区域，分区号-子区域号</param>
         /// <param name="isSucess">成功or失败</param>
         bool ApplyAreaLockSuccess(int carrierIndex, string areaId, bool isSucess);
+        /// <summary>
+        /// 应用绕行（借道）管制是否成功
+        /// </summary>
+        /// <param name="carrierIndex">agv索引</param>
+        /// <param name="edges">绕行区域的边</param>
+        /// <param name="isSucess">成功or失败</param>
+        bool ApplyTailgatingLockSuccess(int carrierIndex, List<int> edges, bool isSucess);
 
     }
 }

@@ -197,8 +197,8 @@ namespace SettingLibrary
 
         public void LoadFeatureSwitch()
         {
-            string fileDir = AppDomain.CurrentDomain.BaseDirectory + "Config";
-            string fileName = fileDir + "\\" + "FeatureSwitch.xml";
+            string fileDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config");
+            string fileName = fileDir + "/" + "FeatureSwitch.xml";
             XmlSerializer serializer = new XmlSerializer(FeatureSwitchSettings.GetType());
 
 
