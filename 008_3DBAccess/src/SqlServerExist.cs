@@ -14,7 +14,7 @@ namespace PmsCoreDB.DBCheck
 
             blnExist = Maticsoft.DBUtility.DbHelperSQL.CheckConnect();
             if (blnExist && !Maticsoft.DBUtility.DbHelperSQL.TabExists("PMS_mid_OrderData"))   //新数据库：按 Schema/PmsCoreDB.sql 建表
-                Maticsoft.DBUtility.DbHelperSQL.ExecuteSql(System.IO.File.ReadAllText(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(PmsDB).Assembly.Location), "Schema", "PmsCoreDB.sql")));
+                Maticsoft.DBUtility.DbHelperSQL.ExecuteSql(System.IO.File.ReadAllText(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(new System.Uri(typeof(PmsDB).Assembly.CodeBase).LocalPath), "Schema", "PmsCoreDB.sql")));
 
             return blnExist;
         }

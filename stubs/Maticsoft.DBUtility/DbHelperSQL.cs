@@ -107,7 +107,8 @@ namespace Maticsoft.DBUtility
             if (!Path.IsPathRooted(builder.DataSource))
                 builder.DataSource = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, builder.DataSource);
             builder.BinaryGUID = false;   // uniqueidentifier 以文本保存，可与 '...' 比较
-            builder.DefaultTimeout = 30;
+            builder.DefaultTimeout = 30;   // 多个线程同时访问时等待锁
+            builder.JournalMode = SQLiteJournalModeEnum.Wal;
             SQLiteConnection connection = new SQLiteConnection(builder.ToString());
             connection.Open();
             return connection;

@@ -21,7 +21,7 @@ namespace Pms.EventLibrary
         public bool Initial(out string strMsg)
         {
             strMsg = "";
-            if (!DBCheck.PmsDB.Exist())
+            if (!PmsCoreDB.DBCheck.PmsDB.Exist())
             {
                 strMsg = "数据库不存在";
                 return false;

@@ -378,6 +378,7 @@ namespace MixTraffic
         {
             while (_Running)
             {
+                Thread.Sleep(100);
                 try
                 {
                     lock (lockobject)
@@ -429,7 +430,7 @@ namespace MixTraffic
                                                     alock.workdirection = dictCommonCluster[alock.areaId].WorkingDirection;
                                                 }
 
-                                                var tempUtc = DateTime.Now.ToString("casunyyyyMMddHHmmssfff");
+                                                var tempUtc = DateTime.Now.ToString("casunyyyyMMddHHmmssfff") + "_" + alock.agvId + "_" + alock.areaId;
                                                 surCarrierLock.WaitingFlag = tempUtc;
                                                 alock.WaitingFlag = tempUtc;
                                                 TcpResponse tcpRes = new TcpResponse()

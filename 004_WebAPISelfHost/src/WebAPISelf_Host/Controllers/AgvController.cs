@@ -20,13 +20,13 @@ namespace Pms.WebApiHost.Controllers
 
             if (!DateTime.TryParse(sRequestOrderInfo.CallTime, out time))
             {
-                rst.resCode = (int)EResCode.ParameterError;
+                rst.resCode = (int)EResultCode.ParameterError;
                 rst.resMsg = "ParameterError：Calledtime format error！";
                 return Json(rst);
             }
 
             string[] posQuelist = sRequestOrderInfo.PosArr.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
-            OrderInfo OrderInfo = new OrderInfo();
+            Pms.InternalInterface.Models.COrderInfo OrderInfo = new Pms.InternalInterface.Models.COrderInfo();
             OrderInfo.OrderID = sRequestOrderInfo.OrderID;
             OrderInfo.ParentOrderID = sRequestOrderInfo.ParentOrderID;
             OrderInfo.OrderPriority = sRequestOrderInfo.Priority;
@@ -54,13 +54,13 @@ namespace Pms.WebApiHost.Controllers
             DateTime time;
             if (sRequsetOrder.OrderID == "" || sRequsetOrder.OrderID == null)
             {
-                rst.resCode = (int)EResCode.ParameterError;
+                rst.resCode = (int)EResultCode.ParameterError;
                 rst.resMsg = "ParameterError：OrderID can't be empty!";
                 return Json(rst);
             }
             if (!DateTime.TryParse(sRequsetOrder.CallTime, out time))
             {
-                rst.resCode = (int)EResCode.ParameterError;
+                rst.resCode = (int)EResultCode.ParameterError;
                 rst.resMsg = "ParameterError：Calledtime format error！";
                 return Json(rst);
             }

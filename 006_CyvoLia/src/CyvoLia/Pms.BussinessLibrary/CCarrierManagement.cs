@@ -5,8 +5,6 @@ using PluginInterface;
 using PmsCoreDB;
 using PmsCoreDB.Model;
 using Pms.Common.Tools;
-using mariadbManager;
-using mariadbManager.Model;
 using Pms.EventHost;
 
 namespace Pms.BussinessLibrary

@@ -8,10 +8,10 @@ using Pms.Common.SystemConfig;
 using PmsCoreDB;
 using PmsCoreDB.Model;
 using Pms.EventHost;
-using mariadbManager.DBUtility;
 using Pms.Common.Tools;
 using ProjectManagingSystem;
 using Pms.Common.SystemEnum;
+using SystemEnum = Pms.Common.SystemEnum;
 using Pms.Common.Share;
 using PluginInterface;
 

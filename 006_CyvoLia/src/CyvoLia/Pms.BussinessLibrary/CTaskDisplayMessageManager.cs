@@ -4,7 +4,6 @@ using Pms.Common.SystemConfig;
 using PmsCoreDB;
 using PmsCoreDB.Model;
 using Pms.EventHost;
-using mariadbManager.DBUtility;
 using Pms.Common.Tools;
 using ProjectManagingSystem;
 using Pms.Common.SystemEnum;

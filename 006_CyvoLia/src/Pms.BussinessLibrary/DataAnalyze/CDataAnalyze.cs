@@ -6,8 +6,8 @@ namespace Pms.BussinessLibrary.DataAnalyze
 {
     public class CDataAnalyze
     {
-        private static readonly string m_strDirLog = AppDomain.CurrentDomain.BaseDirectory + @"Plugins\PMS\Log";
-        private static readonly string m_strHisDirLog = AppDomain.CurrentDomain.BaseDirectory + @"Plugins\PMS\HisLog";
+        private static readonly string m_strDirLog = Path.Combine(Path.GetDirectoryName(typeof(CaltaRel.SystemLog.CLog).Assembly.Location), "PMS", "Log");
+        private static readonly string m_strHisDirLog = Path.Combine(Path.GetDirectoryName(typeof(CaltaRel.SystemLog.CLog).Assembly.Location), "PMS", "HisLog");
         private DateTime historyTaskDataLastDeleteDay;
         private bool historyTaskDataDeleteFlag = true;
 

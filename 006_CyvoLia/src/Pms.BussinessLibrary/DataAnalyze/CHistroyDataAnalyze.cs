@@ -33,15 +33,14 @@ namespace Pms.BussinessLibrary.DataAnalyze
             {
                 foreach (var OrderData in TmpList)
                 {
-                    if (OrderData.OrderState == (int)Pms.Common.TaskDBInterface.COrderData.EOrderState.Complete ||
-                        OrderData.OrderState == (int)Pms.Common.TaskDBInterface.COrderData.EOrderState.Cancel ||
-                        OrderData.OrderState == (int)Pms.Common.TaskDBInterface.COrderData.EOrderState.Terminate)
+                    if (OrderData.OrderState == (int)Pms.Common.SystemEnum.EOrderState.Finished ||
+                        OrderData.OrderState == (int)Pms.Common.SystemEnum.EOrderState.Cancel)
                     {
                         DeleteTask(OrderData);
                         PmsCoreDB.DBHost.Instance.TransformOrderDataToHis(OrderData.OrderID);
                     }
-                    else if (OrderData.OrderState == (int)Pms.Common.TaskDBInterface.COrderData.EOrderState.Exception ||
-                             OrderData.OrderState == (int)Pms.Common.TaskDBInterface.COrderData.EOrderState.ExceptionHandle)
+                    else if (OrderData.OrderState == (int)Pms.Common.SystemEnum.EOrderState.Exception ||
+                             OrderData.OrderState == (int)Pms.Common.SystemEnum.EOrderState.Exception_Finished)
                     {
                         continue;
                     }
@@ -55,9 +54,9 @@ namespace Pms.BussinessLibrary.DataAnalyze
                         else if (1 == iTemp)
                         {
                             DeleteTask(OrderData);
-                            if (OrderData.OrderState != (int)Pms.Common.TaskDBInterface.COrderData.EOrderState.Exception && OrderData.OrderState != (int)Pms.Common.TaskDBInterface.COrderData.EOrderState.ExceptionHandle)
+                            if (OrderData.OrderState != (int)Pms.Common.SystemEnum.EOrderState.Exception && OrderData.OrderState != (int)Pms.Common.SystemEnum.EOrderState.Exception_Finished)
                             {
-                                OrderData.ErrorCode = (int)ECarrierOrderError.CarrierDataHisRestartError;
+                                OrderData.ErrorCode = (int)Pms.Common.SystemEnum.EErrorCode.ExecuteTask_SystemRestart;
                                 CTaskExceptionManager.Instance.SetOrderException(OrderData);
                             }
                         }
@@ -69,9 +68,9 @@ namespace Pms.BussinessLibrary.DataAnalyze
                         else if (3 == iTemp)
                         {
                             DeleteTask(OrderData);
-                            if (OrderData.OrderState != (int)Pms.Common.TaskDBInterface.COrderData.EOrderState.Exception && OrderData.OrderState != (int)Pms.Common.TaskDBInterface.COrderData.EOrderState.ExceptionHandle)
+                            if (OrderData.OrderState != (int)Pms.Common.SystemEnum.EOrderState.Exception && OrderData.OrderState != (int)Pms.Common.SystemEnum.EOrderState.Exception_Finished)
                             {
-                                OrderData.ErrorCode = (int)ECarrierOrderError.CarrierDataHisRestartError;
+                                OrderData.ErrorCode = (int)Pms.Common.SystemEnum.EErrorCode.ExecuteTask_SystemRestart;
                             }
                             PmsCoreDB.DBHost.Instance.TransformOrderDataToHis(OrderData.OrderID);
                         }
@@ -96,7 +95,7 @@ namespace Pms.BussinessLibrary.DataAnalyze
                     bool rtn =
                         ProjectManagingSystem.
                             CAgvsInterface.Instance.SetDispatchMode(carrier.Index, 0,
-                                ref tmpdispatchresult);
+                                out tmpdispatchresult);
                     string stemp = String.Format("小车无任务，恢复小车调度模式-{0}:carrerindex = {1},DispatchMode = 0", rtn ? "成功" : "失败",carrier.Index);
                     CAgvsInterface.AppendDebug("Carrier", stemp);
                 }
@@ -119,20 +118,20 @@ namespace Pms.BussinessLibrary.DataAnalyze
             {
                 foreach (var Model in StepList)
                 {
-                    PmsCoreDB.DBHost.Instance.TransformStepBookToHis(Model.StepGuid);
+                    PmsCoreDB.DBHost.Instance.TransformStepBookToHis(Model.BookGuid);
                 }
             }
         }
 
         private void ContinueTask(PmsCoreDB.Model.PMS_mid_OrderData sOrderData)
         {
-            if (sOrderData.OrderState == (int)Pms.Common.TaskDBInterface.COrderData.EOrderState.Pending ||
-                sOrderData.OrderState == (int)Pms.Common.TaskDBInterface.COrderData.EOrderState.Loading ||
-                sOrderData.OrderState == (int)Pms.Common.TaskDBInterface.COrderData.EOrderState.Running)
+            if (sOrderData.OrderState == (int)Pms.Common.SystemEnum.EOrderState.WaitCreateTask ||
+                sOrderData.OrderState == (int)Pms.Common.SystemEnum.EOrderState.WaitGenerateBook ||
+                sOrderData.OrderState == (int)Pms.Common.SystemEnum.EOrderState.GenerateStepBook)
             {
                 return;
             }
-            string strWhere = string.Format("BookState = {0} and  OrderID = '{1}'", (int)Pms.Common.TaskDBInterface.CTaskBook.EBookState.Running, sOrderData.OrderID);
+            string strWhere = string.Format("BookState = {0} and  OrderID = '{1}'", (int)Pms.Common.SystemEnum.ETaskBookState.Start, sOrderData.OrderID);
 
             List<PmsCoreDB.Model.PMS_mid_TaskBook> TaskList = PmsCoreDB.DBHost.Instance.TaskBook.GetModelList(strWhere);
             if (null == TaskList) return;
@@ -155,10 +154,10 @@ namespace Pms.BussinessLibrary.DataAnalyze
 
                
                 if (
-                    Pms.BussinessLibrary.TaskFactory.CTaskManagement.Instance.m_TaskBookCDic.TryAdd(_tmptaskBook.TaskID, _tmptaskBook
+                    Pms.BussinessLibrary.CTaskManagement.Instance.m_TaskBookCDic.TryAdd(_tmptaskBook.TaskID, _tmptaskBook
                         ))
                 {
-                    if (_tmptaskBook.StepBookDic[_tmptaskBook.StepID]!=null&& _tmptaskBook.StepBookDic[_tmptaskBook.StepID].AgvBehavior != (int)EAgvsAction.None)
+                    if (_tmptaskBook.StepBookDic[_tmptaskBook.StepID]!=null&& _tmptaskBook.StepBookDic[_tmptaskBook.StepID].AgvBehavior != (int)Pms.Common.SystemEnum.EOrderBehaviorOfAgvs.NONE)
                     {
                         _tmptaskBook.StepBookDic[_tmptaskBook.StepID].CarrierStepStateRestart();
                         _tmptaskBook.StepBookDic[_tmptaskBook.StepID].StepStart();
@@ -191,7 +190,7 @@ namespace Pms.BussinessLibrary.DataAnalyze
         public List<PmsCoreDB.Model.PMS_mid_StepBook> GetListByBookGuid(Guid BookGuid)
         {
             string strTemp =
-                "BookGuid = '" + BookGuid + " '";
+                "BookGuid = '" + BookGuid + "'";
             return PmsCoreDB.DBHost.Instance.StepBook.GetModelList(strTemp);
         }
 
@@ -216,9 +215,9 @@ namespace Pms.BussinessLibrary.DataAnalyze
                         }
                         else if (1 == iTemp)
                         {
-                            if (Model.OrderState != (int)Pms.Common.TaskDBInterface.COrderData.EOrderState.Exception)
+                            if (Model.OrderState != (int)Pms.Common.SystemEnum.EOrderState.Exception)
                             {
-                                Model.ErrorCode = (int)ECarrierOrderError.CarrierDataHisRestartError;
+                                Model.ErrorCode = (int)Pms.Common.SystemEnum.EErrorCode.ExecuteTask_SystemRestart;
                                 CTaskExceptionManager.Instance.SetOrderException(Model);
                             }
                         }
@@ -228,9 +227,9 @@ namespace Pms.BussinessLibrary.DataAnalyze
                         }
                         else if (3 == iTemp)
                         {
-                            if (Model.OrderState != (int)Pms.Common.TaskDBInterface.COrderData.EOrderState.Exception)
+                            if (Model.OrderState != (int)Pms.Common.SystemEnum.EOrderState.Exception)
                             {
-                                Model.ErrorCode = (int)ECarrierOrderError.CarrierDataHisRestartError;
+                                Model.ErrorCode = (int)Pms.Common.SystemEnum.EErrorCode.ExecuteTask_SystemRestart;
                             }
                             
                                 PmsCoreDB.DBHost.Instance.TransformOrderDataToHis(Model.OrderID);
@@ -265,14 +264,13 @@ namespace Pms.BussinessLibrary.DataAnalyze
                 switch (sOrderData.OrderState)
                 {
                    
-                    case (int)Pms.Common.TaskDBInterface.COrderData.EOrderState.Complete:
-                    case (int)Pms.Common.TaskDBInterface.COrderData.EOrderState.Cancel:
-                    case (int)Pms.Common.TaskDBInterface.COrderData.EOrderState.Terminate:
-                    case (int)Pms.Common.TaskDBInterface.COrderData.EOrderState.Exception:
+                    case (int)Pms.Common.SystemEnum.EOrderState.Finished:
+                    case (int)Pms.Common.SystemEnum.EOrderState.Cancel:
+                    case (int)Pms.Common.SystemEnum.EOrderState.Exception:
                         PmsCoreDB.DBHost.Instance.TransformOrderDataToHis(sOrderData.OrderID);
                         break;
                     default:
-                        sOrderData.ErrorCode = (int)ECarrierOrderError.CarrierDataHisRestartError;
+                        sOrderData.ErrorCode = (int)Pms.Common.SystemEnum.EErrorCode.ExecuteTask_SystemRestart;
                         CTaskExceptionManager.Instance.SetOrderException(sOrderData);
                         break;
                 }
@@ -281,22 +279,21 @@ namespace Pms.BussinessLibrary.DataAnalyze
             {
                 switch (sOrderData.OrderState)
                 {
-                    case (int)Pms.Common.TaskDBInterface.COrderData.EOrderState.Pending:
-                    case (int)Pms.Common.TaskDBInterface.COrderData.EOrderState.AA:
+                    case (int)Pms.Common.SystemEnum.EOrderState.WaitCreateTask:
+                    case (int)Pms.Common.SystemEnum.EOrderState.WaitAppend:
                         break;
-                    case (int)Pms.Common.TaskDBInterface.COrderData.EOrderState.Loading:
-                    case (int)Pms.Common.TaskDBInterface.COrderData.EOrderState.Running:
-                    case (int)Pms.Common.TaskDBInterface.COrderData.EOrderState.AB:
+                    case (int)Pms.Common.SystemEnum.EOrderState.WaitGenerateBook:
+                    case (int)Pms.Common.SystemEnum.EOrderState.GenerateStepBook:
+                    case (int)Pms.Common.SystemEnum.EOrderState.AppendCreate:
                         OrderReStart(sOrderData);
                         break;
-                    case (int)Pms.Common.TaskDBInterface.COrderData.EOrderState.Complete:
-                    case (int)Pms.Common.TaskDBInterface.COrderData.EOrderState.Cancel:
-                    case (int)Pms.Common.TaskDBInterface.COrderData.EOrderState.Terminate:
-                    case (int)Pms.Common.TaskDBInterface.COrderData.EOrderState.Exception:
+                    case (int)Pms.Common.SystemEnum.EOrderState.Finished:
+                    case (int)Pms.Common.SystemEnum.EOrderState.Cancel:
+                    case (int)Pms.Common.SystemEnum.EOrderState.Exception:
                         PmsCoreDB.DBHost.Instance.TransformOrderDataToHis(sOrderData.OrderID);
                         break;
                     default:
-                        sOrderData.ErrorCode = (int)ECarrierOrderError.CarrierDataHisRestartError;
+                        sOrderData.ErrorCode = (int)Pms.Common.SystemEnum.EErrorCode.ExecuteTask_SystemRestart;
                         CTaskExceptionManager.Instance.SetOrderException(sOrderData);
                         break;
                 }
@@ -328,7 +325,7 @@ namespace Pms.BussinessLibrary.DataAnalyze
         private void OrderReStart(PmsCoreDB.Model.PMS_mid_OrderData sOrderData)
         {
 
-            sOrderData.OrderState = (int)Pms.Common.TaskDBInterface.COrderData.EOrderState.Pending;
+            sOrderData.OrderState = (int)Pms.Common.SystemEnum.EOrderState.WaitCreateTask;
             PmsCoreDB.DBHost.Instance.OrderData.Update(sOrderData);
         }
     }

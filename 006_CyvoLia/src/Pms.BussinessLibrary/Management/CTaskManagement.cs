@@ -215,7 +215,7 @@ namespace Pms.BussinessLibrary
 
         public List<PMS_mid_StepBook> GetListByBookGuid(Guid BookGuid)
         {
-            string sqlWhereOfOrder = "BookGuid = '" + BookGuid + " '";
+            string sqlWhereOfOrder = "BookGuid = '" + BookGuid + "'";
             List<PMS_mid_StepBook> sTaskBooks = DBHost.Instance.StepBook.GetModelList(sqlWhereOfOrder);
             return sTaskBooks;
         }
@@ -471,6 +471,7 @@ namespace Pms.BussinessLibrary
         {
             CTaskBook sTaskBook2;
             m_TaskBookCDic.TryRemove(sTaskBook.TaskID, out sTaskBook2);
+            DBHost.Instance.TransformStepBookToHis(sTaskBook.BookGuid);
             DBHost.Instance.TransformAllTaskBookToHis(sTaskBook.TaskID);
             OrderDataFinishExecute(sTaskBook.OrderID);
 
@@ -886,6 +887,7 @@ namespace Pms.BussinessLibrary
                     OrderFinishExecute(sTaskBook.OrderID);
                 }
                 sTaskBook.UpdateToDB();
+                DBHost.Instance.TransformStepBookToHis(sTaskBook.BookGuid);
                 CTaskBook sTaskBook2;
                 if (!m_TaskBookCDic.TryRemove(sTaskBook.TaskID, out sTaskBook2))
                 {

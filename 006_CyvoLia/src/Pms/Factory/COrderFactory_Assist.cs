@@ -14,9 +14,7 @@ using Pms.Common.SystemConfig;
 using Pms.Common.SystemEnum;
 using ProjectManagingSystem;
 using Pms.Common.Share;
-using Pms.BussinessLibrary.ServerInterface;
 using Pms.EventHost;
-using Pms.Common.Exceptions;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -116,15 +114,15 @@ namespace Pms.BussinessLibrary.TaskFactory
         public List<PMS_mid_OrderData> GetOrderData()
         {
             string strPrefix = "OrderState = " + (int)EOrderState.WaitCreateTask + " and Carrier != 0";
-            strPrefix = strPrefix + CConfigManager.Instance.SystemConfig.CreateOrderBy;
+            strPrefix = strPrefix + " " + CConfigManager.Instance.SystemConfig.CreateOrderBy;
             return DBHost.Instance.OrderData.GetModelList(strPrefix);
         }
 
         public List<PMS_mid_OrderData> GetAppendOrderData()
         {
 
-            string strPrefix = "OrderState = " + (int)EOrderState.WaitAppend;
-            strPrefix = strPrefix + CConfigManager.Instance.SystemConfig.CreateOrderBy;
+            string strPrefix = "OrderState = " + (int)EOrderState.AppendCreate;
+            strPrefix = strPrefix + " " + CConfigManager.Instance.SystemConfig.CreateOrderBy;
             return DBHost.Instance.OrderData.GetModelList(strPrefix);
         }
 

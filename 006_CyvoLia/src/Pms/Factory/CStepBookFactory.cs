@@ -11,7 +11,6 @@ using Pms.Common.SystemConfig;
 using Pms.Common.SystemEnum;
 using ProjectManagingSystem;
 using Pms.Common.Share;
-using Pms.BussinessLibrary.ServerInterface;
 using Pms.EventHost;
 using System;
 using System.Collections.Generic;

@@ -11,9 +11,7 @@ using Pms.Common.SystemConfig;
 using Pms.Common.SystemEnum;
 using ProjectManagingSystem;
 using Pms.Common.Share;
-using Pms.BussinessLibrary.ServerInterface;
 using Pms.EventHost;
-using Pms.Common.Exceptions;
 
 namespace Pms.BussinessLibrary.TaskFactory
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
-using PmsCoreDB.Model;
 
 namespace PmsCoreDB.BLL
 {
@@ -166,8 +165,11 @@ namespace PmsCoreDB.BLL
     public class PMS_mid_MaterialBinding
     {
         private readonly DAL.PMS_mid_MaterialBinding dal = new DAL.PMS_mid_MaterialBinding();
+        public bool Exists(string TaskID) { return dal.Exists("TaskID", TaskID); }
+        public bool Add(Model.PMS_mid_MaterialBinding model) { return dal.Add(model); }
+        public bool Update(Model.PMS_mid_MaterialBinding model) { return dal.Update(model, "TaskID"); }
         public bool Delete(string TaskID) { return dal.Delete("TaskID", TaskID); }
-        public bool DeleteAllData() { return dal.DeleteByWhere("1=1") || true; }
+        public bool DeleteAllData() { return dal.DeleteAllData(); }
         public Model.PMS_mid_MaterialBinding GetModel(string TaskID) { return dal.GetModel("TaskID", TaskID); }
         public List<Model.PMS_mid_MaterialBinding> GetModelList(string strWhere) { return dal.GetModelList(strWhere); }
     }

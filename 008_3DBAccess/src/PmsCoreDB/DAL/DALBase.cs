@@ -57,7 +57,7 @@ namespace PmsCoreDB.DAL
         /// </summary>
         public bool Update(T model, string column)
         {
-            return Update(model, column + "=@" + column);
+            return Update(model, column + "=@" + column, new SqlParameter[0]);
         }
 
         /// <summary>

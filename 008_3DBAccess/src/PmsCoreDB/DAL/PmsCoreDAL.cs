@@ -12,7 +12,6 @@ namespace PmsCoreDB.DAL
     public class PMS_bas_WarehouseType : DALBase<Model.PMS_bas_WarehouseType> { }
     public class PMS_mid_TaskBook : DALBase<Model.PMS_mid_TaskBook> { }
     public class PMS_mid_StepBook : DALBase<Model.PMS_mid_StepBook> { }
-    public class PMS_mid_MaterialBinding : DALBase<Model.PMS_mid_MaterialBinding> { }
     public class PMS_mid_MidOrderData : DALBase<Model.PMS_mid_MidOrderData> { }
     public class PMS_his_HistoryOrderData : DALBase<Model.PMS_his_HistoryOrderData> { }
     public class PMS_his_HistoryTaskBook : DALBase<Model.PMS_his_HistoryTaskBook> { }
@@ -47,6 +46,17 @@ namespace PmsCoreDB.DAL
         public bool DeleteByUpDateTime(DateTime UpDateTime)
         {
             return DbHelperSQL.ExecuteSql("delete from " + TableName + " where UpDateTime<@UpDateTime", Param("UpDateTime", UpDateTime)) > 0;
+        }
+    }
+
+    public class PMS_mid_MaterialBinding : DALBase<Model.PMS_mid_MaterialBinding>
+    {
+        /// <summary>
+        /// 删除全部数据（表为空也算成功）
+        /// </summary>
+        public bool DeleteAllData()
+        {
+            return DbHelperSQL.ExecuteSql("delete from " + TableName) >= 0;
         }
     }
 

@@ -9,8 +9,6 @@ using PmsCoreDB;
 using PmsCoreDB.Model;
 using Newtonsoft.Json;
 using Pms.Common.SystemEnum;
-using Pms.Common.Common;
-using Pms.Common.ErrorDefine;
 
 namespace Pms.Interface
 {
@@ -36,7 +34,7 @@ namespace Pms.Interface
         /// </summary>
         /// <param name="sOrderInfo"></param>
         /// <returns></returns>
-        public Result OrderAdd(OrderInfo sOrderInfo)
+        public Result OrderAdd(COrderInfo sOrderInfo)
         {
             Result sResult = new Result();
             sResult.ResTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
@@ -93,7 +91,7 @@ namespace Pms.Interface
 
         }
 
-        public Result OrderAdd2(OrderInfo sOrderInfo,int orderstate)
+        public Result OrderAdd2(COrderInfo sOrderInfo,int orderstate)
         {
             Result sResult = new Result();
             sResult.ResTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");

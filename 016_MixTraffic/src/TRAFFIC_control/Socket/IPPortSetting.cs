@@ -41,7 +41,7 @@ namespace MixTraffic
             XmlSerializer serfmt = new XmlSerializer(typeof(SettingData));
             try
             {
-                string filepath = AppDomain.CurrentDomain.BaseDirectory + @"Plugins\MixTraffic\Config\IPPortSetting.xml";
+                string filepath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Plugins/MixTraffic/Config/IPPortSetting.xml");
                 using (TextReader streamReader = new StreamReader(filepath))
                 {
                     g_DBSetting = (SettingData)serfmt.Deserialize(streamReader);

@@ -30,7 +30,7 @@ namespace Pms.Interface
         /// </summary>
         /// <param name="sOrderInfo"></param>
         /// <returns></returns>
-        Result OrderAdd(OrderInfo sOrderInfo);
+        Result OrderAdd(Pms.InternalInterface.Models.COrderInfo sOrderInfo);
         /// <summary>
         /// 任务取消
         /// </summary>

@@ -3,9 +3,9 @@ using PmsCoreDB;
 using PmsCoreDB.Model;
 using System;
 
-namespace Pms.Interface.ResultModels
+namespace Pms.InternalInterface.Models
 {
-    public class OrderInfo
+    public class COrderInfo
     {
         private PMS_mid_OrderData BaseOrderData;
 
@@ -28,7 +28,7 @@ namespace Pms.Interface.ResultModels
         /// <summary>
         /// OrderState EOrderState
         /// </summary>            
-        internal EOrderState OrderState
+        public EOrderState OrderState
         {
             get
             {
@@ -235,7 +235,7 @@ namespace Pms.Interface.ResultModels
         /// <summary>
         /// CreateTime 创建时间
         /// </summary>            
-        internal DateTime CreateTime
+        public DateTime CreateTime
         {
             get
             {
@@ -309,7 +309,7 @@ namespace Pms.Interface.ResultModels
 
         #endregion
         #region costruction
-        public OrderInfo()
+        public COrderInfo()
         {
             BaseOrderData = new PMS_mid_OrderData();
             OrderCanCancel = true;

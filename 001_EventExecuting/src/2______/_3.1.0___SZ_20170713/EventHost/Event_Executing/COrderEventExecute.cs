@@ -104,7 +104,7 @@ namespace Pms.EventHost
             }
         }
     
-        public bool IsOrderNeedCancel(string OrderID,int Token)
+        public bool IsOrderNeedCancel(string OrderID,int Token = 0)
         {
             if (CGlobalData.g_NeedCancelOrder.ContainsKey(OrderID))
             {
@@ -117,7 +117,7 @@ namespace Pms.EventHost
                     {
                         int result = 0;
                         //  调用下行模块 撤销正在执行的小车动作
-                        if (CAgvsInterface.Instance.Carriers.CancelMove(Token, ref result))
+                        if (CAgvsInterface.Instance.Carriers.CancelMove(Token, out result))
                         {                            
                             try
                             {

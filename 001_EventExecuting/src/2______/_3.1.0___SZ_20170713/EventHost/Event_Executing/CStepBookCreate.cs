@@ -49,7 +49,7 @@ namespace Pms.EventHost
         /// <param name="sWarehouse">Pos</param>
         /// <returns>事件是否成功,true:成功,false:失败</returns>
         public bool EventDealFunc(PMS_bas_StepBookTemplate sStepBookTemplate, PMS_bas_Warehouse sWarehouse,
-            out bool bCreateNewStep, out PMS_mid_StepBook sStepbook, out EErrorCode ErrorCode, out string strMsg)
+            ref bool bCreateNewStep, out PMS_mid_StepBook sStepbook, out EErrorCode ErrorCode, out string strMsg)
         {
             bCreateNewStep = false;
             sStepbook = null;

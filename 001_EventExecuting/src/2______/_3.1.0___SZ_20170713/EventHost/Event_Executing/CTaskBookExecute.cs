@@ -96,7 +96,7 @@ namespace Pms.EventHost
         /// <param name="sTaskBook">步骤模板</param>
         /// <param name="strMsg">是否成功，错误信息</param>
         /// <returns>SUCCESSED_DoNext_NewCarrier:成功,释放AGV,执行下一步; SUCCESSED_DoNext:成功,执行下一步</returns>
-        public EventDealReturnStatus EventDealFunc(CTaskBook sTaskBook, out string strMsg)
+        public EventDealReturnStatus EventDealFunc(CTaskBook sTaskBook, ref string strMsg)
         {
             strMsg = "";
             EventDealReturnStatus result = EventDealReturnStatus.REPEAT;
@@ -143,7 +143,12 @@ namespace Pms.EventHost
             /// <summary>
             /// 不进行后续操作
             /// </summary>
-            WAITING
+            WAITING,
+            START_MAINTAIN = SUCCESSED_DoNext_NewCarrier,
+            CONTINUE = SUCCESSED_DoNext,
+            UNKNOW_ERROR = FAILED,
+            WAIT = WAITING,
+            NO_NEXT = REPEAT
         }
         #endregion
 

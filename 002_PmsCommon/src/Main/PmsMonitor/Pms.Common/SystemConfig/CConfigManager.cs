@@ -107,6 +107,7 @@ namespace Pms.Common.SystemConfig
             FileInfo fileInfo = new FileInfo(filePath);
             string FolderName = fileInfo.DirectoryName;//获取程序集所在的文件夹
             m_strPath = Path.Combine(FolderName, "PMS", "Config");
+            Directory.CreateDirectory(m_strPath);
             _WebApiConfigFilePath = Path.Combine(m_strPath, "WebApiConfig.xml");
             _SystemConfigFilePath = Path.Combine(m_strPath, "SystemConfig.xml");
             _SleepConfigFilePath = Path.Combine(m_strPath, "SleepConfig.xml");

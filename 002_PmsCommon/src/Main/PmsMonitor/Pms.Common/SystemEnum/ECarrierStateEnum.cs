@@ -5,6 +5,8 @@ namespace Pms.Common.SystemEnum
     /// </summary>
     public enum ECarrierState
     {       
-        Default = 0
+        Default = 0, Free = 0,
+        // AGVS订单完成，等待任务 (EAGVS_SystemOrderState.Finish_State)
+        WaitTask = 3
     }
 }

@@ -8,15 +8,15 @@ namespace Pms.Common.SystemEnum
         /// <summary>
         /// 未操作
         /// </summary>
-        Carrier_UnSend = 0,
+        Carrier_UnSend = 0, CarrierStepStateInitial = 0,
         /// <summary>
         ///  Carrier开始移动
         /// </summary>
-        Carrier_Moving = 1,
+        Carrier_Moving = 1, CarrierStepStateWaitArrive = 1,
         /// <summary>
         /// Carrier开始操作
         /// </summary>
-        Carrier_Operating = 2, 
+        Carrier_Operating = 2, Operating = 2,
         /// <summary>
         /// Carrier结束操作，尚未完成。
         /// </summary>
@@ -24,14 +24,14 @@ namespace Pms.Common.SystemEnum
         /// <summary>
         /// Carrier操作完成（重复 CreateEnd4）
         /// </summary>
-        Carrier_OperateFinished = 4, 
+        Carrier_OperateFinished = 4, Finish = 4, CarrierStepStateExecuteSuccess = 4,
         /// <summary>
         /// 需要重发
         /// </summary>
-        Carrier_ReSend = 5,
+        Carrier_ReSend = 5, CarrierStepStateReSend = 5,
         /// <summary>
         /// 异常指令
         /// </summary>
-        Carrier_OperateExpection = 0xFFFF
+        Carrier_OperateExpection = 0xFFFF, CarrierStepStateExecuteException = 0xFFFF
     }
 }

@@ -7,4 +7,9 @@ namespace Pms.Common.SystemEnum
     {       
         Default = 0
     }
+
+    public enum EMachineType
+    {
+        NORMAL = 0
+    }
 }

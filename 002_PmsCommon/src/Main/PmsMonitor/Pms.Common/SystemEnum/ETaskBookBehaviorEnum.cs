@@ -4,5 +4,6 @@ namespace Pms.Common.SystemEnum
     {
         DEFAULT = 0,
         RelaaseAGV = 0xEA73, // 释放车子 + 完成订单
+        START_BOOK = 0xEA73,
     }
 }

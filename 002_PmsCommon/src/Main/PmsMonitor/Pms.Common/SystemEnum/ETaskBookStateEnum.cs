@@ -13,11 +13,11 @@ namespace Pms.Common.SystemEnum
         /// <summary>
         /// 等待创建
         /// </summary>
-        WaitCreate = 2,
+        WaitCreate = 2, Execute = 2,
         /// <summary>
         /// 创建完成
         /// </summary>
-        CreateEnd = 3,
+        CreateEnd = 3, Ready = 3,
         /// <summary>
         /// 上游区域
         /// </summary>
@@ -34,6 +34,10 @@ namespace Pms.Common.SystemEnum
         /// 完成
         /// </summary>
         Finished = 7,        
+        /// <summary>
+        /// 取消
+        /// </summary>
+        Cancel = 8,
         /// <summary>
         /// 创建异常
         /// </summary>

@@ -245,5 +245,13 @@ namespace Pms.Common.Utility
         public List<PmsCoreDB.Model.PMS_bas_BookTemplate> BookTemplateList = new List<PMS_bas_BookTemplate>();
     }
 
+    /// <summary>
+    /// 步骤书模板表，取步骤书模板。步骤书模板ID作为Key
+    /// </summary>
+    public class CStepBookTemplate
+    {
+        public List<PMS_bas_StepBookTemplate> StepBookTemplateList = new List<PMS_bas_StepBookTemplate>();
+    }
+
    
 }

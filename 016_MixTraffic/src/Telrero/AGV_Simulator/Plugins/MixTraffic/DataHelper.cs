@@ -82,12 +82,16 @@ namespace MixTraffic
 
         public void initialize(string path)
         {
+            bool missing = !System.IO.File.Exists(path);
             _connectionString = "Data Source =" + path;
             try
             {
                 if (m_factory != null)
                     m_factory.Dispose();
                 m_factory = createSessionFactory();
+                if (missing)
+                    using (var sess = m_factory.OpenSession())
+                        sess.CreateSQLQuery(System.IO.File.ReadAllText(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Plugins/MixTraffic/CommonCluster.sql"))).ExecuteUpdate();
             }
             catch (Exception)
             {
@@ -130,7 +134,7 @@ namespace MixTraffic
             {
                 string connectionString = _connectionString;
                 FluentConfiguration configure = Fluently.Configure()
-                    .Database(MsSqlConfiguration.MsSql2008.ConnectionString(connectionString));
+                    .Database(SQLiteConfiguration.Standard.ConnectionString(connectionString));
 
                 Assembly curAssembly = Assembly.GetExecutingAssembly();
                 Configuration cfg = configure

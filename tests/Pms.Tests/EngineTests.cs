@@ -1,0 +1,228 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using FleetServer;
+using Maticsoft.DBUtility;
+using Pms.BussinessLibrary;
+using Pms.BussinessLibrary.DataAnalyze;
+using Pms.BussinessLibrary.TaskFactory;
+using Pms.Common;
+using Pms.Common.Share;
+using Pms.Common.SystemConfig;
+using Pms.Common.SystemEnum;
+using Pms.Common.Tools;
+using Pms.Common.Utility;
+using Pms.EventLibrary.TaskEvent;
+using Pms.EventLibrary.TaskEventArgs;
+using PmsCoreDB;
+using PmsCoreDB.DBCheck;
+using PmsCoreDB.Model;
+using ProjectManagingSystem;
+using Xunit;
+
+namespace Pms.Tests
+{
+    // 006 engine: orders -> task books -> step books -> simulated carriers -> history, driven by the loops 003's threads run.
+    public class EngineTests : IDisposable
+    {
+        // book behaviour 1 = drop (AGV unload + release), 2 = pick (AGV load), 3 = drop + release-or-append; one warehouse type per behaviour
+        const string Seed =
+            "insert into PMS_bas_BookTemplate(TemplateID,StepID,Behavior,NextSpecialStep,NextDefaultStep) values('ONE',1,1,0,0),('TWO',1,2,0,2),('TWO',2,1,0,0),('APP',1,3,0,0);" +
+            "insert into PMS_bas_WarehouseType(WarehouseType,StepBookTemplateID,BookTemplateBehavior) values('TD','S_DROP',1),('TP','S_PICK',2),('TA','S_APP',3);" +
+            "insert into PMS_bas_StepBookTemplate(TemplateID,StepID,Behavior,AgvBehavior,NextDefaultStep,NextSpecialStep) values" +
+            "('S_DROP',1,0,2,2,0),('S_DROP',2,{0},0,0,0),('S_PICK',1,0,1,0,0),('S_APP',1,0,2,2,0),('S_APP',2,{1},0,0,0);" +
+            "insert into PMS_bas_Warehouse(WareHouseID,WareHouseType,StationID) values('W1','TP',1),('W2','TD',3),('W4','TA',4)";
+
+        CarrierGroup _Group;
+        readonly IOrderFactory _OrderFactory = new COrderFactory();
+        readonly CTaskBookFactory _TaskBookFactory = new CTaskBookFactory();
+        readonly CStepBookFactory _StepBookFactory = new CStepBookFactory();
+
+        public EngineTests()
+        {
+            DbHelperSQL.connectionString = "Data Source=" + Path.Combine(Path.GetTempPath(), "pms_engine_" + Guid.NewGuid().ToString("N") + ".db");
+            Assert.True(PmsDB.Exist());
+            foreach (string sql in string.Format(Seed, (int)EBusinessType.RELASE, (int)EBusinessType.RELASE_CHECKNEXT).Split(';'))
+            {
+                DbHelperSQL.ExecuteSql(sql);
+            }
+            CSyetemVariables.TaskBookTemplateDic.Clear();
+            CSyetemVariables.StepBookTemplateDic.Clear();
+            new CSyetemVariables();
+            CTaskManagement.Instance.m_TaskBookCDic.Clear();
+            CTaskCarrierManager.Instance.m_TaskCarrier.Clear();
+            CGlobalData.g_NeedCancelOrder.Clear();
+            CGlobalData.m_NeedAppendCarrier.Clear();
+            NewFleet();
+        }
+
+        public void Dispose()
+        {
+            _Group.Stop();
+        }
+
+        // the fleet server (re)started: fresh simulated carriers on the map
+        void NewFleet()
+        {
+            if (_Group != null) _Group.Stop();
+            RouteGraph routes = RouteGraph.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Map.txt"));
+            _Group = new CarrierGroup(routes, 20);
+            if (CAgvsInterface.Instance == null) new CAgvsInterface();   // the fleet server loads the plug-in
+            CAgvsInterface.Instance.Routes = routes;
+            CAgvsInterface.Instance.Carriers = _Group;
+        }
+
+        // one round of 003's TaskFactoryThread and TaskManagementThread, until the condition holds
+        bool Run(Func<bool> until, int timeoutMs = 10000)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(timeoutMs);
+            while (DateTime.Now < end)
+            {
+                _OrderFactory.LoopProcess();
+                _TaskBookFactory.LoopProcess();
+                _StepBookFactory.LoopProcess();
+                CTaskManagement.Instance.LoopProcess();
+                if (until()) return true;
+                Thread.Sleep(20);
+            }
+            return false;
+        }
+
+        static void AddOrder(string id, string pos, string template, EOrderState state = EOrderState.WaitCreateTask, string prev = "")
+        {
+            Assert.True(DBHost.Instance.OrderData.Add(new PMS_mid_OrderData { OrderID = id, PosArr = pos, PosArrLength = pos.Split(',').Length, BookTemplateID = template,
+                OrderState = (int)state, OrderCanCancel = true, PrevOrderID = prev, CreateTime = DateTime.Now, CalledTime = DateTime.Now }));
+        }
+
+        static PMS_his_HistoryOrderData His(string id) { return DBHost.Instance.HistoryOrderData.GetModel(id); }
+
+        static PMS_mid_OrderData Mid(string id) { return DBHost.Instance.OrderData.GetModel(id); }
+
+        static int[] Column(string sql) { return DbHelperSQL.Query(sql).Tables[0].Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r[0])).ToArray(); }
+
+        int CarrierOfRunningBook()
+        {
+            Assert.True(Run(() => CTaskManagement.Instance.m_TaskBookCDic.Values.Any(b => b.Carrier != 0)));
+            return CTaskManagement.Instance.m_TaskBookCDic.Values.First().Carrier;
+        }
+
+        [Fact]
+        public void OneAndTwoPointOrdersRunStepByStepIntoHistory()
+        {
+            AddOrder("P1", "W2", "ONE");
+            AddOrder("P2", "W1,W2", "TWO");
+            Assert.True(Run(() => His("P1") != null && His("P2") != null));
+            Assert.Equal((int)EOrderState.Finished, His("P1").OrderState);
+            Assert.Equal((int)EOrderState.Finished, His("P2").OrderState);
+            Assert.Equal(new[] { (int)ETaskBookState.Finished, (int)ETaskBookState.Finished, (int)ETaskBookState.Finished }, Column("select BookState from PMS_his_HistoryTaskBook"));
+            Assert.Equal(Enumerable.Repeat((int)ESystemStepBookState.SystemStepStateExecuteSuccess, 5), Column("select SystemStepState from PMS_his_HistoryStepBook"));
+            Assert.Empty(Column("select 1 from PMS_mid_OrderData union all select 1 from PMS_mid_TaskBook union all select 1 from PMS_mid_StepBook"));
+            Assert.All(_Group.Carriers, c => Assert.False(((Carrier)c).Controlled));
+        }
+
+        [Fact]
+        public void QueuedCancelIsDoneWhereTheOrderFactoryMeetsTheOrder()
+        {
+            AddOrder("C1", "W2", "ONE");
+            CGlobalData.g_NeedCancelOrder.TryAdd("C1", new CNeedCancelOrder { OrderID = "C1" });
+            _OrderFactory.LoopProcess();
+            Assert.Equal((int)EOrderState.Cancel, His("C1").OrderState);
+            Assert.True(His("C1").OrderCanceled);
+            Assert.Null(Mid("C1"));
+            Assert.Empty(CGlobalData.g_NeedCancelOrder);
+        }
+
+        [Fact]
+        public void WaitAppendOrderTakesTheCarrierLeftByReleaseCheckNext()
+        {
+            AddOrder("A1", "W4", "APP");
+            AddOrder("A2", "W2", "ONE", EOrderState.WaitAppend, "A1");
+            Assert.True(Run(() => His("A2") != null, 15000));
+            Assert.Equal((int)EOrderState.Finished, His("A1").OrderState);
+            Assert.Equal((int)EOrderState.Finished, His("A2").OrderState);
+            Assert.Equal(His("A1").Carrier, His("A2").Carrier);
+            Assert.Equal(His("A1").Token, His("A2").Token);
+            Assert.Empty(CGlobalData.m_NeedAppendCarrier);
+        }
+
+        [Fact]
+        public void CarrierOutOfSystemOrFaultPutsTheOrderIntoTheExceptionPath()
+        {
+            CConfigManager.Instance.SystemConfig.IsDeleteExOrder = false;
+            AddOrder("E1", "W2", "ONE");
+            int carrier = CarrierOfRunningBook();
+            _Group.SetInSystem(carrier, false);
+            Assert.True(Run(() => Mid("E1").OrderState == (int)EOrderState.Exception_Finished));
+            Assert.Equal((int)EErrorCode.AgvOutSystem_Error, Mid("E1").ErrorCode);
+            Assert.Equal(new[] { (int)ETaskBookState.Cancel }, Column("select BookState from PMS_his_HistoryTaskBook"));
+            _Group.SetInSystem(carrier, true);
+
+            CConfigManager.Instance.SystemConfig.IsDeleteExOrder = true;
+            AddOrder("E2", "W2", "ONE");
+            carrier = CarrierOfRunningBook();
+            ((Carrier)_Group.GetCarrier(carrier)).SystemOrderFault = CarrierEnum.TaskFaultInfo.PATH_NOT_ACCESSIBLE_OR_SAME;
+            Assert.True(Run(() => His("E2") != null));
+            Assert.Equal((int)EErrorCode.AGVSystemOrderFault_PATH_NOT_ACCESSIBLE_OR_SAME, His("E2").ErrorCode);
+            Assert.Null(Mid("E2"));
+            CConfigManager.Instance.SystemConfig.IsDeleteExOrder = false;
+        }
+
+        [Fact]
+        public void RestartRecoversRunningBooksAsConfiguredAndAsTheUserEventSays()
+        {
+            AddOrder("R1", "W2", "ONE");
+            CarrierOfRunningBook();
+            // the PMS and the fleet server stop; R2 waits in the database; a new start
+            CTaskManagement.Instance.m_TaskBookCDic.Clear();
+            CTaskCarrierManager.Instance.m_TaskCarrier.Clear();
+            AddOrder("R2", "W2", "ONE");
+            NewFleet();
+            RestartHisOrderExecuteHandler userEvent = (s, e) => e.ExecuteCode = e.OrderData.OrderID == "R2" ? 3 : 4;
+            COrderEventHandler.Instance.RestartHisOrderExecute += userEvent;
+            CConfigManager.Instance.SystemConfig.RestartRecoveryOrder = true;
+            try
+            {
+                new CHistroyDataAnalyze();
+            }
+            finally
+            {
+                COrderEventHandler.Instance.RestartHisOrderExecute -= userEvent;
+                CConfigManager.Instance.SystemConfig.RestartRecoveryOrder = false;
+            }
+            Assert.NotNull(His("R2"));
+            Pms.Common.TaskDBInterface.CTaskBook book = CTaskManagement.Instance.m_TaskBookCDic.Values.Single();
+            Assert.True(book.RestartWaitCarrierRecovery && book.Token == 0 && book.OrderID == "R1");
+            Assert.True(Run(() => His("R1") != null));
+            Assert.Equal((int)EOrderState.Finished, His("R1").OrderState);
+        }
+
+        [Fact]
+        public void DataAnalyzeKeepsTheLockAndPrunesHistoryAndLogs_CarrierInfoFollowsTheCarriers()
+        {
+            string logDir = Path.Combine(Path.GetDirectoryName(typeof(CaltaRel.SystemLog.CLog).Assembly.Location), "PMS", "Log");
+            Directory.CreateDirectory(logDir);
+            string oldLog = Path.Combine(logDir, "old.txt");
+            File.WriteAllText(oldLog, "x");
+            File.SetLastWriteTime(oldLog, DateTime.Now.AddDays(-40));
+            DbHelperSQL.ExecuteSql(string.Format("insert into PMS_his_HistoryOrderData(OrderGuid,OrderID,CalledTime) values('{0}','OLD','2000-01-01 00:00:00'),('{1}','NEW','{2:yyyy-MM-dd HH:mm:ss}')",
+                Guid.NewGuid(), Guid.NewGuid(), DateTime.Now));
+            CDataAnalyze analyze = new CDataAnalyze();
+            analyze.LoopProcess();
+            analyze.LoopProcess();
+            Assert.False(File.Exists(oldLog));
+            Assert.Null(His("OLD"));
+            Assert.NotNull(His("NEW"));
+            Assert.True((DateTime.Now - DateTime.Parse(DBHost.Instance.DBVersion.GetModel("VLock").ProVer)).TotalSeconds < 5);
+
+            CCarrierManagement carriers = new CCarrierManagement();
+            carriers.LoopProcess();
+            Assert.Equal(new[] { 6, 10 }, Column("select GraphVertex from PMS_mid_CarriersInfo order by CarrierIndex"));
+            ((Carrier)_Group.GetCarrier(1)).GraphVertex = 7;
+            Thread.Sleep(1100);
+            carriers.LoopProcess();
+            Assert.Equal(new[] { 7, 10 }, Column("select GraphVertex from PMS_mid_CarriersInfo order by CarrierIndex"));
+        }
+    }
+}

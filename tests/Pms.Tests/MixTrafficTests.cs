@@ -1,0 +1,123 @@
+using System;
+using System.Data.SQLite;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using FleetServer;
+using LockServer;
+using MixTraffic;
+using Xunit;
+
+namespace Pms.Tests
+{
+    // MixTraffic joined as the fleet server joins it, with the lock server and fleet server stand-ins.
+    // The plug-in asks the lock server every 3 s: each test takes about 7 s.
+    public class MixTrafficTests : IDisposable
+    {
+        static readonly string Dir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Plugins/MixTraffic/");
+        static readonly int Port = FreePort();
+        readonly AreaLockServer _Server = new AreaLockServer();
+        readonly MixTrafficPlugin _Plugin = new MixTrafficPlugin();
+        CarrierGroup _Group;
+
+        public MixTrafficTests()
+        {
+            Directory.CreateDirectory(Dir + "Config");
+            File.WriteAllText(Dir + "Config/IPPortSetting.xml", "<SettingData><ServerIpAddress>127.0.0.1</ServerIpAddress><ServerPort>" + Port + "</ServerPort></SettingData>");
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CommonCluster.sql"), Dir + "CommonCluster.sql", true);
+            File.Delete(Dir + "fleet_map.db");
+            _Server.Start(Port);
+        }
+
+        public void Dispose()
+        {
+            _Plugin.Dispose();
+            _Group?.Stop();
+            _Server.Stop();
+        }
+
+        static int FreePort()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        // Line 1-2-3-4 (edges 1-3), the area is vertex 3; carrier 1 at 2 heads for 3, carrier 2 at 4 for target2: both reach the area at once.
+        void Start(string area, int target2)
+        {
+            string map = Path.GetTempFileName();
+            File.WriteAllText(map, "vertex 1 0 0\nvertex 2 1 0\nvertex 3 2 0\nvertex 4 3 0\nedge 1 1 2\nedge 2 2 3\nedge 3 3 4\n"
+                + "area " + area + " 3\ncarrier 1 0 2\ncarrier 2 0 4\n");
+            RouteGraph routes = RouteGraph.Load(map);
+            _Group = new CarrierGroup(routes, 200);
+            _Plugin.Routes = routes;
+            _Plugin.Carriers = _Group;
+            _Plugin.Initial();
+            Move(1, 3);
+            Move(2, target2);
+        }
+
+        void Move(int index, int vertex)
+        {
+            int failcode;
+            Assert.True(_Group.MoveToVertex(index, vertex, out failcode));
+        }
+
+        Carrier Agv(int index)
+        {
+            return (Carrier)_Group.GetCarrier(index);
+        }
+
+        static void WaitFor(Func<bool> condition)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!condition() && watch.Elapsed.TotalSeconds < 12)
+                Thread.Sleep(50);
+            Assert.True(condition());
+        }
+
+        [Fact]
+        public void AreaIsGrantedToOneCarrierAndTheOtherWaitsForTheRelease()
+        {
+            Start("1-1", 3);
+            WaitFor(() => Agv(1).GraphVertex == 3);
+            Assert.Contains("1-1", Agv(1).GrantedAreas);
+            Thread.Sleep(1000);
+            Assert.Equal(4, Agv(2).GraphVertex);
+            Move(1, 1);
+            WaitFor(() => Agv(2).GraphVertex == 3);
+            Assert.Contains("1-1", Agv(2).GrantedAreas);
+        }
+
+        [Fact]
+        public void LocksOfACarrierThatLeavesTheSystemAreForcedFree()
+        {
+            Start("1-1", 3);
+            WaitFor(() => Agv(1).GraphVertex == 3);
+            _Group.SetInSystem(1, false);
+            WaitFor(() => Agv(2).GraphVertex == 3);
+        }
+
+        [Fact]
+        public void CarrierWorkingInAClusterLetsAnotherPassBy()
+        {
+            using (SQLiteConnection conn = new SQLiteConnection("Data Source=" + Dir + "fleet_map.db"))
+            {
+                conn.Open();
+                new SQLiteCommand(File.ReadAllText(Dir + "CommonCluster.sql")
+                    + "INSERT INTO CommonCluster (ID, WorkVertices, Edges, HoldingDuration) VALUES ('3-1', '3', '2,3', 7);", conn).ExecuteNonQuery();
+            }
+            Start("3-1", 1);
+            WaitFor(() => Agv(2).GraphVertex == 1);
+            Assert.Equal(3, Agv(1).GraphVertex);
+            Assert.Contains("3-1", Agv(1).GrantedAreas);
+            Assert.Equal(new[] { 2, 3 }, Agv(2).GrantedEdges);
+            Assert.DoesNotContain("3-1", Agv(2).GrantedAreas);
+        }
+    }
+}
