@@ -27,13 +27,20 @@ namespace Pms.Tests
     // 006 engine: orders -> task books -> step books -> simulated carriers -> history, driven by the loops 003's threads run.
     public class EngineTests : IDisposable
     {
-        // book behaviour 1 = drop (AGV unload + release), 2 = pick (AGV load), 3 = drop + release-or-append; one warehouse type per behaviour
+        // book behaviour 1 = drop (AGV unload + release), 2 = pick (AGV load), 3 = drop + release-or-append,
+        // 4 = via the mid station/vertex of station 6 (009 behaviours 60020, 60026), then release by 60036; one warehouse type per behaviour
         const string Seed =
-            "insert into PMS_bas_BookTemplate(TemplateID,StepID,Behavior,NextSpecialStep,NextDefaultStep) values('ONE',1,1,0,0),('TWO',1,2,0,2),('TWO',2,1,0,0),('APP',1,3,0,0);" +
-            "insert into PMS_bas_WarehouseType(WarehouseType,StepBookTemplateID,BookTemplateBehavior) values('TD','S_DROP',1),('TP','S_PICK',2),('TA','S_APP',3);" +
+            "insert into PMS_bas_BookTemplate(TemplateID,StepID,Behavior,NextSpecialStep,NextDefaultStep) values('ONE',1,1,0,0),('TWO',1,2,0,2),('TWO',2,1,0,0),('APP',1,3,0,0),('MID',1,4,0,0);" +
+            "insert into PMS_bas_WarehouseType(WarehouseType,StepBookTemplateID,BookTemplateBehavior) values('TD','S_DROP',1),('TP','S_PICK',2),('TA','S_APP',3),('TM','S_MID',4);" +
             "insert into PMS_bas_StepBookTemplate(TemplateID,StepID,Behavior,AgvBehavior,NextDefaultStep,NextSpecialStep) values" +
-            "('S_DROP',1,0,2,2,0),('S_DROP',2,{0},0,0,0),('S_PICK',1,0,1,0,0),('S_APP',1,0,2,2,0),('S_APP',2,{1},0,0,0);" +
-            "insert into PMS_bas_Warehouse(WareHouseID,WareHouseType,StationID) values('W1','TP',1),('W2','TD',3),('W4','TA',4)";
+            "('S_DROP',1,0,2,2,0),('S_DROP',2,{0},0,0,0),('S_PICK',1,0,1,0,0),('S_APP',1,0,2,2,0),('S_APP',2,{1},0,0,0)," +
+            "('S_MID',1,60020,0,2,0),('S_MID',2,0,1,3,0),('S_MID',3,60026,0,4,0),('S_MID',4,0,2,5,0),('S_MID',5,60036,0,0,0);" +
+            "insert into PMS_bas_StationIDRelated(StationID,RelatedStationID1,RelatedVertex1) values(6,5,8);" +
+            "insert into PMS_bas_Warehouse(WareHouseID,WareHouseType,StationID) values('W1','TP',1),('W2','TD',3),('W4','TA',4),('W3','TM',6)";
+
+        // 009's behaviours, registered once as PmsEventHost registers them (IPmsEvent.Initial)
+        static readonly bool StandEvents = Register();
+        static bool Register() { new Pms.StandEvent.CStandEventHost().Initial(); return true; }
 
         CarrierGroup _Group;
         readonly IOrderFactory _OrderFactory = new COrderFactory();
@@ -50,6 +57,7 @@ namespace Pms.Tests
             }
             CSyetemVariables.TaskBookTemplateDic.Clear();
             CSyetemVariables.StepBookTemplateDic.Clear();
+            CSyetemVariables.StationIDRelatedDic.Clear();
             new CSyetemVariables();
             CTaskManagement.Instance.m_TaskBookCDic.Clear();
             CTaskCarrierManager.Instance.m_TaskCarrier.Clear();
@@ -102,10 +110,13 @@ namespace Pms.Tests
 
         static int[] Column(string sql) { return DbHelperSQL.Query(sql).Tables[0].Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r[0])).ToArray(); }
 
-        int CarrierOfRunningBook()
+        // the carrier the fleet server gave the order, once the move callback has written it to the task book
+        int CarrierOf(string id)
         {
-            Assert.True(Run(() => CTaskManagement.Instance.m_TaskBookCDic.Values.Any(b => b.Carrier != 0)));
-            return CTaskManagement.Instance.m_TaskBookCDic.Values.First().Carrier;
+            _Group.StepMilliseconds = 100;
+            Func<int> carrier = () => Column("select Carrier from PMS_mid_TaskBook where OrderID = '" + id + "'").FirstOrDefault();
+            Assert.True(Run(() => carrier() != 0));
+            return carrier();
         }
 
         [Fact]
@@ -123,7 +134,19 @@ namespace Pms.Tests
         }
 
         [Fact]
-        public void QueuedCancelIsDoneWhereTheOrderFactoryMeetsTheOrder()
+        public void StandardBehavioursSetMidStationAndVertexAndReleaseTheCarrier()
+        {
+            Assert.True(StandEvents);
+            AddOrder("M1", "W3", "MID");
+            Assert.True(Run(() => Mid("M1").OrderState == (int)EOrderState.Exception_Finished));
+            DataTable steps = DbHelperSQL.Query("select StepID, StationID, Vertex from PMS_his_HistoryStepBook order by StepID").Tables[0];
+            Assert.Equal(new[] { "1 5 7", "3 0 8", "4 6 9", "5 0 0" }, steps.Rows.Cast<DataRow>().Select(r => r[0] + " " + r[1] + " " + r[2]));
+            Assert.Equal((int)EErrorCode.SystemStepState_Error, Mid("M1").ErrorCode);
+            Assert.All(_Group.Carriers, c => Assert.True(!((Carrier)c).Controlled && c.LogicVariables[0] == 0));
+        }
+
+        [Fact]
+        public void QueuedCancelIsDoneWhereTheCodeMeetsTheOrder()
         {
             AddOrder("C1", "W2", "ONE");
             CGlobalData.g_NeedCancelOrder.TryAdd("C1", new CNeedCancelOrder { OrderID = "C1" });
@@ -132,6 +155,17 @@ namespace Pms.Tests
             Assert.True(His("C1").OrderCanceled);
             Assert.Null(Mid("C1"));
             Assert.Empty(CGlobalData.g_NeedCancelOrder);
+
+            // books made, not yet loaded: the task management cancels it before the first move
+            AddOrder("C2", "W2", "ONE");
+            _OrderFactory.LoopProcess();
+            _TaskBookFactory.LoopProcess();
+            _StepBookFactory.LoopProcess();
+            CGlobalData.g_NeedCancelOrder.TryAdd("C2", new CNeedCancelOrder { OrderID = "C2" });
+            CTaskManagement.Instance.LoopProcess();
+            Assert.Equal((int)EOrderState.Cancel, His("C2").OrderState);
+            Assert.Empty(Column("select 1 from PMS_mid_TaskBook union all select 1 from PMS_mid_StepBook"));
+            Assert.Empty(CTaskManagement.Instance.m_TaskBookCDic);
         }
 
         [Fact]
@@ -152,7 +186,7 @@ namespace Pms.Tests
         {
             CConfigManager.Instance.SystemConfig.IsDeleteExOrder = false;
             AddOrder("E1", "W2", "ONE");
-            int carrier = CarrierOfRunningBook();
+            int carrier = CarrierOf("E1");
             _Group.SetInSystem(carrier, false);
             Assert.True(Run(() => Mid("E1").OrderState == (int)EOrderState.Exception_Finished));
             Assert.Equal((int)EErrorCode.AgvOutSystem_Error, Mid("E1").ErrorCode);
@@ -161,7 +195,7 @@ namespace Pms.Tests
 
             CConfigManager.Instance.SystemConfig.IsDeleteExOrder = true;
             AddOrder("E2", "W2", "ONE");
-            carrier = CarrierOfRunningBook();
+            carrier = CarrierOf("E2");
             ((Carrier)_Group.GetCarrier(carrier)).SystemOrderFault = CarrierEnum.TaskFaultInfo.PATH_NOT_ACCESSIBLE_OR_SAME;
             Assert.True(Run(() => His("E2") != null));
             Assert.Equal((int)EErrorCode.AGVSystemOrderFault_PATH_NOT_ACCESSIBLE_OR_SAME, His("E2").ErrorCode);
@@ -173,7 +207,7 @@ namespace Pms.Tests
         public void RestartRecoversRunningBooksAsConfiguredAndAsTheUserEventSays()
         {
             AddOrder("R1", "W2", "ONE");
-            CarrierOfRunningBook();
+            CarrierOf("R1");
             // the PMS and the fleet server stop; R2 waits in the database; a new start
             CTaskManagement.Instance.m_TaskBookCDic.Clear();
             CTaskCarrierManager.Instance.m_TaskCarrier.Clear();
@@ -193,9 +227,18 @@ namespace Pms.Tests
             }
             Assert.NotNull(His("R2"));
             Pms.Common.TaskDBInterface.CTaskBook book = CTaskManagement.Instance.m_TaskBookCDic.Values.Single();
-            Assert.True(book.RestartWaitCarrierRecovery && book.Token == 0 && book.OrderID == "R1");
+            Assert.Equal("R1", book.OrderID); Assert.Equal(0, book.Token); Assert.True(book.RestartWaitCarrierRecovery);
             Assert.True(Run(() => His("R1") != null));
             Assert.Equal((int)EOrderState.Finished, His("R1").OrderState);
+
+            // without recovery a new start moves all books to history and puts running orders into the exception path
+            AddOrder("R3", "W2", "ONE");
+            CarrierOf("R3");
+            CTaskManagement.Instance.m_TaskBookCDic.Clear();
+            new CHistroyDataAnalyze();
+            Assert.Equal((int)EOrderState.Exception, Mid("R3").OrderState);
+            Assert.Equal((int)EErrorCode.ExecuteTask_SystemRestart, Mid("R3").ErrorCode);
+            Assert.Empty(Column("select 1 from PMS_mid_TaskBook union all select 1 from PMS_mid_StepBook"));
         }
 
         [Fact]

@@ -54,6 +54,7 @@ namespace Pms.Tests
             File.WriteAllText(map, "vertex 1 0 0\nvertex 2 1 0\nvertex 3 2 0\nvertex 4 3 0\nedge 1 1 2\nedge 2 2 3\nedge 3 3 4\n"
                 + "area " + area + " 3\ncarrier 1 0 2\ncarrier 2 0 4\n");
             RouteGraph routes = RouteGraph.Load(map);
+            File.Delete(map);
             _Group = new CarrierGroup(routes, 200);
             _Plugin.Routes = routes;
             _Plugin.Carriers = _Group;

@@ -230,7 +230,7 @@ namespace Pms.BussinessLibrary
                 {
                     if (COrderEventExecute.Instance.IsOrderNeedCancel(sOrderDataOfCheckCancel.OrderID, sTaskBook.Token))
                     {
-                        if (sTaskBook.Token == 0)
+                        if (sTaskBook.Token <= 0)
                         {
                             CTaskBook sTaskBook2;
                             m_TaskBookCDic.TryRemove(sTaskBook.TaskID, out sTaskBook2);

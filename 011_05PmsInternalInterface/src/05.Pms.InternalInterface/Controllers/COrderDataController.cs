@@ -725,7 +725,7 @@ namespace Pms.InternalInterface.Controllers
             {
                 string w = string.Format(" CreateTime betWeen '{0}' and '{1}' ", StartTime.ToString("yyyy-MM-dd HH:mm:ss"), EndTime.ToString("yyyy-MM-dd HH:mm:ss"));
                 w = w + " order by OrderID";
-                DataSet da = DBHost.Instance.HistoryOrderData.GetList("");
+                DataSet da = DBHost.Instance.HistoryOrderData.GetList(w);
                 List<PMS_mid_OrderData> orderList = DBHost.Instance.OrderData.DataTableToList(da.Tables[0]);
                 if (orderList != null && orderList.Count > 0)
                 {

@@ -398,7 +398,7 @@ namespace Pms.Interface
                 sResultOrderData.EndTime = sOrderData.EndTime.ToString("yyyy-MM-dd HH:mm:ss");
                 sResultOrderData.OtherOrderData = sOrderData.OtherOrderData;
                 sResultOrderData.AgvID = sOrderData.Carrier.ToString();
-                sResultOrderData.Status = 0;
+                sResultOrderData.Status = (int)sOrderData.OrderState;
                 sResultCarrierInfo.ResultTaskDataList.Add(sResultOrderData);
                 sResult.resCode = (int)EResultCode.Successed;
                 sResult.resMsg = "Successed：OrderData！";

@@ -18,6 +18,8 @@ namespace Pms.InternalInterface.Models
         public int alarmParam6;
         public DateTime startTime;
 
+        public CAlarmData() { }
+
         internal CAlarmData(IAlarmData sAlarm)
         {
             alarmId = sAlarm.alarmId;

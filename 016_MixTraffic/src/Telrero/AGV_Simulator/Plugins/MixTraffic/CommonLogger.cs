@@ -16,8 +16,8 @@ namespace MixTraffic
         private static readonly int FILE_LENGTH = 5 * 1024 * 1024;
         private static readonly int FILE_BACK_LENGTH = 15 * 1024 * 1024;
         private static readonly int MAX_NUMBER_FILE = 150;
-        private static readonly string strDir = AppDomain.CurrentDomain.BaseDirectory + "Plugins\\MixTraffic\\Log";
-        private static readonly string strBakDir = AppDomain.CurrentDomain.BaseDirectory + "Plugins\\MixTraffic\\HisLog";
+        private static readonly string strDir = AppDomain.CurrentDomain.BaseDirectory + "Plugins/MixTraffic/Log";
+        private static readonly string strBakDir = AppDomain.CurrentDomain.BaseDirectory + "Plugins/MixTraffic/HisLog";
 
         private static Mutex m_MutexSection = new Mutex();
         private static object m_instanceSyncLock = new object();
@@ -61,7 +61,7 @@ namespace MixTraffic
                 CreateDir(strDir);
             }
             string sFileName = uFileName + ".txt";
-            string destFilePath = strDir + "\\" + sFileName;
+            string destFilePath = strDir + "/" + sFileName;
             fi = new FileInfo(destFilePath);
             //Check file size
             if (!fi.Exists || fi.Length <= FILE_LENGTH)
@@ -114,7 +114,7 @@ namespace MixTraffic
         private void CreateMyFile(string uFileName, string fileContext)
         {
             m_MutexSection.WaitOne();
-            FileInfo fi = new FileInfo(strDir + "\\" + uFileName + ".txt");
+            FileInfo fi = new FileInfo(strDir + "/" + uFileName + ".txt");
             StreamWriter sw = fi.CreateText();
             sw.WriteLine(fileContext);
             sw.Close();
@@ -125,7 +125,7 @@ namespace MixTraffic
             m_MutexSection.WaitOne();
             try
             {
-                FileInfo fi = new FileInfo(strDir + "\\" + uFileName + ".txt");
+                FileInfo fi = new FileInfo(strDir + "/" + uFileName + ".txt");
                 StreamWriter sw = fi.AppendText();
                 sw.WriteLine(fileContext);
                 sw.Close();
@@ -188,7 +188,7 @@ namespace MixTraffic
         {
             mFileList.Clear();
 
-            string destPath = strBakDir + "\\";
+            string destPath = strBakDir + "/";
 
             int num = GetBakFileNum(ID);
 
@@ -215,7 +215,7 @@ namespace MixTraffic
             }
             else if (num == 0)
             {
-                string strBak = strBakDir + "\\";
+                string strBak = strBakDir + "/";
                 //record time 
                 strBak += GetSysTime();
                 //connect ID together 
@@ -235,7 +235,7 @@ namespace MixTraffic
                 FileInfo fi = new FileInfo(@tepFile);
                 if (fi.Length > FILE_BACK_LENGTH)
                 {
-                    string strBak = strBakDir + "\\";
+                    string strBak = strBakDir + "/";
                     //record time 
                     strBak += GetSysTime();
                     //connect ID together 

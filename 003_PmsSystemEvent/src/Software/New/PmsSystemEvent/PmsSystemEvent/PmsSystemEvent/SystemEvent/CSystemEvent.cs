@@ -299,7 +299,6 @@ namespace Pms.SystemEvent.SystemEvent
 
         private void OrderSyncThread()
         {
-            CAGVSOrderSync OrderSync = new CAGVSOrderSync();
             while (true)
             {
                 try

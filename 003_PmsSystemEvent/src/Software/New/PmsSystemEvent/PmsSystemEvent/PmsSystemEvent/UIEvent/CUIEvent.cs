@@ -9,6 +9,7 @@ namespace Pms.SystemEvent.UIEvent
         public CUIEvent()
         {
             CUIEventHandler.Instance.Register("Pms", new PmsMenuCheckHandler(Instance_PmsButtonCheck));
+            CUIEventHandler.Instance.Register("Debug", new PmsMenuCheckHandler(Instance_DebugButtonCheck));
         }
 
         /// <summary>
@@ -17,6 +18,14 @@ namespace Pms.SystemEvent.UIEvent
         void Instance_PmsButtonCheck(object sender)
         {
             StatusForm.ShowForm();
+        }
+
+        /// <summary>
+        /// 订单测试面板
+        /// </summary>
+        void Instance_DebugButtonCheck(object sender)
+        {
+            new PmsOrderTest.SimulatorOrder().Show();
         }
     }
 }
