@@ -166,6 +166,18 @@ namespace Pms.Tests
             Assert.Equal((int)EOrderState.Cancel, His("C2").OrderState);
             Assert.Empty(Column("select 1 from PMS_mid_TaskBook union all select 1 from PMS_mid_StepBook"));
             Assert.Empty(CTaskManagement.Instance.m_TaskBookCDic);
+
+            // first move sent, no carrier free: the fleet server's answer to CancelMove (its move callback) ends it
+            CConfigManager.Instance.SystemConfig.CheckAgvsCarrierState = false;
+            _Group.SetInSystem(1, false);
+            _Group.SetInSystem(2, false);
+            AddOrder("C3", "W2", "ONE");
+            Assert.True(Run(() => CTaskManagement.Instance.m_TaskBookCDic.Values.Any(b => b.Token > 0)));
+            CGlobalData.g_NeedCancelOrder.TryAdd("C3", new CNeedCancelOrder { OrderID = "C3" });
+            Assert.True(Run(() => CGlobalData.g_NeedCancelOrder.IsEmpty));
+            CConfigManager.Instance.SystemConfig.CheckAgvsCarrierState = true;
+            Assert.Equal((int)EOrderState.Cancel, His("C3").OrderState);
+            Assert.Empty(CTaskManagement.Instance.m_TaskBookCDic);
         }
 
         [Fact]
@@ -176,8 +188,10 @@ namespace Pms.Tests
             Assert.True(Run(() => His("A2") != null, 15000));
             Assert.Equal((int)EOrderState.Finished, His("A1").OrderState);
             Assert.Equal((int)EOrderState.Finished, His("A2").OrderState);
-            Assert.Equal(His("A1").Carrier, His("A2").Carrier);
-            Assert.Equal(His("A1").Token, His("A2").Token);
+            // the carrier and move token (session) of the front order's book
+            Assert.Equal(Column("select Carrier from PMS_his_HistoryTaskBook where OrderID = 'A1' union all select Token from PMS_his_HistoryTaskBook where OrderID = 'A1'"),
+                new[] { His("A2").Carrier, His("A2").Token });
+            Assert.NotEqual(0, His("A2").Carrier);
             Assert.Empty(CGlobalData.m_NeedAppendCarrier);
         }
 

@@ -38,7 +38,6 @@ namespace Pms.Tests
             string bin = AppDomain.CurrentDomain.BaseDirectory;
             DbHelperSQL.connectionString = Db;
             Assert.True(PmsDB.Exist());   // a first start made the tables; then the seed of the README went in
-            DbHelperSQL.ExecuteSql("drop table PMS_bas_WarehouseType;create table PMS_bas_WarehouseType(WarehouseType nvarchar(50) not null,StepBookTemplateID nvarchar(50),BookTemplateBehavior int,Remark nvarchar(500),Reserved1 nvarchar(50),Reserved2 nvarchar(50),Reserved3 nvarchar(50),primary key(WarehouseType,BookTemplateBehavior))"); // TEMP until 008 schema key
             DbHelperSQL.ExecuteSql(File.ReadAllText(Path.Combine(bin, "OrderTestSeed.sql")));
             DbHelperSQL.ExecuteSql("insert into PMS_bas_StationIDRelated(StationID,RelatedStationID1,RelatedVertex1) values(1,2,2)");
             var l = new TcpListener(IPAddress.Loopback, 0);

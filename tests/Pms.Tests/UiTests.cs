@@ -163,8 +163,9 @@ namespace Pms.Tests
                 var waiting = Find<DataGridView>(f, "dgvWaitingAppendOrder");
                 Assert.True(PmsStart.Wait(() => { Click(f, "btGetWaitingAppendOrder"); return Find<ComboBox>(f, "cbAppendOrder").Items.Contains(front); }));
                 Assert.Equal(front, waiting.Rows[0].Cells[1].Value);
+                string carrier = (string)waiting.Rows[0].Cells[0].Value;
                 Assert.True(PmsStart.Wait(() => His(next) != null && His(next).OrderState == (int)EOrderState.Finished));
-                Assert.Equal(His(front).Carrier, His(next).Carrier);
+                Assert.Equal(carrier, His(next).Carrier.ToString());   // the appended order ran on the waiting AGV
 
                 // cancel the order selected in the grid: with the AGVs out of the system it stays cancellable
                 _Pms.Group.SetInSystem(1, false);

@@ -73,7 +73,7 @@ CREATE TABLE PMS_bas_WarehouseType (
     Reserved1 nvarchar(50),
     Reserved2 nvarchar(50),
     Reserved3 nvarchar(50),
-    CONSTRAINT PK_PMS_bas_WarehouseType PRIMARY KEY (WarehouseType)
+    CONSTRAINT PK_PMS_bas_WarehouseType PRIMARY KEY (WarehouseType, BookTemplateBehavior)
 );
 
 CREATE TABLE PMS_mid_CarriersInfo (
