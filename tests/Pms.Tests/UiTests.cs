@@ -113,7 +113,7 @@ namespace Pms.Tests
             Run<StatusForm>("Pms", f =>
             {
                 var grid = Find<DataGridView>(f, "MainDGV");
-                Assert.True(PmsStart.Wait(() => grid.Rows.Cast<DataGridViewRow>().Any(r => (string)r.Cells[0].Value == "V1"), 5000));   // the running task book
+                Assert.True(PmsStart.Wait(() => Enumerable.Range(0, grid.Rows.Count).Any(i => grid.Rows[i].Cells[0].Value as string == "V1"), 5000));   // the running task book
                 var views = ((ToolStripDropDownButton)Find<StatusStrip>(f, "MainStatusStrip").Items["dropbtnStatus"]).DropDownItems.OfType<ToolStripMenuItem>().Where(i => i.Tag != null).ToList();
                 Assert.Equal(source.Keys, views.Select(i => i.Text));
                 foreach (ToolStripMenuItem view in views)
