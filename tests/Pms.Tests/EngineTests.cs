@@ -113,7 +113,7 @@ namespace Pms.Tests
         // the carrier the fleet server gave the order, once the move callback has written it to the task book
         int CarrierOf(string id)
         {
-            _Group.StepMilliseconds = 100;
+            _Group.StepMilliseconds = 300;   // slow enough that the carrier is still on its way when the test acts on it
             Func<int> carrier = () => Column("select Carrier from PMS_mid_TaskBook where OrderID = '" + id + "'").FirstOrDefault();
             Assert.True(Run(() => carrier() != 0));
             return carrier();

@@ -60,7 +60,7 @@ namespace Pms.Tests
             _Plugin.Carriers = _Group;
             _Plugin.Initial();
             Move(1, 3);
-            Move(2, target2);
+            if (target2 > 0) Move(2, target2);
         }
 
         void Move(int index, int vertex)
@@ -86,22 +86,29 @@ namespace Pms.Tests
         public void AreaIsGrantedToOneCarrierAndTheOtherWaitsForTheRelease()
         {
             Start("1-1", 3);
-            WaitFor(() => Agv(1).GraphVertex == 3);
-            Assert.Contains("1-1", Agv(1).GrantedAreas);
+            int first = FirstInArea(), second = 3 - first;
+            Assert.Contains("1-1", Agv(first).GrantedAreas);
             Thread.Sleep(1000);
-            Assert.Equal(4, Agv(2).GraphVertex);
-            Move(1, 1);
-            WaitFor(() => Agv(2).GraphVertex == 3);
-            Assert.Contains("1-1", Agv(2).GrantedAreas);
+            Assert.NotEqual(3, Agv(second).GraphVertex);
+            Move(first, first == 1 ? 1 : 4);
+            WaitFor(() => Agv(second).GraphVertex == 3);
+            Assert.Contains("1-1", Agv(second).GrantedAreas);
+        }
+
+        // both ask for the area at once: either may get it first
+        int FirstInArea()
+        {
+            WaitFor(() => Agv(1).GraphVertex == 3 || Agv(2).GraphVertex == 3);
+            return Agv(1).GraphVertex == 3 ? 1 : 2;
         }
 
         [Fact]
         public void LocksOfACarrierThatLeavesTheSystemAreForcedFree()
         {
             Start("1-1", 3);
-            WaitFor(() => Agv(1).GraphVertex == 3);
-            _Group.SetInSystem(1, false);
-            WaitFor(() => Agv(2).GraphVertex == 3);
+            int first = FirstInArea();
+            _Group.SetInSystem(first, false);
+            WaitFor(() => Agv(3 - first).GraphVertex == 3);
         }
 
         [Fact]
@@ -113,7 +120,9 @@ namespace Pms.Tests
                 new SQLiteCommand(File.ReadAllText(Dir + "CommonCluster.sql")
                     + "INSERT INTO CommonCluster (ID, WorkVertices, Edges, HoldingDuration) VALUES ('3-1', '3', '2,3', 7);", conn).ExecuteNonQuery();
             }
-            Start("3-1", 1);
+            Start("3-1", 0);
+            WaitFor(() => Agv(1).GraphVertex == 3);
+            Move(2, 1);
             WaitFor(() => Agv(2).GraphVertex == 1);
             Assert.Equal(3, Agv(1).GraphVertex);
             Assert.Contains("3-1", Agv(1).GrantedAreas);
