@@ -319,21 +319,17 @@ namespace FleetServer
 
         public bool CancelMove(int token, out int failcode)
         {
-            MoveOrder waiting;
             lock (_Lock)
             {
                 failcode = 0;
-                waiting = _WaitOrders.FirstOrDefault(o => o.Token == token);
-                _WaitOrders.Remove(waiting);
-            }
-            if (waiting != null)
-            {
-                // 等车的调度被取消：服务器以失败回调告知
-                System.Threading.ThreadPool.QueueUserWorkItem(_ => waiting.Callback(new CarrierMoveArgs { Token = token, Fail = true, FailCode = 1 }));
-                return true;
-            }
-            lock (_Lock)
-            {
+                MoveOrder waiting = _WaitOrders.FirstOrDefault(o => o.Token == token);
+                if (waiting != null)
+                {
+                    // 等车的调度被取消：服务器以失败回调告知
+                    _WaitOrders.Remove(waiting);
+                    ThreadPool.QueueUserWorkItem(_ => waiting.Callback(new CarrierMoveArgs { Token = token, Fail = true, FailCode = 1 }));
+                    return true;
+                }
                 Carrier carrier = _CarrierDic.Values.FirstOrDefault(c => c.Controlled && c.Token == token && c.SystemOrderState == Carrier.SYSTEM_ORDER_PLANNING);
                 if (carrier == null)
                 {
