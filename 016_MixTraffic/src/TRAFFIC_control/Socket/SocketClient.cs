@@ -495,7 +495,10 @@ namespace MixTraffic
                         CLog.Instance.WriteLog("AreaLockClientReceive", BitConverter.ToString(readBuf).Replace("-", " "));
 
                         int realSize = 0;
-                        for(int i=0;i<iSize;i++)
+                        for (int start = 0; start < iSize; start += realSize) //逐条处理本次接收中以0结尾的报文
+                        {
+                        realSize = 0;
+                        for(int i=start;i<iSize;i++)
                         {
                             realSize++;
                             if (readBuf[i] == 0)
@@ -503,11 +506,11 @@ namespace MixTraffic
                                 break;
                             }
                         }
-                        if(readBuf[realSize-1]==0)
+                        if(readBuf[start+realSize-1]==0)
                         {
                             _AnalizeErrorTimes = 0;
                             byte[] realbytes = new byte[realSize - 1];
-                            Array.ConstrainedCopy(readBuf, 0, realbytes, 0, realSize-1);
+                            Array.ConstrainedCopy(readBuf, start, realbytes, 0, realSize-1);
                             string tempE = Encoding.UTF8.GetString(realbytes, 0, realSize - 1);
 
                             { //json报文解析
@@ -591,6 +594,7 @@ namespace MixTraffic
                                 _AnalizeErrorTimes = 0;
                                 CLog.Instance.WriteLog("socketMsg", " 信息解析头码不为0次数大于20");
                             }
+                        }
                         }
 
                         try
