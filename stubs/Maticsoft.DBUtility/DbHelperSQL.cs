@@ -108,6 +108,7 @@ namespace Maticsoft.DBUtility
                 builder.DataSource = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, builder.DataSource);
             builder.BinaryGUID = false;   // uniqueidentifier 以文本保存，可与 '...' 比较
             builder.DefaultTimeout = 30;   // 多个线程同时访问时等待锁
+            builder.BusyTimeout = 30000;   // 毫秒，SQLite 的忙等待
             builder.JournalMode = SQLiteJournalModeEnum.Wal;
             SQLiteConnection connection = new SQLiteConnection(builder.ToString());
             connection.Open();
