@@ -28,19 +28,26 @@ namespace Pms.Tests
     public class EngineTests : IDisposable
     {
         // book behaviour 1 = drop (AGV unload + release), 2 = pick (AGV load), 3 = drop + release-or-append,
-        // 4 = via the mid station/vertex of station 6 (009 behaviours 60020, 60026), then release by 60036; one warehouse type per behaviour
+        // 4 = via the mid station/vertex of station 6 (009 behaviours 60020, 60026), then release by 60036; one warehouse type per behaviour;
+        // 5 and 6 (step behaviour 60099): a plant event that throws while the task book or the step book is made
         const string Seed =
-            "insert into PMS_bas_BookTemplate(TemplateID,StepID,Behavior,NextSpecialStep,NextDefaultStep) values('ONE',1,1,0,0),('TWO',1,2,0,2),('TWO',2,1,0,0),('APP',1,3,0,0),('MID',1,4,0,0);" +
-            "insert into PMS_bas_WarehouseType(WarehouseType,StepBookTemplateID,BookTemplateBehavior) values('TD','S_DROP',1),('TP','S_PICK',2),('TA','S_APP',3),('TM','S_MID',4);" +
+            "insert into PMS_bas_BookTemplate(TemplateID,StepID,Behavior,NextSpecialStep,NextDefaultStep) values('ONE',1,1,0,0),('TWO',1,2,0,2),('TWO',2,1,0,0),('APP',1,3,0,0),('MID',1,4,0,0),('BADT',1,5,0,0),('BADS',1,6,0,0);" +
+            "insert into PMS_bas_WarehouseType(WarehouseType,StepBookTemplateID,BookTemplateBehavior) values('TD','S_DROP',1),('TP','S_PICK',2),('TA','S_APP',3),('TM','S_MID',4),('TD','S_BAD',6);" +
             "insert into PMS_bas_StepBookTemplate(TemplateID,StepID,Behavior,AgvBehavior,NextDefaultStep,NextSpecialStep) values" +
             "('S_DROP',1,0,2,2,0),('S_DROP',2,{0},0,0,0),('S_PICK',1,0,1,0,0),('S_APP',1,0,2,2,0),('S_APP',2,{1},0,0,0)," +
-            "('S_MID',1,60020,0,2,0),('S_MID',2,0,1,3,0),('S_MID',3,60026,0,4,0),('S_MID',4,0,2,5,0),('S_MID',5,60036,0,0,0);" +
+            "('S_MID',1,60020,0,2,0),('S_MID',2,0,1,3,0),('S_MID',3,60026,0,4,0),('S_MID',4,0,2,5,0),('S_MID',5,60036,0,0,0),('S_BAD',1,60099,0,0,0);" +
             "insert into PMS_bas_StationIDRelated(StationID,RelatedStationID1,RelatedVertex1) values(6,5,8);" +
             "insert into PMS_bas_Warehouse(WareHouseID,WareHouseType,StationID) values('W1','TP',1),('W2','TD',3),('W4','TA',4),('W3','TM',6)";
 
         // 009's behaviours, registered once as PmsEventHost registers them (IPmsEvent.Initial)
         static readonly bool StandEvents = Register();
-        static bool Register() { new Pms.StandEvent.CStandEventHost().Initial(); return true; }
+        static bool Register()
+        {
+            new Pms.StandEvent.CStandEventHost().Initial();
+            CTaskBookEventHandler.Instance.Register(5, (TaskBookCreateHandler)((s, e) => { throw new InvalidOperationException("task book"); }));
+            CStepBookEventHandler.Instance.Register(60099, (StepBookCreateHandler)((s, e) => { throw new InvalidOperationException("step book"); }));
+            return true;
+        }
 
         CarrierGroup _Group;
         readonly IOrderFactory _OrderFactory = new COrderFactory();
@@ -134,6 +141,20 @@ namespace Pms.Tests
         }
 
         [Fact]
+        public void AnOrderOrBookThatThrowsEndsInTheExceptionPathAndTheNextOrderRuns()
+        {
+            Assert.True(StandEvents);
+            AddOrder("X1", "W2", "BADT");
+            AddOrder("X2", "W2", "BADS");
+            AddOrder("X3", "W2", "ONE");
+            Assert.True(Run(() => His("X3") != null));
+            Assert.Equal((int)EErrorCode.CreateBook_Error, Mid("X1").ErrorCode);
+            Assert.Equal((int)EErrorCode.CreateStepBook_Error, Mid("X2").ErrorCode);
+            Assert.Equal(new[] { (int)EOrderState.Exception_Finished, (int)EOrderState.Exception_Finished }, new[] { Mid("X1").OrderState, Mid("X2").OrderState });
+            Assert.Empty(Column("select 1 from PMS_mid_TaskBook union all select 1 from PMS_mid_StepBook"));
+        }
+
+        [Fact]
         public void StandardBehavioursSetMidStationAndVertexAndReleaseTheCarrier()
         {
             Assert.True(StandEvents);
@@ -215,6 +236,15 @@ namespace Pms.Tests
             Assert.Equal((int)EErrorCode.AGVSystemOrderFault_PATH_NOT_ACCESSIBLE_OR_SAME, His("E2").ErrorCode);
             Assert.Null(Mid("E2"));
             CConfigManager.Instance.SystemConfig.IsDeleteExOrder = false;
+
+            // the carrier switches to semi-auto while it operates at the station: the order stays in the exception path
+            AddOrder("E3", "W2", "ONE");
+            Carrier semiAuto = (Carrier)_Group.GetCarrier(CarrierOf("E3"));
+            SpinWait.SpinUntil(() => semiAuto.OrderState == Carrier.ORDER_OPERATING, 10000);
+            semiAuto.ConnectionState = 1;
+            CTaskManagement.Instance.LoopProcess();
+            Assert.Equal((int)EOrderState.Exception_Finished, Mid("E3").OrderState);
+            Assert.Equal((int)EErrorCode.Task_Switching_SemiAuto, Mid("E3").ErrorCode);
         }
 
         [Fact]

@@ -70,6 +70,7 @@ namespace Pms.BussinessLibrary
                 if (sTaskBook.CarrierConnectionType != connectionType && connectionType != 0 && sTaskBook.CarrierConnectionType != -1)
                 {
                     CTaskExceptionManager.Instance.TaskSwitchingSemiAuto(sTaskBook, connectionType);
+                    return false;
                 }
 
                 if (!AgvInsystemExecute(Carrier, sTaskBook))     //小车下线

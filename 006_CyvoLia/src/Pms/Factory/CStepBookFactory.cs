@@ -62,6 +62,7 @@ namespace Pms.BussinessLibrary.TaskFactory
 
 
                     foreach (var item in BookList)
+                    try
                     {
 
                         var OrderModel = DBHost.Instance.OrderData.GetModel(item.OrderID);
@@ -100,6 +101,11 @@ namespace Pms.BussinessLibrary.TaskFactory
 
                         }
 
+                    }
+                    catch (Exception ex)
+                    {
+                        item.ErrorCode = (int)EErrorCode.CreateStepBook_Error;
+                        CTaskExceptionManager.Instance.StepBookCreateError(item, ex.Message + ex.StackTrace);
                     }
                 }
             }

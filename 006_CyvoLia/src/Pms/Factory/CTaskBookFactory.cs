@@ -49,6 +49,7 @@ namespace Pms.BussinessLibrary.TaskFactory
                 if (OrderList.Count > 0)
                 {
                     foreach (var item in OrderList)
+                    try
                     {
                         if (item.OrderCanCancel)
                         {
@@ -93,6 +94,12 @@ namespace Pms.BussinessLibrary.TaskFactory
                         }
                         OrderData.UpdateToDB();
 
+                    }
+                    catch (Exception ex)
+                    {
+                        DBHost.Instance.TransformAllTaskBookToHis(item.TaskID);
+                        item.ErrorCode = (int)EErrorCode.CreateBook_Error;
+                        CTaskExceptionManager.Instance.TaskBookCreateError(new COrderData(item), ex.Message + ex.StackTrace);
                     }
                 }
             }
