@@ -25,7 +25,7 @@ namespace Pms.Tests
             Assert.True(DbHelperSQL.TabExists("PMS_mid_OrderData"));
             string[] tables = { "PMS_mid_MidOrderData", "PMS_mid_SignalData", "PMS_mid_MaterialBinding", "PMS_his_HistoryMidOrderData" };
             Assert.All(tables, t => Assert.False(DbHelperSQL.TabExists(t)));
-            T_MidOrderData.Exist(); T_SignalData.Exist(); T_MaterialBinding.Exist(); T_HistoryMidOrderData.Exist();
+            Assert.All(new Func<bool>[] { T_MidOrderData.Exist, T_SignalData.Exist, T_MaterialBinding.Exist, T_HistoryMidOrderData.Exist }, exist => Assert.True(exist()));
             Assert.All(tables, t => Assert.True(DbHelperSQL.TabExists(t)));
             Assert.True(T_MidOrderData.Exist() && T_SignalData.Exist() && T_MaterialBinding.Exist() && T_HistoryMidOrderData.Exist());
 

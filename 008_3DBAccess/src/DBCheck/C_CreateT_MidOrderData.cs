@@ -108,8 +108,8 @@ namespace PmsCoreDB.DBCheck
                 strSql += string.Format(";");
                 strSql += string.Format("EXEC sp_addextendedproperty 'MS_Description', N'参数15 自定义使用','SCHEMA', N'dbo','TABLE', N'PMS_mid_MidOrderData','COLUMN', N'Parameter15'");
 
-                int i = DbHelperSQL.ExecuteSql(strSql);
-                if (i > 0)
+                DbHelperSQL.ExecuteSql(strSql);
+                if (DbHelperSQL.TabExists("PMS_mid_MidOrderData"))
                 {
                     blnExist = true;
                 }

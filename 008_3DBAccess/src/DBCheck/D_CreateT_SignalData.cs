@@ -121,8 +121,8 @@ namespace PmsCoreDB.DBCheck
                 strSql += string.Format("; ");
                 strSql += string.Format("EXEC sp_addextendedproperty'MS_Description', N'保留字段，以后备用','SCHEMA', N'dbo','TABLE', N'PMS_mid_SignalData', ");
                 strSql += string.Format("'COLUMN', N'Reserved3' ");
-                int i = DbHelperSQL.ExecuteSql(strSql);
-                if (i > 0)
+                DbHelperSQL.ExecuteSql(strSql);
+                if (DbHelperSQL.TabExists("PMS_mid_SignalData"))
                 {
                     blnExist = true;
                 }

@@ -162,7 +162,8 @@ namespace PmsCoreDB.DBCheck
 
 
 
-                if (DbHelperSQL.ExecuteSql(sqlStr) > 0)
+                DbHelperSQL.ExecuteSql(sqlStr);
+                if (DbHelperSQL.TabExists("PMS_mid_MaterialBinding"))
                 {
                     return true;
                 }

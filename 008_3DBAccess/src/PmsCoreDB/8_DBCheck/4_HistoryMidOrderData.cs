@@ -102,7 +102,8 @@ namespace PmsCoreDB.DBCheck
                 sqlStr += string.Format("EXEC sp_addextendedproperty 'MS_Description', N'参数14 自定义使用','SCHEMA', N'dbo','TABLE', N'PMS_his_HistoryMidOrderData','COLUMN', N'Parameter14'");
                 sqlStr += string.Format(";");
                 sqlStr += string.Format("EXEC sp_addextendedproperty 'MS_Description', N'参数15 自定义使用','SCHEMA', N'dbo','TABLE', N'PMS_his_HistoryMidOrderData','COLUMN', N'Parameter15'");
-                if (DbHelperSQL.ExecuteSql(sqlStr) > 0)
+                DbHelperSQL.ExecuteSql(sqlStr);
+                if (DbHelperSQL.TabExists("PMS_his_HistoryMidOrderData"))
                 {
                     return true;
                 }
