@@ -60,7 +60,7 @@ namespace Helper{
 		        "1","2","3","4","5","6","7","8","9","A","B","C","D","E","F"
 	        };
             StringBuilder strB = new StringBuilder();
-            Random rand = new Random();
+            Random rand = new Random(Guid.NewGuid().GetHashCode());
             for (int i = 0; i < length; i++)
             {
                 strB.Append(myArray[rand.Next(0, 15)]);
@@ -211,7 +211,7 @@ namespace Helper{
         }
         public static bool boolBetween(YearWeek yearweek, YearWeek ywStart, YearWeek ywEnd)
         {
-            if ((yearweek.year * 52 + yearweek.week < ywStart.year * 52 + ywStart.week) || (yearweek.year * 52 + yearweek.week > ywEnd.year * 52 + ywEnd.week))
+            if ((yearweek.year * 100 + yearweek.week < ywStart.year * 100 + ywStart.week) || (yearweek.year * 100 + yearweek.week > ywEnd.year * 100 + ywEnd.week))
                 return false;
             else return true;
         }
@@ -234,8 +234,8 @@ namespace Helper{
 
         public static Int64 DateTimeToUnixTimestamp(DateTime dateTime)
         {
-            DateTime startTime = new DateTime(1970, 1, 1, 0, 0, 0, dateTime.Kind);
-            return Convert.ToInt64((dateTime - startTime).TotalSeconds);
+            DateTime startTime = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+            return Convert.ToInt64(((dateTime.Kind == DateTimeKind.Local ? dateTime.ToUniversalTime() : dateTime) - startTime).TotalSeconds);
         }
 
         public static DateTime UnixTimestampToDateTime(long timestamp)

@@ -163,6 +163,9 @@ namespace Pms.Tests
             Assert.Equal(53, last.week);
             Assert.Equal(new DateTime(2023, 12, 25), FormatHelper.fromYearWeekToDaterange(2023, 53).dateStart);
             Assert.Equal(1000000000L, FormatHelper.DateTimeToUnixTimestamp(FormatHelper.UnixTimestampToDateTime(1000000000)));
+            Assert.Equal(1000000000L, FormatHelper.DateTimeToUnixTimestamp(new DateTime(2001, 9, 9, 1, 46, 40, DateTimeKind.Utc).ToLocalTime()));
+            // 31 Dec 2012 is week 54 of 2012, before week 1 of 2013
+            Assert.False(FormatHelper.boolBetween(new YearWeek { year = 2012, week = 54 }, new YearWeek { year = 2013, week = 1 }, new YearWeek { year = 2013, week = 5 }));
 
             Assert.Equal("AGV 小车", CaltaRel.CCommon.ByteArrToString(CaltaRel.CCommon.StringToByteArr("AGV 小车")));
         }
