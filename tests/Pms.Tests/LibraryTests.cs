@@ -144,6 +144,14 @@ namespace Pms.Tests
             string[] his = Directory.GetFiles(Path.Combine(folder, "HisLog"), "*_" + name + "*_.txt");
             Assert.Single(his);
             Assert.Contains(": second", File.ReadAllText(his[0]));
+
+            // a new day's file that can't be made leaves the log usable from other threads
+            File.Delete(file);
+            Directory.CreateDirectory(file);
+            CLog.Instance.WriteLog(name, "third");
+            Directory.Delete(file);
+            Assert.True(System.Threading.Tasks.Task.Run(() => CLog.Instance.WriteLog(name, "fourth")).Wait(5000));
+            Assert.Contains(": fourth", File.ReadAllText(file));
         }
 
         [Fact]

@@ -79,14 +79,14 @@ namespace CaltaRel.SystemLog
             {
                 m_MutexSection.WaitOne();
 
-                DirectoryInfo bakdir = new DirectoryInfo(strBakDir);
-                if (!bakdir.Exists)
-                {
-                    CreateDir(strBakDir);
-                }
-
                 try
                 {
+                    DirectoryInfo bakdir = new DirectoryInfo(strBakDir);
+                    if (!bakdir.Exists)
+                    {
+                        CreateDir(strBakDir);
+                    }
+
                     string preStr = File.ReadAllText(filefullpath);
                     preStr += fileContext;
 
@@ -124,13 +124,16 @@ namespace CaltaRel.SystemLog
         private void CreateMyFile(string uFileName, string fileContext)
         {
             m_MutexSection.WaitOne();
-
-            FileInfo fi = new FileInfo(strDir + "/" + uFileName + ".txt");
-            StreamWriter sw = fi.CreateText();
-            sw.WriteLine(fileContext);
-            sw.Close();
-
-            m_MutexSection.ReleaseMutex();
+            try
+            {
+                FileInfo fi = new FileInfo(strDir + "/" + uFileName + ".txt");
+                using (StreamWriter sw = fi.CreateText())
+                    sw.WriteLine(fileContext);
+            }
+            finally
+            {
+                m_MutexSection.ReleaseMutex();
+            }
         }
 
         private void AppendMyText(string uFileName, string fileContext)
@@ -139,9 +142,8 @@ namespace CaltaRel.SystemLog
             try
             {
                 FileInfo fi = new FileInfo(strDir + "/" + uFileName + ".txt");
-                StreamWriter sw = fi.AppendText();
-                sw.WriteLine(fileContext);
-                sw.Close();
+                using (StreamWriter sw = fi.AppendText())
+                    sw.WriteLine(fileContext);
             }
             catch (Exception err)
             {
@@ -247,9 +249,8 @@ namespace CaltaRel.SystemLog
                 filename += ".txt";
 
                 FileInfo fi1 = new FileInfo(filename);
-                StreamWriter sw = fi1.CreateText();
-                sw.Write(strText);
-                sw.Close();
+                using (StreamWriter sw = fi1.CreateText())
+                    sw.Write(strText);
             }
             else if (num > 0 && !(num > n))
             {
@@ -265,9 +266,8 @@ namespace CaltaRel.SystemLog
                     filename += ".txt";
 
                     FileInfo fi1 = new FileInfo(filename);
-                    StreamWriter sw = fi1.CreateText();
-                    sw.Write(strText);
-                    sw.Close();
+                    using (StreamWriter sw = fi1.CreateText())
+                        sw.Write(strText);
                 }
                 else
                 {
