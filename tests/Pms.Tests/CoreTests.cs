@@ -109,6 +109,13 @@ namespace Pms.Tests
             WriteXml(dir, "SleepConfig.xml", new CSleepConfig());
             CConfigManager.Instance.Init();
             Assert.False(CConfigManager.Instance.SystemConfig.IsDeleteExOrder);
+
+            // a file that can't be read stays as it is, not overwritten by the defaults
+            string[] files = { "SystemConfig.xml", "WebApiConfig.xml", "SleepConfig.xml" };
+            foreach (string file in files) File.WriteAllText(Path.Combine(dir, file), "<IsStart>true");
+            CConfigManager.Instance.Init();
+            Assert.All(files, file => Assert.Equal("<IsStart>true", File.ReadAllText(Path.Combine(dir, file))));
+            Directory.Delete(dir, true);
         }
 
         [Fact]

@@ -88,14 +88,14 @@ namespace Pms.Common.SystemConfig
         }
         private void InitConfig()
         {
-            InitSystemConfig();
-            SaveSystemConfig();
+            if (InitSystemConfig())     //读取失败时不以默认值覆盖原文件
+                SaveSystemConfig();
 
-            InitWebApiConfig();
-            SaveWebApiConfig();
+            if (InitWebApiConfig())
+                SaveWebApiConfig();
 
-            InitSleepConfig();
-            SaveSleepConfig();
+            if (InitSleepConfig())
+                SaveSleepConfig();
         }
         /// <summary>
         /// 初始化路径
@@ -113,7 +113,7 @@ namespace Pms.Common.SystemConfig
             _SleepConfigFilePath = Path.Combine(m_strPath, "SleepConfig.xml");
         }
 
-        public void InitSystemConfig()
+        public bool InitSystemConfig()
         {
             try
             {
@@ -152,8 +152,10 @@ namespace Pms.Common.SystemConfig
             {
 
                 string str = ex.Message;
+                CLog.Instance.WriteLog("Error", "InitSystemConfig Error：" + str);
+                return false;
             }
-
+            return true;
         }
         public void SaveSystemConfig()
         {
@@ -174,7 +176,7 @@ namespace Pms.Common.SystemConfig
             }
         }
 
-        public void InitWebApiConfig()
+        public bool InitWebApiConfig()
         {
             try
             {
@@ -198,8 +200,10 @@ namespace Pms.Common.SystemConfig
             {
 
                 string str = ex.Message;
+                CLog.Instance.WriteLog("Error", "InitWebApiConfig Error：" + str);
+                return false;
             }
-
+            return true;
         }
         public void SaveWebApiConfig()
         {
@@ -221,7 +225,7 @@ namespace Pms.Common.SystemConfig
         }
 
 
-        public void InitSleepConfig()
+        public bool InitSleepConfig()
         {
             try
             {
@@ -245,8 +249,10 @@ namespace Pms.Common.SystemConfig
             {
 
                 string str = ex.Message;
+                CLog.Instance.WriteLog("Error", "InitSleepConfig Error：" + str);
+                return false;
             }
-
+            return true;
         }
         public void SaveSleepConfig()
         {
