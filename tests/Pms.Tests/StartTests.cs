@@ -49,6 +49,12 @@ namespace Pms.Tests
             {
                 new XmlSerializer(typeof(CWebApiConfig)).Serialize(w, new CWebApiConfig { WebApiPort = Port });
             }
+            // a sleep time (no new orders taken) of one hour that doesn't hold now nor midnight
+            TimeSpan now = DateTime.Now.TimeOfDay, sleep = now.Hours < 12 ? now.Add(TimeSpan.FromHours(1)) : now.Subtract(TimeSpan.FromHours(2));
+            using (var w = new StreamWriter(Path.Combine(bin, "PMS", "Config", "SleepConfig.xml")))
+            {
+                new XmlSerializer(typeof(CSleepConfig)).Serialize(w, new CSleepConfig { IsStart = true, startTime = sleep.ToString(@"hh\:mm"), endTime = sleep.Add(TimeSpan.FromHours(1)).ToString(@"hh\:mm") });
+            }
             // state other tests left in the singletons
             CSyetemVariables.TaskBookTemplateDic.Clear();
             CSyetemVariables.StepBookTemplateDic.Clear();

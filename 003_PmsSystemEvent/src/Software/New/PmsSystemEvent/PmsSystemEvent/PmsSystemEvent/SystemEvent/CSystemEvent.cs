@@ -199,7 +199,7 @@ namespace Pms.SystemEvent.SystemEvent
                     TimeSpan dspNow = currentTime.TimeOfDay;
                     if (CConfigManager.Instance.SleepConfig.IsStart)
                     {
-                        if (start >= dspNow && dspNow >= end)
+                        if (start > end ? (start >= dspNow && dspNow >= end) : (dspNow <= start || dspNow >= end))     //睡眠时段跨零点或不跨零点
                         {
                             OrderFactory.LoopProcess();
                         }
