@@ -1,13 +1,17 @@
 using System;
+using System.Collections.Generic;
 using System.Data.SQLite;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
 using System.Threading;
 using FleetServer;
 using LockServer;
 using MixTraffic;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace Pms.Tests
@@ -21,6 +25,7 @@ namespace Pms.Tests
         readonly AreaLockServer _Server = new AreaLockServer();
         readonly MixTrafficPlugin _Plugin = new MixTrafficPlugin();
         CarrierGroup _Group;
+        TcpListener _Fake;
 
         public MixTrafficTests()
         {
@@ -36,6 +41,7 @@ namespace Pms.Tests
             _Plugin.Dispose();
             _Group?.Stop();
             _Server.Stop();
+            _Fake?.Stop();
         }
 
         static int FreePort()
@@ -128,6 +134,49 @@ namespace Pms.Tests
             Assert.Contains("3-1", Agv(1).GrantedAreas);
             Assert.Equal(new[] { 2, 3 }, Agv(2).GrantedEdges);
             Assert.DoesNotContain("3-1", Agv(2).GrantedAreas);
+        }
+
+        // In place of the lock server: grants every request, each reply written by write.
+        void GrantAll(Action<NetworkStream, byte[]> write)
+        {
+            _Server.Stop();
+            _Fake = new TcpListener(IPAddress.Loopback, Port);
+            _Fake.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
+            _Fake.Start();
+            new Thread(() =>
+            {
+                try
+                {
+                    while (true)
+                    {
+                        NetworkStream stream = _Fake.AcceptTcpClient().GetStream();
+                        new Thread(() =>
+                        {
+                            try
+                            {
+                                List<byte> msg = new List<byte>();
+                                for (int b; (b = stream.ReadByte()) >= 0; )
+                                {
+                                    if (b != 0) { msg.Add((byte)b); continue; }
+                                    string flag = (string)JObject.Parse(Encoding.UTF8.GetString(msg.ToArray()))["flag"];
+                                    msg.Clear();
+                                    write(stream, Encoding.UTF8.GetBytes("{\"type\":1,\"flag\":\"" + flag + "\",\"param\":{\"result\":1,\"state\":1}}\0"));
+                                }
+                            }
+                            catch (Exception) { }
+                        }) { IsBackground = true }.Start();
+                    }
+                }
+                catch (Exception) { }
+            }) { IsBackground = true }.Start();
+        }
+
+        [Fact]
+        public void EmptyFrameBeforeAReplyDoesNotStopTheReceiving()
+        {
+            GrantAll((stream, reply) => stream.Write(new byte[] { 0 }.Concat(reply).ToArray(), 0, reply.Length + 1));
+            Start("1-1", 0);
+            WaitFor(() => Agv(1).GraphVertex == 3);
         }
     }
 }

@@ -513,6 +513,7 @@ namespace MixTraffic
                             Array.ConstrainedCopy(readBuf, start, realbytes, 0, realSize-1);
                             string tempE = Encoding.UTF8.GetString(realbytes, 0, realSize - 1);
 
+                            try
                             { //json报文解析
                                 tempE = GetLastJsonStr(tempE);
 
@@ -583,6 +584,10 @@ namespace MixTraffic
                                 }
                                 CLog.Instance.WriteLog("AreaLockClientReceive", tempE);
 
+                            }
+                            catch (Exception ex) //解析失败只跳过该条报文，继续处理后续报文并继续接收
+                            {
+                                CLog.Instance.WriteLog("socketMsg", " 报文解析错误： " + ex.Message);
                             }
                         }
                         else
