@@ -178,5 +178,15 @@ namespace Pms.Tests
             Start("1-1", 0);
             WaitFor(() => Agv(1).GraphVertex == 3);
         }
+
+        [Fact]
+        public void LogFileThatCannotBeMadeLeavesTheLogFree()
+        {
+            Directory.CreateDirectory(Dir + "Log/Blocked.txt"); // a folder where the log file would go: making the file throws
+            CLog.Instance.WriteLog("Blocked", "x");
+            Thread other = new Thread(() => CLog.Instance.WriteLog("Other", "x"));
+            other.Start();
+            Assert.True(other.Join(5000));
+        }
     }
 }

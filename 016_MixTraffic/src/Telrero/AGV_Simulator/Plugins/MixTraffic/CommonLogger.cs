@@ -87,15 +87,15 @@ namespace MixTraffic
             else
             {
                 m_MutexSection.WaitOne();
-                DirectoryInfo dibackup = new DirectoryInfo(strBakDir);
-
-                if (!dibackup.Exists)
-                {
-                    CreateDir(strBakDir);
-                }
-
                 try
                 {
+                    DirectoryInfo dibackup = new DirectoryInfo(strBakDir);
+
+                    if (!dibackup.Exists)
+                    {
+                        CreateDir(strBakDir);
+                    }
+
                     string sFileContext = File.ReadAllText(destFilePath);
                     sFileContext += fileContext;
                     DelBakFile(MAX_NUMBER_FILE, uFileName, sFileContext);
@@ -114,11 +114,16 @@ namespace MixTraffic
         private void CreateMyFile(string uFileName, string fileContext)
         {
             m_MutexSection.WaitOne();
-            FileInfo fi = new FileInfo(strDir + "/" + uFileName + ".txt");
-            StreamWriter sw = fi.CreateText();
-            sw.WriteLine(fileContext);
-            sw.Close();
-            m_MutexSection.ReleaseMutex();
+            try
+            {
+                FileInfo fi = new FileInfo(strDir + "/" + uFileName + ".txt");
+                using (StreamWriter sw = fi.CreateText())
+                    sw.WriteLine(fileContext);
+            }
+            finally
+            {
+                m_MutexSection.ReleaseMutex();
+            }
         }
         private void AppendMyText(string uFileName, string fileContext)
         {
@@ -126,9 +131,8 @@ namespace MixTraffic
             try
             {
                 FileInfo fi = new FileInfo(strDir + "/" + uFileName + ".txt");
-                StreamWriter sw = fi.AppendText();
-                sw.WriteLine(fileContext);
-                sw.Close();
+                using (StreamWriter sw = fi.AppendText())
+                    sw.WriteLine(fileContext);
             }
             catch (Exception exp)
             {
@@ -225,9 +229,8 @@ namespace MixTraffic
                 strBak += ".txt";
 
                 FileInfo fi = new FileInfo(@strBak);
-                StreamWriter sw = fi.CreateText();
-                sw.Write(strText);
-                sw.Close();
+                using (StreamWriter sw = fi.CreateText())
+                    sw.Write(strText);
             }
             else if (num > 0 && num <= n)
             {
@@ -245,9 +248,8 @@ namespace MixTraffic
                     strBak += ".txt";
 
                     FileInfo fin = new FileInfo(@strBak);
-                    StreamWriter sw = fin.CreateText();
-                    sw.Write(strText);
-                    sw.Close();
+                    using (StreamWriter sw = fin.CreateText())
+                        sw.Write(strText);
                 }
                 else
                 {
