@@ -180,6 +180,19 @@ namespace Pms.Tests
         }
 
         [Fact]
+        public void ReplySplitOverTwoReceivesIsRead()
+        {
+            GrantAll((stream, reply) =>
+            {
+                stream.Write(reply, 0, 20);
+                Thread.Sleep(200);
+                stream.Write(reply, 20, reply.Length - 20);
+            });
+            Start("1-1", 0);
+            WaitFor(() => Agv(1).GraphVertex == 3);
+        }
+
+        [Fact]
         public void LogFileThatCannotBeMadeLeavesTheLogFree()
         {
             Directory.CreateDirectory(Dir + "Log/Blocked.txt"); // a folder where the log file would go: making the file throws

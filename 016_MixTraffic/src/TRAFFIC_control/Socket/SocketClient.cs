@@ -64,6 +64,7 @@ namespace MixTraffic
 
         private bool _Analized = true;
         private int _AnalizeErrorTimes = 0;
+        private byte[] restBuf = new byte[0]; //上次接收中未以0结尾的报文部分
         #endregion
 
 
@@ -457,6 +458,7 @@ namespace MixTraffic
         private void StartKeepAlive()
         {
             {
+                restBuf = new byte[0]; //新连接不接续旧连接的残余报文
                 clientSocket.BeginReceive(buffer, 0, buffer.Length, SocketFlags.None, this.OnReceiveCallback, clientSocket);
             }
         }
@@ -488,11 +490,14 @@ namespace MixTraffic
                         }
                         return;
                     }
-                    if (iSize > 1 && iSize < 1024)
+                    if (iSize + restBuf.Length > 1 && iSize < 1024)
                     {
                         byte[] readBuf = new byte[iSize];
                         Array.ConstrainedCopy(buffer, 0, readBuf, 0, iSize);
                         CLog.Instance.WriteLog("AreaLockClientReceive", BitConverter.ToString(readBuf).Replace("-", " "));
+                        readBuf = restBuf.Concat(readBuf).ToArray(); //接上上次接收中未以0结尾的部分
+                        restBuf = new byte[0];
+                        iSize = readBuf.Length;
 
                         int realSize = 0;
                         for (int start = 0; start < iSize; start += realSize) //逐条处理本次接收中以0结尾的报文
@@ -592,6 +597,7 @@ namespace MixTraffic
                         }
                         else
                         {
+                            restBuf = readBuf.Skip(start).ToArray(); //未以0结尾的部分留待下次接收
                             _AnalizeErrorTimes++;
                             if(_AnalizeErrorTimes > 20)
                             {
