@@ -193,6 +193,23 @@ namespace Pms.Tests
         }
 
         [Fact]
+        public void MissingSettingsFileGivesTheDefaultServer()
+        {
+            File.Delete(Dir + "Config/IPPortSetting.xml");
+            // the setting is read once: read it first in a new domain
+            AppDomain domain = AppDomain.CreateDomain("Settings", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                domain.DoCallBack(() => AppDomain.CurrentDomain.SetData("port", IPPortSetting.ServerPort));
+                Assert.Equal(new SettingData().ServerPort, domain.GetData("port"));
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
+        }
+
+        [Fact]
         public void LogFileThatCannotBeMadeLeavesTheLogFree()
         {
             Directory.CreateDirectory(Dir + "Log/Blocked.txt"); // a folder where the log file would go: making the file throws

@@ -49,6 +49,7 @@ namespace MixTraffic
             }
             catch (Exception)
             {
+                g_DBSetting = new SettingData(); //配置文件缺失或格式错误时用默认地址端口
             }
         }
     }
