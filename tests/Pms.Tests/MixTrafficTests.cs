@@ -193,6 +193,14 @@ namespace Pms.Tests
         }
 
         [Fact]
+        public void SendWithNoServerReportsFailure()
+        {
+            SocketClient client = new SocketClient("127.0.0.1", FreePort());
+            client.Socket_create_connect();
+            Assert.False(client.SendData(Encoding.UTF8.GetBytes("{}\0")));
+        }
+
+        [Fact]
         public void MissingSettingsFileGivesTheDefaultServer()
         {
             File.Delete(Dir + "Config/IPPortSetting.xml");

@@ -771,6 +771,8 @@ namespace MixTraffic
                 {
                     if (Socket_create_connect())
                         clientSocket.Send(tmpbuf);
+                    else
+                        return RetFlag;
                 }
                 if (buf[1] != 0x03 || buf[2] != 0x00)
                 {
