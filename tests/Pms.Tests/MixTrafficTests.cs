@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data.SqlClient;
 using System.Data.SQLite;
 using System.Diagnostics;
 using System.IO;
@@ -8,6 +9,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 using FleetServer;
 using LockServer;
 using MixTraffic;
@@ -225,6 +227,24 @@ namespace Pms.Tests
             Thread other = new Thread(() => CLog.Instance.WriteLog("Other", "x"));
             other.Start();
             Assert.True(other.Join(5000));
+        }
+
+        // No SQL Server here: a listener that closes the connection stands for it; the SQL Server client must reach it.
+        static void ReachesSqlServer(Action<DataHelper, int> initialize)
+        {
+            TcpListener server = new TcpListener(IPAddress.Loopback, 0);
+            server.Start();
+            Task<TcpClient> accepted = server.AcceptTcpClientAsync();
+            accepted.ContinueWith(t => t.Result.Close());
+            Assert.Throws<SqlException>(() => initialize(new DataHelper(), ((IPEndPoint)server.LocalEndpoint).Port));
+            Assert.True(accepted.IsCompleted);
+            server.Stop();
+        }
+
+        [Fact]
+        public void ServerAndCredentialsInitializeGoesToThatServer()
+        {
+            ReachesSqlServer((helper, port) => helper.initialize("127.0.0.1", port, "fleet_map", "agvuser", "pw"));
         }
     }
 }

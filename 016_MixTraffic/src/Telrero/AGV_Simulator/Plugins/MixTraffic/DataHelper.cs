@@ -104,7 +104,7 @@ namespace MixTraffic
         {
             try
             {
-                string connectionString = string.Format("Server={0};Port={1};Database={2};Uid={3};Pwd={4};", strDatabaseServer, databasePort, strDatabaseName, strUserName, strPassword);
+                string connectionString = string.Format("Server={0},{1};Database={2};Uid={3};Pwd={4};", strDatabaseServer, databasePort, strDatabaseName, strUserName, strPassword);
                 FluentConfiguration configure = Fluently.Configure()
                     .Database(MsSqlConfiguration.MsSql2008.ConnectionString(connectionString));
 
