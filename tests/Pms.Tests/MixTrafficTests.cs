@@ -242,6 +242,12 @@ namespace Pms.Tests
         }
 
         [Fact]
+        public void AddressAndPortInitializeGoesToThatServer()
+        {
+            ReachesSqlServer((helper, port) => helper.initialize("127.0.0.1", port));
+        }
+
+        [Fact]
         public void ServerAndCredentialsInitializeGoesToThatServer()
         {
             ReachesSqlServer((helper, port) => helper.initialize("127.0.0.1", port, "fleet_map", "agvuser", "pw"));

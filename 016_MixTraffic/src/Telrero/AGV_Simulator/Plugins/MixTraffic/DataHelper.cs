@@ -72,7 +72,7 @@ namespace MixTraffic
             {
                 if (m_factory != null)
                     m_factory.Dispose();
-                m_factory = createSessionFactory();
+                initialize(dbAddress, dbPort, databaseName, databaseAccount, accountPassword);
             }
             catch (Exception)
             {
