@@ -204,6 +204,11 @@ namespace MixTraffic
                     }
                 }
                 idc.ExecuteNonQuery();
+                foreach (IDbDataParameter dp in idc.Parameters)
+                {
+                    if (dp.Direction == ParameterDirection.Output)
+                        outParams[dp.ParameterName] = dp.Value;
+                }
             }
             catch
             {
