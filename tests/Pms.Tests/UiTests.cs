@@ -8,6 +8,7 @@ using Maticsoft.DBUtility;
 using Pms.BussinessLibrary;
 using Pms.Common.Share;
 using Pms.Common.SystemEnum;
+using Pms.Common.TaskDBInterface;
 using Pms.Common.Utility;
 using Pms.InternalInterface.Controllers;
 using Pms.InternalInterface.Enums;
@@ -98,6 +99,10 @@ namespace Pms.Tests
             EFailCode code;
             Assert.True(new COrderDataController().OrderAdd("V1", new[] { "A1", "B1", "C1", "D1" }, 4, "BOOK4_R", out msg, out code), msg);
             Assert.True(PmsStart.Wait(() => CTaskManagement.Instance.m_TaskBookCDic.Count > 0));
+            var book = new CTaskBook(new PMS_mid_TaskBook { TaskID = "N1", OrderID = "N1", BookCanRun = false, Remark = null }, new Dictionary<int, CStepBook>());
+            Assert.True(CTaskManagement.Instance.m_TaskBookCDic.TryAdd("N1", book));   // text fields left null (a book the engine leaves)
+            CSyetemVariables.StationIDRelatedDic[1].Remark = null;
+            CSyetemVariables.BehaviorDic.Values.First().remark = null;
             var source = new Dictionary<string, Func<int>>
             {
                 { "执行中任务", () => CTaskManagement.Instance.m_TaskBookCDic.Count },
@@ -120,8 +125,10 @@ namespace Pms.Tests
                 {
                     view.PerformClick();
                     Assert.True(PmsStart.Wait(() => grid.Rows.Count == source[view.Text](), 5000), view.Text);
+                    PmsStart.Wait(() => _Msgs.Count > 0, 1200);   // and a refresh of it
                 }
             });
+            CTaskManagement.Instance.m_TaskBookCDic.TryRemove("N1", out book);
             Assert.Empty(_Msgs);
         }
 

@@ -73,13 +73,13 @@ namespace Pms.SystemUI
                         if (!taskIDRemap.ContainsKey(id))
                         {
 
-                            if ((string)table.Rows[i][0] != book.OrderID)
+                            if ((table.Rows[i][0] as string) != book.OrderID)
                                 table.Rows[i][0] = book.OrderID;
-                            if ((string)table.Rows[i][1] != book.ParentOrderID)
+                            if ((table.Rows[i][1] as string) != book.ParentOrderID)
                                 table.Rows[i][1] = book.ParentOrderID;
-                            if ((string)table.Rows[i][2] != book.PrevOrderID)
+                            if ((table.Rows[i][2] as string) != book.PrevOrderID)
                                 table.Rows[i][2] = book.PrevOrderID;
-                            if ((string)table.Rows[i][4] != book.BookID)
+                            if ((table.Rows[i][4] as string) != book.BookID)
                                 table.Rows[i][4] = book.BookID;
                             if ((int)table.Rows[i][5] != book.BookType)
                                 table.Rows[i][5] = book.BookType;
@@ -91,11 +91,11 @@ namespace Pms.SystemUI
                                 table.Rows[i][8] = book.BookCanRun;
                             if ((bool)table.Rows[i][9] != book.HasNextBook)
                                 table.Rows[i][9] = book.HasNextBook;
-                            if ((string)table.Rows[i][10] != book.NextBookID)
+                            if ((table.Rows[i][10] as string) != book.NextBookID)
                                 table.Rows[i][10] = book.NextBookID;
-                            if ((string)table.Rows[i][11] != book.NextDefaultBookID)
+                            if ((table.Rows[i][11] as string) != book.NextDefaultBookID)
                                 table.Rows[i][11] = book.NextDefaultBookID;
-                            if ((string)table.Rows[i][12] != book.NextSpecialBookID)
+                            if ((table.Rows[i][12] as string) != book.NextSpecialBookID)
                                 table.Rows[i][12] = book.NextSpecialBookID;
                             if ((int)table.Rows[i][13] != book.Carrier)
                                 table.Rows[i][13] = book.Carrier;
@@ -105,7 +105,7 @@ namespace Pms.SystemUI
                                 table.Rows[i][15] = book.Token;
                             if ((int)table.Rows[i][16] != book.Priority)
                                 table.Rows[i][16] = book.Priority;
-                            if ((string)table.Rows[i][17] != book.WareHouse)
+                            if ((table.Rows[i][17] as string) != book.WareHouse)
                                 table.Rows[i][17] = book.WareHouse;
                             if ((int)table.Rows[i][18] != book.StationID)
                                 table.Rows[i][18] = book.StationID;
@@ -121,13 +121,13 @@ namespace Pms.SystemUI
                                 table.Rows[i][23] = book.StepID;
                             if ((EErrorCode)table.Rows[i][24] != book.ErrorCode)
                                 table.Rows[i][24] = book.ErrorCode;
-                            if ((string)table.Rows[i][25] != book.Remark)
+                            if ((table.Rows[i][25] as string) != book.Remark)
                                 table.Rows[i][25] = book.Remark;
-                            if ((string)table.Rows[i][26] != book.Reserved1)
+                            if ((table.Rows[i][26] as string) != book.Reserved1)
                                 table.Rows[i][26] = book.Reserved1;
-                            if ((string)table.Rows[i][27] != book.Reserved2)
+                            if ((table.Rows[i][27] as string) != book.Reserved2)
                                 table.Rows[i][27] = book.Reserved2;
-                            if ((string)table.Rows[i][28] != book.Reserved3)
+                            if ((table.Rows[i][28] as string) != book.Reserved3)
                                 table.Rows[i][28] = book.Reserved3;
                             string stepbooks = string.Join(", ", book.StepBookDic.Values);
                             if ((string)table.Rows[i][29] != stepbooks)
@@ -265,19 +265,19 @@ namespace Pms.SystemUI
                             {
                                 table.Rows[i][6] = CSyetemVariables.StationIDRelatedDic[id].RelatedVertex3;
                             }
-                            if ((string)table.Rows[i][7] != CSyetemVariables.StationIDRelatedDic[id].Remark)
+                            if ((table.Rows[i][7] as string) != CSyetemVariables.StationIDRelatedDic[id].Remark)
                             {
                                 table.Rows[i][7] = CSyetemVariables.StationIDRelatedDic[id].Remark;
                             }
-                            if ((string)table.Rows[i][8] != CSyetemVariables.StationIDRelatedDic[id].Reserved1)
+                            if ((table.Rows[i][8] as string) != CSyetemVariables.StationIDRelatedDic[id].Reserved1)
                             {
                                 table.Rows[i][8] = CSyetemVariables.StationIDRelatedDic[id].Reserved1;
                             }
-                            if ((string)table.Rows[i][9] != CSyetemVariables.StationIDRelatedDic[id].Reserved2)
+                            if ((table.Rows[i][9] as string) != CSyetemVariables.StationIDRelatedDic[id].Reserved2)
                             {
                                 table.Rows[i][9] = CSyetemVariables.StationIDRelatedDic[id].Reserved2;
                             }
-                            if ((string)table.Rows[i][10] != CSyetemVariables.StationIDRelatedDic[id].Reserved3)
+                            if ((table.Rows[i][10] as string) != CSyetemVariables.StationIDRelatedDic[id].Reserved3)
                             {
                                 table.Rows[i][10] = CSyetemVariables.StationIDRelatedDic[id].Reserved3;
                             }
@@ -353,7 +353,7 @@ namespace Pms.SystemUI
                     {
                         if (!behaviorRemap.ContainsKey(id))
                         {
-                            if ((string)table.Rows[i][1] != CSyetemVariables.BehaviorDic[id].Value)
+                            if ((table.Rows[i][1] as string) != CSyetemVariables.BehaviorDic[id].Value)
                             {
                                 table.Rows[i][1] = CSyetemVariables.BehaviorDic[id].Value;
                             }
@@ -365,23 +365,23 @@ namespace Pms.SystemUI
                             {
                                 table.Rows[i][3] = CSyetemVariables.BehaviorDic[id].Standard;
                             }
-                            if ((string)table.Rows[i][4] != CSyetemVariables.BehaviorDic[id].DisplayMessage)
+                            if ((table.Rows[i][4] as string) != CSyetemVariables.BehaviorDic[id].DisplayMessage)
                             {
                                 table.Rows[i][4] = CSyetemVariables.BehaviorDic[id].DisplayMessage;
                             }
-                            if ((string)table.Rows[i][5] != CSyetemVariables.BehaviorDic[id].remark)
+                            if ((table.Rows[i][5] as string) != CSyetemVariables.BehaviorDic[id].remark)
                             {
                                 table.Rows[i][5] = CSyetemVariables.BehaviorDic[id].remark;
                             }
-                            if ((string)table.Rows[i][6] != CSyetemVariables.BehaviorDic[id].Reserved1)
+                            if ((table.Rows[i][6] as string) != CSyetemVariables.BehaviorDic[id].Reserved1)
                             {
                                 table.Rows[i][6] = CSyetemVariables.BehaviorDic[id].Reserved1;
                             }
-                            if ((string)table.Rows[i][7] != CSyetemVariables.BehaviorDic[id].Reserved2)
+                            if ((table.Rows[i][7] as string) != CSyetemVariables.BehaviorDic[id].Reserved2)
                             {
                                 table.Rows[i][7] = CSyetemVariables.BehaviorDic[id].Reserved2;
                             }
-                            if ((string)table.Rows[i][8] != CSyetemVariables.BehaviorDic[id].Reserved3)
+                            if ((table.Rows[i][8] as string) != CSyetemVariables.BehaviorDic[id].Reserved3)
                             {
                                 table.Rows[i][8] = CSyetemVariables.BehaviorDic[id].Reserved3;
                             }
