@@ -913,7 +913,9 @@ namespace Pms.SystemUI
             catch (Exception ex)
             {
                 string errinfo= "内存数据显示异常" + ex.Message + "\r\n" + ex.StackTrace;
+                TmRenew.Stop();
                 MessageBox.Show(errinfo);
+                TmRenew.Start();
                 CLog.Instance.WriteLog("FromError", errinfo);
             }
         }
