@@ -211,7 +211,7 @@ namespace SqliteServer
 		}
 		public bool LoadSetting(string name, out string content)
 		{
-			if (Settings.ContainsKey(name)) {
+			if (Settings.ContainsKey(name) && !Settings[name].Dropped) {
 				content = Settings[name].Content;
 				return true;
 			}
@@ -301,8 +301,8 @@ namespace SqliteServer
 		}
 		public bool SetContent(string content)
 		{
-			_Dropped = false;
-			if (content != Content) {
+			if (content != Content || Dropped) {
+				_Dropped = false;
 				_Content = content;
 				_Modificated = true;
 				return true;

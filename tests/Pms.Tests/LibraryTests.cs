@@ -110,6 +110,18 @@ namespace Pms.Tests
                 Assert.False(db.TableExist("T"));
                 Assert.Null(db.ExecuteQueryTable("SELECT Name FROM T"));
             }
+            // a dropped setting is gone, and comes back when saved again with its old content
+            string content, file = Path.Combine(dir, "s.db");
+            var settings = new SQLiteSettingFile(file);
+            settings.SaveSetting("A", "1");
+            settings.ApplySetting();
+            settings.DropSetting("A");
+            Assert.False(settings.LoadSetting("A", out content));
+            settings.ApplySetting();
+            settings.SaveSetting("A", "1");
+            settings.ApplySetting();
+            Assert.True(new SQLiteSettingFile(file).LoadSetting("A", out content));
+            Assert.Equal("1", content);
             Directory.Delete(dir, true);
         }
 
