@@ -31,16 +31,16 @@ namespace Pms.EventLibrary.TaskEvent
         }
 
         private Dictionary<int, CStepBookCreateEvent> _StepBookCreateHandlerDic = new Dictionary<int, CStepBookCreateEvent>();
-        public void Register(int Behavior, StepBookCreateHandler sStepBookExecutingHandler)
+        public void Register(int Behavior, StepBookCreateHandler sStepBookCreateHandler)
         {
             if (_StepBookCreateHandlerDic.ContainsKey(Behavior))
             {
-                _StepBookCreateHandlerDic[Behavior].StepBookCreate += sStepBookExecutingHandler;
+                _StepBookCreateHandlerDic[Behavior].StepBookCreate += sStepBookCreateHandler;
             }
             else
             {
                 CStepBookCreateEvent Item = new CStepBookCreateEvent();
-                Item.StepBookCreate += sStepBookExecutingHandler;
+                Item.StepBookCreate += sStepBookCreateHandler;
                 _StepBookCreateHandlerDic.Add(Behavior, Item);
             }
         }
