@@ -68,17 +68,17 @@ namespace Pms.EventLibrary.TaskEvent
                 if (this.StepBookCreate != null)
                 {
                     Delegate[] d = StepBookCreate.GetInvocationList();
-                    bool bl = true;
+                    bool bSuccess = true;
                     foreach (Delegate sd in d)
                     {
                         StepBookCreateHandler sh = sd as StepBookCreateHandler;
                         sh(this, e);
                         if (!e.IsSuccess)
                         {
-                            bl = false;
+                            bSuccess = false;
                         }
                     }
-                    e.IsSuccess = bl;
+                    e.IsSuccess = bSuccess;
                 }
             }
 
