@@ -248,8 +248,8 @@ namespace Pms.EventLibrary.Models
             Dictionary<int,P_StepBook> stempdic=new Dictionary<int,P_StepBook>();
             foreach (CStepBook scsb in staskbook.StepBookDic.Values)
             {
-                P_StepBook scsb1=new P_StepBook(scsb);
-                stempdic.Add(scsb1.StepID, scsb1);
+                P_StepBook stepBook=new P_StepBook(scsb);
+                stempdic.Add(stepBook.StepID, stepBook);
             }
             _StepBookDic = new ReadOnlyDictionary<int, P_StepBook>(stempdic);
         }
