@@ -39,7 +39,7 @@ namespace Pms.UserEvent
 
         private void InitStepBookEvent()
         {
-            CStepBookEvent TaskBookEvent = new CStepBookEvent();
+            CStepBookEvent StepBookEvent = new CStepBookEvent();
         }
 
         private void InitTaskBookEvent()
