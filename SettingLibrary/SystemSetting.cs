@@ -268,16 +268,16 @@ namespace SettingLibrary
         private void CreateGeneralTable()
         {
             // Create table
-            string creat4 = string.Format("CREATE TABLE General (ID INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL DEFAULT(0), Name VARCHAR NOT NULL DEFAULT \"\", Content VARCHAR NOT NULL DEFAULT \"\");");
-            Sqlite.ExecuteNonQuery(creat4);
+            string create = string.Format("CREATE TABLE General (ID INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL DEFAULT(0), Name VARCHAR NOT NULL DEFAULT \"\", Content VARCHAR NOT NULL DEFAULT \"\");");
+            Sqlite.ExecuteNonQuery(create);
 
             List<string> insertList = new List<string>();
             foreach (GeneralSetting general in GeneralSettings.Values)
             {
                 general.ResumeChange();
 
-                string insert1 = string.Format("INSERT INTO General(ID, Name, Content) VALUES('{0}', '{1}', '{2}');", general.ID, general.Item.ToString(), general.Content.Replace("'", "''"));
-                insertList.Add(insert1);
+                string insert = string.Format("INSERT INTO General(ID, Name, Content) VALUES('{0}', '{1}', '{2}');", general.ID, general.Item.ToString(), general.Content.Replace("'", "''"));
+                insertList.Add(insert);
             }
             Sqlite.ExecuteTransaction(insertList);
         }
@@ -293,8 +293,8 @@ namespace SettingLibrary
 
                 general.ResumeChange();
 
-                string update1 = string.Format("INSERT OR IGNORE INTO General (ID, Name, Content) VALUES ('{0}', '{1}', '{2}'); UPDATE General SET Content = '{2}' WHERE ID = '{0}';", general.ID, general.Item.ToString(), general.Content.Replace("'", "''"));
-                updateList.Add(update1);
+                string update = string.Format("INSERT OR IGNORE INTO General (ID, Name, Content) VALUES ('{0}', '{1}', '{2}'); UPDATE General SET Content = '{2}' WHERE ID = '{0}';", general.ID, general.Item.ToString(), general.Content.Replace("'", "''"));
+                updateList.Add(update);
             }
             Sqlite.ExecuteTransaction(updateList);
         }
@@ -302,8 +302,8 @@ namespace SettingLibrary
 
         private void LoadGeneralTable()
         {
-            string query1 = string.Format("SELECT ID, Content FROM General;");
-            DataTable table = Sqlite.ExecuteQueryTable(query1);
+            string query = string.Format("SELECT ID, Content FROM General;");
+            DataTable table = Sqlite.ExecuteQueryTable(query);
 
             if (table != null)
             {
@@ -345,16 +345,16 @@ namespace SettingLibrary
         private void CreateCarrierTable()
         {
             // Create table
-            string creat4 = string.Format("CREATE TABLE Carrier(Type INTEGER PRIMARY KEY NOT NULL DEFAULT(0), StartNumber INTEGER NOT NULL DEFAULT(0), StopNumber INTEGER NOT NULL DEFAULT(0));");
-            Sqlite.ExecuteNonQuery(creat4);
+            string create = string.Format("CREATE TABLE Carrier(Type INTEGER PRIMARY KEY NOT NULL DEFAULT(0), StartNumber INTEGER NOT NULL DEFAULT(0), StopNumber INTEGER NOT NULL DEFAULT(0));");
+            Sqlite.ExecuteNonQuery(create);
 
             List<string> insertList = new List<string>();
             foreach (CarrierSetting carrier in CarrierSettings.Values)
             {
                 carrier.ResumeChange();
 
-                string insert1 = string.Format("INSERT INTO Carrier(Type, StartNumber, StopNumber) VALUES('{0}', '{1}', '{2}');", carrier.ID, carrier.StartNumber, carrier.StopNumber);
-                insertList.Add(insert1);
+                string insert = string.Format("INSERT INTO Carrier(Type, StartNumber, StopNumber) VALUES('{0}', '{1}', '{2}');", carrier.ID, carrier.StartNumber, carrier.StopNumber);
+                insertList.Add(insert);
             }
             Sqlite.ExecuteTransaction(insertList);
         }
@@ -370,8 +370,8 @@ namespace SettingLibrary
 
                 carrier.ResumeChange();
 
-                string update1 = string.Format("UPDATE Carrier SET StartNumber = '{1}', StopNumber = '{2}' WHERE Type = '{0}';", carrier.ID, carrier.StartNumber, carrier.StopNumber);
-                updateList.Add(update1);
+                string update = string.Format("UPDATE Carrier SET StartNumber = '{1}', StopNumber = '{2}' WHERE Type = '{0}';", carrier.ID, carrier.StartNumber, carrier.StopNumber);
+                updateList.Add(update);
             }
             Sqlite.ExecuteTransaction(updateList);
         }
@@ -379,8 +379,8 @@ namespace SettingLibrary
 
         private void LoadCarrierTable()
         {
-            string query1 = string.Format("SELECT Type, StartNumber, StopNumber FROM Carrier;");
-            DataTable table = Sqlite.ExecuteQueryTable(query1);
+            string query = string.Format("SELECT Type, StartNumber, StopNumber FROM Carrier;");
+            DataTable table = Sqlite.ExecuteQueryTable(query);
 
             if (table != null)
             {
@@ -425,16 +425,16 @@ namespace SettingLibrary
         private void CreateSimulatorTable()
         {
             // Create table
-            string creat4 = string.Format("CREATE TABLE Simulator(ID INTEGER PRIMARY KEY NOT NULL DEFAULT(0), StartVertex INTEGER NOT NULL DEFAULT(0), Enable INTEGER NOT NULL DEFAULT(0));");
-            Sqlite.ExecuteNonQuery(creat4);
+            string create = string.Format("CREATE TABLE Simulator(ID INTEGER PRIMARY KEY NOT NULL DEFAULT(0), StartVertex INTEGER NOT NULL DEFAULT(0), Enable INTEGER NOT NULL DEFAULT(0));");
+            Sqlite.ExecuteNonQuery(create);
 
             List<string> insertList = new List<string>();
             foreach (SimulatorSetting simulator in SimulatorSettings.Values)
             {
                 simulator.ResumeChange();
 
-                string insert1 = string.Format("INSERT INTO Simulator(ID, StartVertex, Enable) VALUES('{0}', '{1}', '{2}');", simulator.ID, simulator.Vertex, simulator.Enable ? 1 : 0);
-                insertList.Add(insert1);
+                string insert = string.Format("INSERT INTO Simulator(ID, StartVertex, Enable) VALUES('{0}', '{1}', '{2}');", simulator.ID, simulator.Vertex, simulator.Enable ? 1 : 0);
+                insertList.Add(insert);
             }
             Sqlite.ExecuteTransaction(insertList);
         }
@@ -450,8 +450,8 @@ namespace SettingLibrary
 
                 simulator.ResumeChange();
 
-                string update1 = string.Format("UPDATE Simulator SET StartVertex = '{1}', Enable = '{2}' WHERE ID = '{0}';", simulator.ID, simulator.Vertex, simulator.Enable ? 1 : 0);
-                updateList.Add(update1);
+                string update = string.Format("UPDATE Simulator SET StartVertex = '{1}', Enable = '{2}' WHERE ID = '{0}';", simulator.ID, simulator.Vertex, simulator.Enable ? 1 : 0);
+                updateList.Add(update);
             }
             Sqlite.ExecuteTransaction(updateList);
         }
@@ -459,8 +459,8 @@ namespace SettingLibrary
 
         private void LoadSimulatorTable()
         {
-            string query1 = string.Format("SELECT ID, StartVertex, Enable FROM Simulator;");
-            DataTable table = Sqlite.ExecuteQueryTable(query1);
+            string query = string.Format("SELECT ID, StartVertex, Enable FROM Simulator;");
+            DataTable table = Sqlite.ExecuteQueryTable(query);
 
             if (table != null)
             {
@@ -506,21 +506,21 @@ namespace SettingLibrary
         private void CreateHomeTable()
         {
             // Create table
-            string creat4 = string.Format(@"CREATE TABLE Home ( "
+            string create = string.Format(@"CREATE TABLE Home ( "
                                                               +"ID BIGINT NOT NULL,"
                                                               +"HomeStation INTEGER NOT NULL,"
                                                               +"Carrier INTEGER NOT NULL DEFAULT(-1),"
                                                               +"Enable BOOLEAN NOT NULL DEFAULT false,"
                                                               +"PRIMARY KEY(ID)); ");
-            Sqlite.ExecuteNonQuery(creat4);
+            Sqlite.ExecuteNonQuery(create);
            
             List<string> insertList = new List<string>();
             foreach (HomeSetting home in HomeSettings.Values)
             {
                 home.ResumeChange();
 
-                string insert1 = string.Format("INSERT INTO Home(ID, HomeStation,Carrier, Enable) VALUES('{0}', '{1}', '{2}','{3}');", home.ID, home.HomeStation,home.Carrier, home.Enable ? 1 : 0);
-                insertList.Add(insert1);
+                string insert = string.Format("INSERT INTO Home(ID, HomeStation,Carrier, Enable) VALUES('{0}', '{1}', '{2}','{3}');", home.ID, home.HomeStation,home.Carrier, home.Enable ? 1 : 0);
+                insertList.Add(insert);
             }
             Sqlite.ExecuteTransaction(insertList);
         }
@@ -536,16 +536,16 @@ namespace SettingLibrary
 
                 home.ResumeChange();
 
-                string update1 = string.Format("UPDATE Home SET HomeStation = '{1}',Carrier = '{2}', Enable = '{3}' WHERE ID = '{0}';", home.ID, home.HomeStation,home.Carrier, home.Enable ? 1 : 0);
-                updateList.Add(update1);
+                string update = string.Format("UPDATE Home SET HomeStation = '{1}',Carrier = '{2}', Enable = '{3}' WHERE ID = '{0}';", home.ID, home.HomeStation,home.Carrier, home.Enable ? 1 : 0);
+                updateList.Add(update);
             }
             Sqlite.ExecuteTransaction(updateList);
         }
 
         private void LoadHomeTable()
         {
-            string query1 = string.Format("SELECT ID, HomeStation,Carrier, Enable FROM Home;");
-            DataTable table = Sqlite.ExecuteQueryTable(query1);
+            string query = string.Format("SELECT ID, HomeStation,Carrier, Enable FROM Home;");
+            DataTable table = Sqlite.ExecuteQueryTable(query);
 
             if (table != null)
             {
