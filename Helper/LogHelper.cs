@@ -19,9 +19,9 @@ namespace Helper
         }
         static LogHelper()
         {
-            string AppLog = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "log", "log.config");
+            string configFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "log", "log.config");
             //指定log4net 使用xml格式的配置文件，并监控其变化
-            log4net.Config.XmlConfigurator.ConfigureAndWatch(new FileInfo(AppLog));
+            log4net.Config.XmlConfigurator.ConfigureAndWatch(new FileInfo(configFile));
         }
         #region AppLogger日志方法
         public static void fatal(string message, Exception exception)
