@@ -13,8 +13,7 @@ namespace Helper{
             using (MemoryStream stream = new MemoryStream())
             {
                 myDataContracJsonSerializer.WriteObject(stream, node);
-                String json = Encoding.UTF8.GetString(stream.ToArray());
-                return json;
+                return Encoding.UTF8.GetString(stream.ToArray());
             }
         }
         public static object ConvertToObject(Type type, String jsonString)
