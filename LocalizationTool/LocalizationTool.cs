@@ -109,15 +109,15 @@ namespace LocalizationTool
 			}
 		}
 
-		public static bool TryGetMessage(string messageName, out string OutMessageName)
+		public static bool TryGetMessage(string messageName, out string message)
 		{
-			OutMessageName = "";
+			message = "";
 			var query = from m in m_messages
 						where String.Compare(m.name, messageName, true) == 0
 						select m;
 			if (query.Count() > 0)
 			{
-				OutMessageName = query.First().text;
+				message = query.First().text;
 				return true;
 			}
 			else
