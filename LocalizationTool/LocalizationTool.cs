@@ -104,8 +104,7 @@ namespace LocalizationTool
 			}
 			else
 			{
-				string info = String.Format("Attribute not found in \"{0}\"", node.InnerXml);
-				throw new Exception(info);
+				throw new Exception(String.Format("Attribute not found in \"{0}\"", node.InnerXml));
 			}
 		}
 
