@@ -149,8 +149,8 @@ namespace Pms.EventHost
                     try
                     {
                         OrderCancel(OrderID, true);
-                        CNeedCancelOrder m_cObj0;
-                        CGlobalData.g_NeedCancelOrder.TryRemove(OrderID, out m_cObj0);
+                        CNeedCancelOrder removedOrder;
+                        CGlobalData.g_NeedCancelOrder.TryRemove(OrderID, out removedOrder);
 
                         return true;
 
