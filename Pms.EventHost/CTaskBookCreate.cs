@@ -61,7 +61,6 @@ namespace Pms.EventHost
         {
             ErrorCode = EErrorCode.Success;
             strMsg = "";
-            bool result = true;
             taskBookModel = new PMS_mid_TaskBook();
             P_TaskBookCreateEventArgs args = new P_TaskBookCreateEventArgs(
                 sOrderData, sBookTemplate, Warehouse);
@@ -86,7 +85,7 @@ namespace Pms.EventHost
                     AddTaskBook(sOrderData, taskBookModel, sBookTemplate);
                 }
             }
-            return result;
+            return true;
         }
 
         private void AddTaskBook(COrderData sOrderData, PMS_mid_TaskBook taskBookModel, PMS_bas_BookTemplate sBookTemplate)
