@@ -89,7 +89,7 @@ namespace Pms.EventHost
                     }
                 }
             }
-            if (sStepBookTemplate.AgvBehavior != 0)
+            if (sStepBookTemplate.AgvBehavior != (int)EOrderBehaviorOfAgvs.NONE)
             {
                 if (_nMidStation != -1)
                 {
