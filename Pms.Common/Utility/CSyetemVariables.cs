@@ -56,7 +56,7 @@ namespace Pms.Common.Utility
         /// </summary>
         public static List<PMS_bas_WarehouseType> WareHouseTypeList
         {
-            get { return _WarehouseTypeList; ; }
+            get { return _WarehouseTypeList; }
         }
         /// <summary>
         /// 初始化warehouse类型，从数据中获取。
@@ -70,7 +70,7 @@ namespace Pms.Common.Utility
         {
             try
             {
-                return _WarehouseTypeList.Find(P => P.WarehouseType == Warehousetype && P.BookTemplateBehavior == (int)TemplateBehavior).StepBookTemplateID;
+                return _WarehouseTypeList.Find(P => P.WarehouseType == Warehousetype && P.BookTemplateBehavior == TemplateBehavior).StepBookTemplateID;
 
 
             }
