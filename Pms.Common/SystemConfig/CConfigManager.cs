@@ -151,8 +151,7 @@ namespace Pms.Common.SystemConfig
             catch (Exception ex)
             {
 
-                string str = ex.Message;
-                CLog.Instance.WriteLog("Error", "InitSystemConfig Error：" + str);
+                CLog.Instance.WriteLog("Error", "InitSystemConfig Error：" + ex.Message);
                 return false;
             }
             return true;
@@ -199,8 +198,7 @@ namespace Pms.Common.SystemConfig
             catch (Exception ex)
             {
 
-                string str = ex.Message;
-                CLog.Instance.WriteLog("Error", "InitWebApiConfig Error：" + str);
+                CLog.Instance.WriteLog("Error", "InitWebApiConfig Error：" + ex.Message);
                 return false;
             }
             return true;
@@ -248,8 +246,7 @@ namespace Pms.Common.SystemConfig
             catch (Exception ex)
             {
 
-                string str = ex.Message;
-                CLog.Instance.WriteLog("Error", "InitSleepConfig Error：" + str);
+                CLog.Instance.WriteLog("Error", "InitSleepConfig Error：" + ex.Message);
                 return false;
             }
             return true;
