@@ -185,7 +185,7 @@ namespace Pms.SystemEvent.SystemEvent
                 OrderFactory = new COrderFactory();
             }
             CTaskBookFactory TaskBookFactory = new CTaskBookFactory();
-            CStepBookFactory NextTaskFactory = new CStepBookFactory();
+            CStepBookFactory StepBookFactory = new CStepBookFactory();
 
             TimeSpan start = DateTime.Parse(CConfigManager.Instance.SleepConfig.startTime).TimeOfDay;
             TimeSpan end = DateTime.Parse(CConfigManager.Instance.SleepConfig.endTime).TimeOfDay;
@@ -209,7 +209,7 @@ namespace Pms.SystemEvent.SystemEvent
                         OrderFactory.LoopProcess();
                     }
                     TaskBookFactory.LoopProcess();
-                    NextTaskFactory.LoopProcess();
+                    StepBookFactory.LoopProcess();
                     Thread.Sleep(100);
                 }
                 catch (Exception ex)
