@@ -194,12 +194,10 @@ namespace Pms.SystemEvent.SystemEvent
             {
                 try
                 {
-                    DateTime unit = System.DateTime.Now;
-                    DateTime currentTime = Convert.ToDateTime(unit);
-                    TimeSpan dspNow = currentTime.TimeOfDay;
+                    TimeSpan now = DateTime.Now.TimeOfDay;
                     if (CConfigManager.Instance.SleepConfig.IsStart)
                     {
-                        if (start > end ? (start >= dspNow && dspNow >= end) : (dspNow <= start || dspNow >= end))     //睡眠时段跨零点或不跨零点
+                        if (start > end ? (start >= now && now >= end) : (now <= start || now >= end))     //睡眠时段跨零点或不跨零点
                         {
                             OrderFactory.LoopProcess();
                         }
