@@ -375,7 +375,7 @@ namespace MixTraffic
         {
             bool SocketConnected = true;
 
-            bool part = clientSocket.Blocking;
+            bool blockingState = clientSocket.Blocking;
             try
             {
                 try
@@ -406,7 +406,7 @@ namespace MixTraffic
             }
             finally
             {
-                clientSocket.Blocking = part;
+                clientSocket.Blocking = blockingState;
             }
 
             return SocketConnected;
