@@ -435,7 +435,7 @@ namespace MixTraffic
 
                     CLog.Instance.WriteLog("SocketClient", "连接成功!");
 
-                    StartKeepAlive();
+                    StartReceive();
 
                 }
                 else
@@ -455,7 +455,7 @@ namespace MixTraffic
             }
         }
 
-        private void StartKeepAlive()
+        private void StartReceive()
         {
             {
                 restBuf = new byte[0]; //新连接不接续旧连接的残余报文
