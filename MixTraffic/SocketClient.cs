@@ -762,15 +762,14 @@ namespace MixTraffic
 
             try
             {
-                byte[] tmpbuf = buf;
                 if (clientSocket.Connected)
                 {
-                    clientSocket.Send(tmpbuf);
+                    clientSocket.Send(buf);
                 }
                 else
                 {
                     if (Socket_create_connect())
-                        clientSocket.Send(tmpbuf);
+                        clientSocket.Send(buf);
                     else
                         return RetFlag;
                 }
