@@ -558,11 +558,9 @@ namespace MixTraffic
                                             //AGV不通知，服务器主动申请开始解锁
                                             else if (alock.RequestTime.AddSeconds(3) < DateTime.Now)
                                             {
-                                                AreaLock alk = alock;
-
                                                 var tempUtc = DateTime.Now.ToString("casunryyyyMMddHHmmssfff");
 
-                                                alk.WaitingReleaseFlag = tempUtc;
+                                                alock.WaitingReleaseFlag = tempUtc;
                                                 //转到诊断处 释放锁
                                                 TcpResponse tcpRes = new TcpResponse()
                                                 {
@@ -570,8 +568,8 @@ namespace MixTraffic
                                                     src = "agv-server",
                                                     flag = tempUtc,
                                                     auth = "",
-                                                    inf = (int)alk.AreaType == (int)AreaType.NomalRegion ? ((int)ERequsetType.DisposeLock).ToString() : ((int)ERequsetType.Search).ToString(),
-                                                    param = JObject.FromObject(new { equipmentUid = alk.agvId, direction = alk.direction, sectionUid = alk.areaId })
+                                                    inf = (int)alock.AreaType == (int)AreaType.NomalRegion ? ((int)ERequsetType.DisposeLock).ToString() : ((int)ERequsetType.Search).ToString(),
+                                                    param = JObject.FromObject(new { equipmentUid = alock.agvId, direction = alock.direction, sectionUid = alock.areaId })
                                                 };
                                                 string strMsg = JsonHelper.ToJson(tcpRes);
                                                 Byte[] msg = System.Text.Encoding.UTF8.GetBytes(strMsg);
@@ -580,7 +578,7 @@ namespace MixTraffic
                                                 System.Array.Copy(msg, sendMsg, msg.Length);
                                                 sendMsg[msg.Length] = 0x00;
                                                 AreaLockClient.SendData(sendMsg);
-                                                alk.RequestTime = DateTime.Now;
+                                                alock.RequestTime = DateTime.Now;
                                                 CLog.Instance.WriteLog("AreaLockRelease", string.Format("Json:{0},Bytes:{1}", strMsg, (BitConverter.ToString(sendMsg)).Replace("-", " ")));
 
                                             }
@@ -596,11 +594,9 @@ namespace MixTraffic
                                             if (alock.RequestTime.AddSeconds(3) < DateTime.Now)
                                             {
 
-                                                AreaLock alk = alock;
-
                                                 var tempUtc = DateTime.Now.ToString("casunryyyyMMddHHmmssfff");
 
-                                                alk.WaitingReleaseFlag = tempUtc;
+                                                alock.WaitingReleaseFlag = tempUtc;
                                                 TcpResponse tcpRes = new TcpResponse()
                                                 {
                                                     type = 0,
@@ -608,7 +604,7 @@ namespace MixTraffic
                                                     flag = tempUtc,
                                                     auth = "",
                                                     inf = "2110",//激光交互协议
-                                                    param = JObject.FromObject(new { agvId = alk.agvId, areaId = alk.areaId })
+                                                    param = JObject.FromObject(new { agvId = alock.agvId, areaId = alock.areaId })
                                                 };
                                                 string strMsg = JsonHelper.ToJson(tcpRes);
                                                 Byte[] msg = System.Text.Encoding.UTF8.GetBytes(strMsg);
@@ -617,7 +613,7 @@ namespace MixTraffic
                                                 System.Array.Copy(msg, sendMsg, msg.Length);
                                                 sendMsg[msg.Length] = 0x00;
                                                 AreaLockClient.SendData(sendMsg);
-                                                alk.RequestTime = DateTime.Now;
+                                                alock.RequestTime = DateTime.Now;
                                                 CLog.Instance.WriteLog("AreaLockRelease", string.Format("强制释放,Json:{0},Bytes:{1}", strMsg, (BitConverter.ToString(sendMsg)).Replace("-", " ")));
                                             }
                                         }
