@@ -568,7 +568,7 @@ namespace MixTraffic
                                                     src = "agv-server",
                                                     flag = tempUtc,
                                                     auth = "",
-                                                    inf = (int)alock.AreaType == (int)AreaType.NomalRegion ? ((int)ERequsetType.DisposeLock).ToString() : ((int)ERequsetType.Search).ToString(),
+                                                    inf = alock.AreaType == AreaType.NomalRegion ? ((int)ERequsetType.DisposeLock).ToString() : ((int)ERequsetType.Search).ToString(),
                                                     param = JObject.FromObject(new { equipmentUid = alock.agvId, direction = alock.direction, sectionUid = alock.areaId })
                                                 };
                                                 string strMsg = JsonHelper.ToJson(tcpRes);
