@@ -707,7 +707,7 @@ namespace MixTraffic
                             {
                                 if (cluster.OccupiedWay >= (int)OccupiedWay.磁导航AGV)
                                 {
-                                    if (Auxiliaries.ReadGlobalVariable(cluster.HoldingDuration, out int currentValue, out int occupiedInfo) && currentValue > 0)
+                                    if (Auxiliaries.ReadGlobalVariable(cluster.HoldingDuration, out int currentValue, out int failcode) && currentValue > 0)
                                     {
 
                                     }
@@ -715,7 +715,7 @@ namespace MixTraffic
                                 }
                                 else
                                 {
-                                    if (Auxiliaries.ReadGlobalVariable(cluster.HoldingDuration, out int currentValue, out int occupiedInfo) && currentValue == 0)
+                                    if (Auxiliaries.ReadGlobalVariable(cluster.HoldingDuration, out int currentValue, out int failcode) && currentValue == 0)
                                     {
 
                                     }
