@@ -132,9 +132,8 @@ namespace MixTraffic
         {
             try
             {
-                string connectionString = _connectionString;
                 FluentConfiguration configure = Fluently.Configure()
-                    .Database(SQLiteConfiguration.Standard.ConnectionString(connectionString));
+                    .Database(SQLiteConfiguration.Standard.ConnectionString(_connectionString));
 
                 Assembly curAssembly = Assembly.GetExecutingAssembly();
                 Configuration cfg = configure
