@@ -62,7 +62,7 @@ namespace MixTraffic
                         LockType = LockType.PassBy;
                     }
                 }
-                else if(LockState == 0 && LockType == LockType.PassBy 
+                else if(LockState == (int)EAreaState.Free && LockType == LockType.PassBy 
                     &&  (value == EAreaState.ContinueRequestingThrough||value== EAreaState.WorkingWillFinished))
                 {
                     LockType = LockType.Nomal;

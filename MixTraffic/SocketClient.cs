@@ -536,9 +536,9 @@ namespace MixTraffic
                                         {
                                             foreach (var item in TrafficManager.dictCarrierLock.Values)
                                             {
-                                                if (item.ListAreaLockWaiting.Any(p => p.WaitingFlag == flag && p.LockState == 0))
+                                                if (item.ListAreaLockWaiting.Any(p => p.WaitingFlag == flag && p.LockState == (int)EAreaState.Free))
                                                 {
-                                                    var areaLock = item.ListAreaLockWaiting.First(p => p.WaitingFlag == flag && p.LockState == 0);
+                                                    var areaLock = item.ListAreaLockWaiting.First(p => p.WaitingFlag == flag && p.LockState == (int)EAreaState.Free);
 
                                                     var param = response.param.ToObject<Response>();
                                                     areaLock.AreaState = param.state;
@@ -547,12 +547,12 @@ namespace MixTraffic
                                                         CLog.Instance.WriteLog("AreaLockAllowIn", $"区域锁允许AGV：{areaLock.agvId}进入," +
                                                             $"areaId：{areaLock.areaId},direction:{areaLock.direction}");
                                                         areaLock.CurrentResponse = response;
-                                                        areaLock.LockState = 1;
+                                                        areaLock.LockState = (int)EAreaState.Sucess;
                                                     }
                                                 }
-                                                else if (item.ListAreaLockWaiting.Any(p => p.WaitingReleaseFlag == flag && p.LockState == 3 && p.LockType != LockType.Work))
+                                                else if (item.ListAreaLockWaiting.Any(p => p.WaitingReleaseFlag == flag && p.LockState == (int)EAreaState.OtherAgvWorking && p.LockType != LockType.Work))
                                                 {
-                                                    var areaLock = item.ListAreaLockWaiting.First(p => p.WaitingReleaseFlag == flag && p.LockState == 3&&p.LockType != LockType.Work);
+                                                    var areaLock = item.ListAreaLockWaiting.First(p => p.WaitingReleaseFlag == flag && p.LockState == (int)EAreaState.OtherAgvWorking&&p.LockType != LockType.Work);
 
                                                     var param = response.param.ToObject<Response>();
                                                     if (param.state == EAreaState.Sucess)
@@ -560,12 +560,12 @@ namespace MixTraffic
                                                         CLog.Instance.WriteLog("AreaLockRelease", $"区域锁处理AGV：{areaLock.agvId}释放锁信号成功," +
                                                             $"areaId：{areaLock.areaId},direction:{areaLock.direction}");
                                                         areaLock.CurrentResponse = response;
-                                                        areaLock.LockState = 4;
+                                                        areaLock.LockState = (int)EAreaState.BorrowLock;
                                                     }
                                                 }
-                                                else if (item.ListAreaLockWaiting.Any(p => p.WaitingReleaseFlag == flag && p.LockState == 5))
+                                                else if (item.ListAreaLockWaiting.Any(p => p.WaitingReleaseFlag == flag && p.LockState == (int)EAreaState.RelativeBorrowLock))
                                                 {
-                                                    var areaLock = item.ListAreaLockWaiting.First(p => p.WaitingReleaseFlag == flag && p.LockState == 5);
+                                                    var areaLock = item.ListAreaLockWaiting.First(p => p.WaitingReleaseFlag == flag && p.LockState == (int)EAreaState.RelativeBorrowLock);
 
                                                     var param = response.param.ToObject<Response>();
                                                     if (param.state == EAreaState.Sucess)
@@ -573,7 +573,7 @@ namespace MixTraffic
                                                         CLog.Instance.WriteLog("AreaLockRelease", $"强制释放，区域锁处理AGV：{areaLock.agvId}释放锁信号成功," +
                                                             $"areaId：{areaLock.areaId}");
                                                         areaLock.CurrentResponse = response;
-                                                        areaLock.LockState = 4;
+                                                        areaLock.LockState = (int)EAreaState.BorrowLock;
                                                     }
                                                     else
                                                     {

@@ -279,13 +279,13 @@ namespace MixTraffic
 
                         CLog.Instance.WriteLog("AreaLockWaitingEvent", string.Format("添加等待申请记录:agvid:{0},areaid:{1},direction:{2},AreaState:{3}", agvid, areaid, direction, (int)EAreaState.Free));
                     }
-                    else if (dictCarrierLock[agvid].ListAreaLockWaiting.Any(p => p.areaId == areaid && p.LockType == LockType.Work && p.LockState == 4))
+                    else if (dictCarrierLock[agvid].ListAreaLockWaiting.Any(p => p.areaId == areaid && p.LockType == LockType.Work && p.LockState == (int)EAreaState.BorrowLock))
                     {
 
-                        IEnumerable<AreaLock> areaLocks = dictCarrierLock[agvid].ListAreaLockWaiting.Where(p => p.areaId == areaid && p.LockType == LockType.Work && p.LockState == 4);
+                        IEnumerable<AreaLock> areaLocks = dictCarrierLock[agvid].ListAreaLockWaiting.Where(p => p.areaId == areaid && p.LockType == LockType.Work && p.LockState == (int)EAreaState.BorrowLock);
                         foreach (AreaLock item in areaLocks)
                         {
-                            item.LockState = 0;
+                            item.LockState = (int)EAreaState.Free;
 
                             item.LockType = LockType.Nomal;
                             CLog.Instance.WriteLog("AreaLockWaitingEvent", string.Format("AGV工作完成切换申请通行锁记录:agvid:{0},areaid:{1},direction:{2},LockType:{3}", agvid, areaid, direction, item.LockType));
@@ -297,15 +297,15 @@ namespace MixTraffic
                         var item = dictCarrierLock[agvid].ListAreaLockWaiting.Where(p => p.areaId == areaid && p.LockState == (int)EAreaState.LockByOtherDirection);
                         foreach (AreaLock alock in item)
                         {
-                            alock.LockState = 0;
+                            alock.LockState = (int)EAreaState.Free;
                             alock.LockType = LockType.Nomal;
                             CLog.Instance.WriteLog("AreaLockWaitingEvent", string.Format("AGV上次未释放重新进入申请通行锁记录:agvid:{0},areaid:{1},direction:{2},LockType:{3}", agvid, areaid, direction, alock.LockType));
                         }
                     }
                     //AGV强制下线，此时再上线等待通知还在，但是通知时间过期 避免无法申请通行权限
-                    else if (dictCarrierLock[agvid].ListAreaLockWaiting.Any(p => p.areaId == areaid && p.LockState == 5 ))
+                    else if (dictCarrierLock[agvid].ListAreaLockWaiting.Any(p => p.areaId == areaid && p.LockState == (int)EAreaState.RelativeBorrowLock ))
                     {
-                        var item = dictCarrierLock[agvid].ListAreaLockWaiting.Where(p => p.areaId == areaid && p.LockState == 5 );
+                        var item = dictCarrierLock[agvid].ListAreaLockWaiting.Where(p => p.areaId == areaid && p.LockState == (int)EAreaState.RelativeBorrowLock );
                         foreach (AreaLock alock in item)
                         {
                             alock.LockState = (int)AreaState.Free;
@@ -622,7 +622,7 @@ namespace MixTraffic
 
                                 }
 
-                                surCarrierLock.ListAreaLockWaiting.RemoveAll(p => p.LockState < 5 && p.LockState > (int)EAreaState.OtherAgvWorking && p.LockType != LockType.Work);
+                                surCarrierLock.ListAreaLockWaiting.RemoveAll(p => p.LockState < (int)EAreaState.RelativeBorrowLock && p.LockState > (int)EAreaState.OtherAgvWorking && p.LockType != LockType.Work);
                             }
                         }
                     }
