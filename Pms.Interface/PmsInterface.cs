@@ -268,8 +268,8 @@ namespace Pms.Interface
                 sResultAgvData.MovementY = (float)sCarrier.MovementY;
                 sResultAgvData.TrafficBlocked = sCarrier.TrafficBlocked;
                 List<CAlarmData> AlarmList;
-                int Troops;
-                if (_CarrierController.GetCarrierAlarm2(AgvID, out AlarmList, out Troops))
+                int failcode;
+                if (_CarrierController.GetCarrierAlarm2(AgvID, out AlarmList, out failcode))
                 {
                     sResultAgvData.alarmList = AlarmList;
                 }
@@ -340,8 +340,8 @@ namespace Pms.Interface
                     sResultAgvData.MovementY = (float)sCarrier.MovementY;
                     sResultAgvData.TrafficBlocked = sCarrier.TrafficBlocked;
                     List < CAlarmData > AlarmList;
-                    int Troops;
-                    if(_CarrierController.GetCarrierAlarm2(sCarrier.Index,out AlarmList,out Troops))
+                    int failcode;
+                    if(_CarrierController.GetCarrierAlarm2(sCarrier.Index,out AlarmList,out failcode))
                     {
                         sResultAgvData.alarmList = AlarmList;
                     }
