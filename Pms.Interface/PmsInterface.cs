@@ -362,7 +362,7 @@ namespace Pms.Interface
         public Result GetOrder(string OrderID)
         {
             Result sResult = new Result();
-            ResultOrderInfo sResultCarrierInfo = new ResultOrderInfo();
+            ResultOrderInfo sResultOrderInfo = new ResultOrderInfo();
             PMS_mid_OrderData sOrderData = DBHost.Instance.OrderData.GetModel(OrderID);
             if(sOrderData == null)
             {
@@ -377,16 +377,16 @@ namespace Pms.Interface
                     sResultOrderData.OtherOrderData = sHistoryOrderData.OtherOrderData;
                     sResultOrderData.AgvID = sHistoryOrderData.Carrier.ToString();
                     sResultOrderData.Status = (int)sHistoryOrderData.OrderState;
-                    sResultCarrierInfo.ResultTaskDataList.Add(sResultOrderData);
+                    sResultOrderInfo.ResultTaskDataList.Add(sResultOrderData);
                     sResult.resCode = (int)EResultCode.Successed;
                     sResult.resMsg = "Successed：HistoryOrderData！";
-                    sResult.resData = JsonConvert.SerializeObject(sResultCarrierInfo);
+                    sResult.resData = JsonConvert.SerializeObject(sResultOrderInfo);
                 }
                 else
                 {
                     sResult.resCode = (int)EResultCode.Failed;
                     sResult.resMsg = "Failed：No information was queried！";
-                    sResult.resData = JsonConvert.SerializeObject(sResultCarrierInfo);
+                    sResult.resData = JsonConvert.SerializeObject(sResultOrderInfo);
                 }
             }
             else
@@ -399,10 +399,10 @@ namespace Pms.Interface
                 sResultOrderData.OtherOrderData = sOrderData.OtherOrderData;
                 sResultOrderData.AgvID = sOrderData.Carrier.ToString();
                 sResultOrderData.Status = (int)sOrderData.OrderState;
-                sResultCarrierInfo.ResultTaskDataList.Add(sResultOrderData);
+                sResultOrderInfo.ResultTaskDataList.Add(sResultOrderData);
                 sResult.resCode = (int)EResultCode.Successed;
                 sResult.resMsg = "Successed：OrderData！";
-                sResult.resData = JsonConvert.SerializeObject(sResultCarrierInfo);
+                sResult.resData = JsonConvert.SerializeObject(sResultOrderInfo);
             }
             sResult.ResTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
             sResult.BizCode = EBizCode.GetOrder.ToString();
@@ -411,7 +411,7 @@ namespace Pms.Interface
         public Result GetCurrentOrder()
         {
             Result sResult = new Result();
-            ResultOrderInfo sResultCarrierInfo = new ResultOrderInfo();
+            ResultOrderInfo sResultOrderInfo = new ResultOrderInfo();
             var sList = DBHost.Instance.OrderData.GetModelList("");
             if (sList != null)
             {
@@ -425,17 +425,17 @@ namespace Pms.Interface
                     sResultOrderData.OtherOrderData = sOrderData.OtherOrderData;
                     sResultOrderData.AgvID = sOrderData.Carrier.ToString();
                     sResultOrderData.Status = (int)sOrderData.OrderState;
-                    sResultCarrierInfo.ResultTaskDataList.Add(sResultOrderData);
+                    sResultOrderInfo.ResultTaskDataList.Add(sResultOrderData);
                 }
                 sResult.resCode = (int)EResultCode.Successed;
                 sResult.resMsg = "Successed";
-                sResult.resData = JsonConvert.SerializeObject(sResultCarrierInfo);
+                sResult.resData = JsonConvert.SerializeObject(sResultOrderInfo);
             }
             else
             {
                 sResult.resCode = (int)EResultCode.Failed;
                 sResult.resMsg = "Failed：No information was queried！";
-                sResult.resData = JsonConvert.SerializeObject(sResultCarrierInfo);
+                sResult.resData = JsonConvert.SerializeObject(sResultOrderInfo);
             }
             sResult.ResTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
             sResult.BizCode = EBizCode.GetCurrentOrder.ToString();
@@ -444,7 +444,7 @@ namespace Pms.Interface
         public Result GetAllWarehouse()
         {
             Result sResult = new Result();
-            List<ResultWarehouse> sResultCarrierInfo = new List<ResultWarehouse>();
+            List<ResultWarehouse> sResultWarehouseList = new List<ResultWarehouse>();
             var sList = DBHost.Instance.Warehouse.GetModelList("");
             if (sList != null)
             {
@@ -460,17 +460,17 @@ namespace Pms.Interface
                         sResultWarehouse.MaterialIDList.Add(sWarehouse.MaterialID);
                     }
                     sResultWarehouse.UpdateTime =sWarehouse.UpdateTime.ToString("yyyy-MM-dd HH:mm:ss");
-                    sResultCarrierInfo.Add(sResultWarehouse);
+                    sResultWarehouseList.Add(sResultWarehouse);
                 }
                 sResult.resCode = (int)EResultCode.Successed;
                 sResult.resMsg = "Successed";
-                sResult.resData = JsonConvert.SerializeObject(sResultCarrierInfo);
+                sResult.resData = JsonConvert.SerializeObject(sResultWarehouseList);
             }
             else
             {
                 sResult.resCode = (int)EResultCode.Failed;
                 sResult.resMsg = "Failed：No information was queried！";
-                sResult.resData = JsonConvert.SerializeObject(sResultCarrierInfo);
+                sResult.resData = JsonConvert.SerializeObject(sResultWarehouseList);
             }
             sResult.ResTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
             sResult.BizCode = EBizCode.GetAllWarehouse.ToString();
