@@ -376,7 +376,7 @@ namespace Pms.Interface
                     sResultOrderData.EndTime = sHistoryOrderData.EndTime.ToString("yyyy-MM-dd HH:mm:ss");
                     sResultOrderData.OtherOrderData = sHistoryOrderData.OtherOrderData;
                     sResultOrderData.AgvID = sHistoryOrderData.Carrier.ToString();
-                    sResultOrderData.Status = (int)sHistoryOrderData.OrderState;
+                    sResultOrderData.Status = sHistoryOrderData.OrderState;
                     sResultOrderInfo.ResultTaskDataList.Add(sResultOrderData);
                     sResult.resCode = (int)EResultCode.Successed;
                     sResult.resMsg = "Successed：HistoryOrderData！";
@@ -398,7 +398,7 @@ namespace Pms.Interface
                 sResultOrderData.EndTime = sOrderData.EndTime.ToString("yyyy-MM-dd HH:mm:ss");
                 sResultOrderData.OtherOrderData = sOrderData.OtherOrderData;
                 sResultOrderData.AgvID = sOrderData.Carrier.ToString();
-                sResultOrderData.Status = (int)sOrderData.OrderState;
+                sResultOrderData.Status = sOrderData.OrderState;
                 sResultOrderInfo.ResultTaskDataList.Add(sResultOrderData);
                 sResult.resCode = (int)EResultCode.Successed;
                 sResult.resMsg = "Successed：OrderData！";
@@ -424,7 +424,7 @@ namespace Pms.Interface
                     sResultOrderData.EndTime = sOrderData.EndTime.ToString("yyyy-MM-dd HH:mm:ss");
                     sResultOrderData.OtherOrderData = sOrderData.OtherOrderData;
                     sResultOrderData.AgvID = sOrderData.Carrier.ToString();
-                    sResultOrderData.Status = (int)sOrderData.OrderState;
+                    sResultOrderData.Status = sOrderData.OrderState;
                     sResultOrderInfo.ResultTaskDataList.Add(sResultOrderData);
                 }
                 sResult.resCode = (int)EResultCode.Successed;
