@@ -648,7 +648,7 @@ namespace Pms.InternalInterface.Controllers
 
             try
             {
-                string w = "OrderState = " + 0;
+                string w = "OrderState = " + (int)EOrderState.Wait;
                 w = w + " order by OrderPriority desc, CalledTime asc";
                 List<PMS_mid_OrderData> orderList = DBHost.Instance.OrderData.GetModelList(w);
                 if (orderList != null && orderList.Count > 0)
