@@ -158,7 +158,7 @@ namespace CaltaRel.SystemLog
             string strFileName = "";
 
             strFileName = DateTime.Now.Year.ToString();
-            if (int.Parse(DateTime.Now.Month.ToString()) < 10)
+            if (DateTime.Now.Month < 10)
             {
                 strFileName += ("0" + DateTime.Now.Month.ToString());
             }
@@ -167,7 +167,7 @@ namespace CaltaRel.SystemLog
                 strFileName += DateTime.Now.Month.ToString();
             }
 
-            if (int.Parse(DateTime.Now.Day.ToString()) < 10)
+            if (DateTime.Now.Day < 10)
             {
                 strFileName += ("0" + DateTime.Now.Day.ToString());
             }
@@ -176,7 +176,7 @@ namespace CaltaRel.SystemLog
                 strFileName += DateTime.Now.Day.ToString();
             }
 
-            if (int.Parse(DateTime.Now.Hour.ToString()) < 10)
+            if (DateTime.Now.Hour < 10)
             {
                 strFileName += ("0" + DateTime.Now.Hour.ToString());
             }
@@ -185,7 +185,7 @@ namespace CaltaRel.SystemLog
                 strFileName += DateTime.Now.Hour.ToString();
             }
 
-            if (int.Parse(DateTime.Now.Minute.ToString()) < 10)
+            if (DateTime.Now.Minute < 10)
             {
                 strFileName += ("0" + DateTime.Now.Minute.ToString());
             }
@@ -194,7 +194,7 @@ namespace CaltaRel.SystemLog
                 strFileName += DateTime.Now.Minute.ToString();
             }
 
-            if (int.Parse(DateTime.Now.Second.ToString()) < 10)
+            if (DateTime.Now.Second < 10)
             {
                 strFileName += ("0" + DateTime.Now.Second.ToString());
             }
