@@ -281,7 +281,7 @@ namespace CaltaRel.SystemLog
             int num = 0;
 
             DirectoryInfo path = new DirectoryInfo(strBakDir);
-            string str = @"_" + ID.ToString() + @"_";
+            string str = @"_" + ID + @"_";
 
             foreach (FileSystemInfo i in path.GetFileSystemInfos())
             {
