@@ -1,4 +1,4 @@
--- Data the order test panel (005 SimulatorOrder, "Debug" menu) expects in the PMS database: warehouses of regions A-D
+-- Data the order test panel (SimulatorOrder, "Debug" menu) expects in the PMS database: warehouses of regions A-D
 -- (its four position lists) and the task templates BOOK1..BOOK4 / BOOK1_R..BOOK4_R its buttons use.
 -- Book n of BOOKn goes to the n-th chosen position and operates there (AGV action 1), the last book then releases the AGV
 -- (BOOKn_R, 60034) or hands it to an order appended to this one, else releases it (BOOKn, 60035).
