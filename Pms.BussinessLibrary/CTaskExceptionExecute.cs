@@ -235,7 +235,7 @@ namespace Pms.BussinessLibrary
 
         public void StepBookCreateError(PMS_mid_TaskBook sTaskBook, string strMsg)
         {
-            sTaskBook.BookState = 254;
+            sTaskBook.BookState = (int)ETaskBookState.CreateException;
             DBHost.Instance.TaskBook.Update(sTaskBook);
             TransformAllTaskBookToHis(sTaskBook);
             SetOrderException(sTaskBook.OrderID, (SystemEnum.EErrorCode)sTaskBook.ErrorCode);

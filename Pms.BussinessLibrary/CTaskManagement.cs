@@ -93,7 +93,7 @@ namespace Pms.BussinessLibrary
                         {
                             if (sOrderData.OrderState == (int)EOrderState.WaitAppend)
                             {
-                                sOrderData.OrderState = 11;
+                                sOrderData.OrderState = (int)EOrderState.AppendCreate;
                                 sOrderData.Carrier = sNeedAppendCarrier.Carrier;
                                 sOrderData.Token = sNeedAppendCarrier.Token;
                                 sOrderData.OrderCanCancel = false;
@@ -333,7 +333,7 @@ namespace Pms.BussinessLibrary
 
         private bool CheckBookFinish(CTaskBook sTaskBook)
         {
-            if ((int)sTaskBook.StepBookDic[sTaskBook.StepID].SystemStepState == 65534)
+            if (sTaskBook.StepBookDic[sTaskBook.StepID].SystemStepState == ESystemStepBookState.ChangeStepToEarlyTerminate)
             {
                 EndTaskExcuse(sTaskBook);
                 string msg = string.Format("TaskID = {0},OrderID = {1}！", sTaskBook.TaskID, sTaskBook.OrderID);
@@ -644,7 +644,7 @@ namespace Pms.BussinessLibrary
                 CAgvsInterface.AppendTaskDebug("Success_订单任务", msg, CAgvsInterface.EDebugLevel.Info);
                 if (sTaskBook.Carrier == CSystemDefault.SYS_DEFAULT_VALUE)
                 {
-                    sOrderData.OrderState = 4;
+                    sOrderData.OrderState = (int)EOrderState.WaitAssignCarrier;
                     DBHost.Instance.OrderData.Update(sOrderData);
                 }
                 COrderEventExecute.Instance.OrderStarted(new COrderData(sOrderData));
@@ -680,7 +680,7 @@ namespace Pms.BussinessLibrary
                 PMS_mid_OrderData sOrderData = DBHost.Instance.OrderData.GetModel(sTaskBook.OrderID);
                 if (sOrderData != null)
                 {
-                    sOrderData.OrderState = 5;
+                    sOrderData.OrderState = (int)EOrderState.Moving;
                     DBHost.Instance.OrderData.Update(sOrderData);
                 }
                 msg = string.Format("OrderID = {0},TaskID = {1},BookID = {2},Station = {3},Vertex = {4},AGVType = {5},AgvBehavior = {6},Behavior = {7},Carrier = {8}", sTaskBook.OrderID, sTaskBook.TaskID, sTaskBook.BookID, sTaskBook.StepBookDic[sTaskBook.StepID].StationID, sTaskBook.StepBookDic[sTaskBook.StepID].Vertex, sTaskBook.CarrierType, sTaskBook.StepBookDic[sTaskBook.StepID].AgvBehavior, sTaskBook.StepBookDic[sTaskBook.StepID].Behavior, sTaskBook.Carrier);
@@ -794,7 +794,7 @@ namespace Pms.BussinessLibrary
                             {
                                 sOrderData.OrderCanCancel = false;
                                 sOrderData.Token = args.Token;
-                                sOrderData.OrderState = 5;
+                                sOrderData.OrderState = (int)EOrderState.Moving;
                                 sOrderData.Carrier = sTaskBook.Carrier;
                                 if (DBHost.Instance.OrderData.Update(sOrderData))
                                 {
