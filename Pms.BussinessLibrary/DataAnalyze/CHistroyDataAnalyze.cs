@@ -47,11 +47,11 @@ namespace Pms.BussinessLibrary.DataAnalyze
                     else
                     {
                         int iTemp = Pms.EventHost.COrderEventExecute.Instance.RestartHisOrderExecute(OrderData);
-                        if (0 == iTemp)
+                        if ((int)Pms.Common.SystemEnum.ERestartHisOrderExecuteType.DEFAULT == iTemp)
                         {
                             ContinueTask(OrderData);
                         }
-                        else if (1 == iTemp)
+                        else if ((int)Pms.Common.SystemEnum.ERestartHisOrderExecuteType.Exception == iTemp)
                         {
                             DeleteTask(OrderData);
                             if (OrderData.OrderState != (int)Pms.Common.SystemEnum.EOrderState.Exception && OrderData.OrderState != (int)Pms.Common.SystemEnum.EOrderState.Exception_Finished)
@@ -60,12 +60,12 @@ namespace Pms.BussinessLibrary.DataAnalyze
                                 CTaskExceptionManager.Instance.SetOrderException(OrderData);
                             }
                         }
-                        else if (2 == iTemp)
+                        else if ((int)Pms.Common.SystemEnum.ERestartHisOrderExecuteType.ReStart == iTemp)
                         {
                             DeleteTask(OrderData);
                             OrderReStart(OrderData);
                         }
-                        else if (3 == iTemp)
+                        else if ((int)Pms.Common.SystemEnum.ERestartHisOrderExecuteType.Delete == iTemp)
                         {
                             DeleteTask(OrderData);
                             if (OrderData.OrderState != (int)Pms.Common.SystemEnum.EOrderState.Exception && OrderData.OrderState != (int)Pms.Common.SystemEnum.EOrderState.Exception_Finished)
@@ -74,7 +74,7 @@ namespace Pms.BussinessLibrary.DataAnalyze
                             }
                             PmsCoreDB.DBHost.Instance.TransformOrderDataToHis(OrderData.OrderID);
                         }
-                        else if (4 == iTemp)
+                        else if ((int)Pms.Common.SystemEnum.ERestartHisOrderExecuteType.Continue == iTemp)
                         {
                             ContinueTask(OrderData);
                         }
@@ -94,7 +94,7 @@ namespace Pms.BussinessLibrary.DataAnalyze
                 {
                     bool rtn =
                         ProjectManagingSystem.
-                            CAgvsInterface.Instance.SetDispatchMode(carrier.Index, 0,
+                            CAgvsInterface.Instance.SetDispatchMode(carrier.Index, Pms.Common.Tools.CarrierEnum.DispatchModeValue.AGV_LOCAL,
                                 out tmpdispatchresult);
                     string stemp = String.Format("小车无任务，恢复小车调度模式-{0}:carrerindex = {1},DispatchMode = 0", rtn ? "成功" : "失败",carrier.Index);
                     CAgvsInterface.AppendDebug("Carrier", stemp);
@@ -209,11 +209,11 @@ namespace Pms.BussinessLibrary.DataAnalyze
                     {
                         int iTemp = Pms.EventHost.COrderEventExecute.Instance.RestartHisOrderExecute(Model);
 
-                        if (0 == iTemp)
+                        if ((int)Pms.Common.SystemEnum.ERestartHisOrderExecuteType.DEFAULT == iTemp)
                         {
                             DefaultExecute(Model);
                         }
-                        else if (1 == iTemp)
+                        else if ((int)Pms.Common.SystemEnum.ERestartHisOrderExecuteType.Exception == iTemp)
                         {
                             if (Model.OrderState != (int)Pms.Common.SystemEnum.EOrderState.Exception)
                             {
@@ -221,11 +221,11 @@ namespace Pms.BussinessLibrary.DataAnalyze
                                 CTaskExceptionManager.Instance.SetOrderException(Model);
                             }
                         }
-                        else if (2 == iTemp)
+                        else if ((int)Pms.Common.SystemEnum.ERestartHisOrderExecuteType.ReStart == iTemp)
                         {
                             OrderReStart(Model);
                         }
-                        else if (3 == iTemp)
+                        else if ((int)Pms.Common.SystemEnum.ERestartHisOrderExecuteType.Delete == iTemp)
                         {
                             if (Model.OrderState != (int)Pms.Common.SystemEnum.EOrderState.Exception)
                             {
