@@ -388,9 +388,9 @@ namespace Pms.BussinessLibrary
                         {
                             sTaskBook.StepID = sTaskBook.StepBookDic[sTaskBook.StepID].NextStepID;
                             sTaskBook.StepBookDic[sTaskBook.StepID].SendSignalSuccess = false;
-                            sTaskBook.StepBookDic[sTaskBook.StepID].NextStepID = (int)CSystemDefault.SYS_DEFAULT_VALUE;
+                            sTaskBook.StepBookDic[sTaskBook.StepID].NextStepID = CSystemDefault.SYS_DEFAULT_VALUE;
                             sTaskBook.StepBookDic[sTaskBook.StepID].StartTime = CSystemDefault.SYS_DEFAULT_TIME;
-                            sTaskBook.StepBookDic[sTaskBook.StepID].SendSignalFailTimes = (int)CSystemDefault.SYS_DEFAULT_VALUE;
+                            sTaskBook.StepBookDic[sTaskBook.StepID].SendSignalFailTimes = CSystemDefault.SYS_DEFAULT_VALUE;
                             sTaskBook.StepBookDic[sTaskBook.StepID].CarrierStepState = ECarrierStepBookState.CarrierStepStateInitial;
                             sTaskBook.StepBookDic[sTaskBook.StepID].SystemStepState = ESystemStepBookState.SystemStepStateInitial;
                             sTaskBook.StepBookDic[sTaskBook.StepID].UserStepState = 0;

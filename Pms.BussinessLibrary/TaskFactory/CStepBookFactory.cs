@@ -206,7 +206,7 @@ namespace Pms.BussinessLibrary.TaskFactory
 
                 }
                 StepBook.Behavior = val.Behavior;
-                StepBook.AgvBehavior = (int)val.AgvBehavior;
+                StepBook.AgvBehavior = val.AgvBehavior;
                 if (val.NextDefaultStep != 0)
                 {
                     StepBook.HasNextStep = true;
