@@ -216,8 +216,7 @@ namespace Pms.BussinessLibrary
         public List<PMS_mid_StepBook> GetListByBookGuid(Guid BookGuid)
         {
             string sqlWhereOfOrder = "BookGuid = '" + BookGuid + "'";
-            List<PMS_mid_StepBook> sTaskBooks = DBHost.Instance.StepBook.GetModelList(sqlWhereOfOrder);
-            return sTaskBooks;
+            return DBHost.Instance.StepBook.GetModelList(sqlWhereOfOrder);
         }
 
         private void TaskDealFunc()

@@ -253,9 +253,7 @@ namespace Pms.BussinessLibrary.DataAnalyze
 
         private void DefaultExecute(PmsCoreDB.Model.PMS_mid_OrderData sOrderData)
         {
-            var _sysTime = DateTime.Now;
-            var _chkCalledTime = sOrderData.CalledTime;
-            double _daysInterval = (_sysTime - _chkCalledTime).TotalDays;
+            double _daysInterval = (DateTime.Now - sOrderData.CalledTime).TotalDays;
 
             
 
