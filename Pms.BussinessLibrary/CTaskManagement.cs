@@ -49,8 +49,8 @@ namespace Pms.BussinessLibrary
         private void ExceptionOrderDeal()
         {
             string sqlWhereOfOrder = string.Format("OrderState = {0} order by CreateTime asc,OrderPriority desc", (int)EOrderState.Exception);
-            List<PMS_mid_OrderData> pMS_mid_OrderDatas = DBHost.Instance.OrderData.GetModelList(sqlWhereOfOrder);
-            foreach (PMS_mid_OrderData sOrderData in pMS_mid_OrderDatas)
+            List<PMS_mid_OrderData> orderDataList = DBHost.Instance.OrderData.GetModelList(sqlWhereOfOrder);
+            foreach (PMS_mid_OrderData sOrderData in orderDataList)
             {
                 if (COrderEventExecute.Instance.OrderException(sOrderData))
                 {
@@ -161,16 +161,16 @@ namespace Pms.BussinessLibrary
         private void GetTaskBook()
         {
             string sqlWhereOfTaskBook = string.Format("BookState in ({0}) order by CreateTime asc,Priority desc", (int)ETaskBookState.Ready);
-            List<PMS_mid_TaskBook> pMS_mid_TaskBooks = DBHost.Instance.TaskBook.GetModelList(sqlWhereOfTaskBook);
-            if (pMS_mid_TaskBooks == null)
+            List<PMS_mid_TaskBook> taskBookList = DBHost.Instance.TaskBook.GetModelList(sqlWhereOfTaskBook);
+            if (taskBookList == null)
             {
                 return;
             }
-            foreach (PMS_mid_TaskBook sTaskBook in pMS_mid_TaskBooks)
+            foreach (PMS_mid_TaskBook sTaskBook in taskBookList)
             {
-                List<PMS_mid_StepBook> pMS_mid_StepBook = GetListByBookGuid(sTaskBook.BookGuid);
+                List<PMS_mid_StepBook> stepBookList = GetListByBookGuid(sTaskBook.BookGuid);
                 Dictionary<int, CStepBook> StepBookDic = new Dictionary<int, CStepBook>();
-                foreach (PMS_mid_StepBook StepBook in pMS_mid_StepBook)
+                foreach (PMS_mid_StepBook StepBook in stepBookList)
                 {
                     CStepBook sCStepBook = new CStepBook(StepBook);
                     StepBookDic.Add(sCStepBook.StepID, sCStepBook);
@@ -215,8 +215,8 @@ namespace Pms.BussinessLibrary
 
         public List<PMS_mid_StepBook> GetListByBookGuid(Guid BookGuid)
         {
-            string sqlWhereOfOrder = "BookGuid = '" + BookGuid + "'";
-            return DBHost.Instance.StepBook.GetModelList(sqlWhereOfOrder);
+            string sqlWhereOfStepBook = "BookGuid = '" + BookGuid + "'";
+            return DBHost.Instance.StepBook.GetModelList(sqlWhereOfStepBook);
         }
 
         private void TaskDealFunc()
@@ -474,8 +474,8 @@ namespace Pms.BussinessLibrary
             DBHost.Instance.TransformAllTaskBookToHis(sTaskBook.TaskID);
             OrderDataFinishExecute(sTaskBook.OrderID);
 
-            CTaskCarrier CTaskCarrier;
-            CTaskCarrierManager.Instance.m_TaskCarrier.TryRemove(sTaskBook.Carrier, out CTaskCarrier);
+            CTaskCarrier sTaskCarrier;
+            CTaskCarrierManager.Instance.m_TaskCarrier.TryRemove(sTaskBook.Carrier, out sTaskCarrier);
 
             string msg = string.Format("TaskID = {0},OrderID = {1}！", sTaskBook2.TaskID, sTaskBook2.OrderID);
             CAgvsInterface.AppendTaskDebug("Success_任务完成", msg, CAgvsInterface.EDebugLevel.Info);
