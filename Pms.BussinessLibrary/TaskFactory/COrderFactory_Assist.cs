@@ -9,15 +9,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Pms.Common.Utility;
 using Pms.Common.TaskDBInterface;
-using PmsCoreDB.Model;
-using Pms.Common.SystemConfig;
 using Pms.Common.SystemEnum;
-using ProjectManagingSystem;
 using Pms.Common.Share;
-using Pms.EventHost;
-using System;
-using System.Collections.Generic;
-using System.Linq;
 using System.Collections.Concurrent;
 
 namespace Pms.BussinessLibrary.TaskFactory

@@ -6,10 +6,7 @@ using System;
 using System.Collections.Generic;
 using Pms.Common.Utility;
 using Pms.Common.TaskDBInterface;
-using PmsCoreDB.Model;
-using Pms.Common.SystemConfig;
 using Pms.Common.SystemEnum;
-using ProjectManagingSystem;
 using Pms.Common.Share;
 using Pms.EventHost;
 
