@@ -24,11 +24,11 @@ using Xunit;
 
 namespace Pms.Tests
 {
-    // 006 engine: orders -> task books -> step books -> simulated carriers -> history, driven by the loops 003's threads run.
+    // Pms.BussinessLibrary engine: orders -> task books -> step books -> simulated carriers -> history, driven by the loops Pms.SystemEvent's threads run.
     public class EngineTests : IDisposable
     {
         // book behaviour 1 = drop (AGV unload + release), 2 = pick (AGV load), 3 = drop + release-or-append,
-        // 4 = via the mid station/vertex of station 6 (009 behaviours 60020, 60026), then release by 60036; one warehouse type per behaviour;
+        // 4 = via the mid station/vertex of station 6 (Pms.StandEvent behaviours 60020, 60026), then release by 60036; one warehouse type per behaviour;
         // 5 and 6 (step behaviour 60099): a plant event that throws while the task book or the step book is made
         const string Seed =
             "insert into PMS_bas_BookTemplate(TemplateID,StepID,Behavior,NextSpecialStep,NextDefaultStep) values('ONE',1,1,0,0),('TWO',1,2,0,2),('TWO',2,1,0,0),('APP',1,3,0,0),('MID',1,4,0,0),('BADT',1,5,0,0),('BADS',1,6,0,0);" +
@@ -39,7 +39,7 @@ namespace Pms.Tests
             "insert into PMS_bas_StationIDRelated(StationID,RelatedStationID1,RelatedVertex1) values(6,5,8);" +
             "insert into PMS_bas_Warehouse(WareHouseID,WareHouseType,StationID) values('W1','TP',1),('W2','TD',3),('W4','TA',4),('W3','TM',6)";
 
-        // 009's behaviours, registered once as PmsEventHost registers them (IPmsEvent.Initial)
+        // Pms.StandEvent's behaviours, registered once as PmsEventHost registers them (IPmsEvent.Initial)
         static readonly bool StandEvents = Register();
         static bool Register()
         {
@@ -89,7 +89,7 @@ namespace Pms.Tests
             CAgvsInterface.Instance.Carriers = _Group;
         }
 
-        // one round of 003's TaskFactoryThread and TaskManagementThread, until the condition holds
+        // one round of Pms.SystemEvent's TaskFactoryThread and TaskManagementThread, until the condition holds
         bool Run(Func<bool> until, int timeoutMs = 10000)
         {
             DateTime end = DateTime.Now.AddMilliseconds(timeoutMs);

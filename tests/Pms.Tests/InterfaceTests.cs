@@ -24,7 +24,7 @@ using Xunit;
 
 namespace Pms.Tests
 {
-    // 004 Web API on a running ServiceHost -> 013 CPmsInterface -> 011 controllers -> DB / simulated carriers
+    // Pms.WebApiHost Web API on a running ServiceHost -> Pms.Interface CPmsInterface -> Pms.InternalInterface controllers -> DB / simulated carriers
     public class InterfaceTests : IDisposable
     {
         static readonly HttpClient Http = new HttpClient();
@@ -37,7 +37,7 @@ namespace Pms.Tests
         {
             DbHelperSQL.connectionString = "Data Source=" + Path.Combine(Path.GetTempPath(), "pms_web_" + Guid.NewGuid().ToString("N") + ".db");
             Assert.True(PmsDB.Exist());
-            T_MidOrderData.Exist(); T_MaterialBinding.Exist();   // as 003's table check at the start
+            T_MidOrderData.Exist(); T_MaterialBinding.Exist();   // as Pms.SystemEvent's table check at the start
             DbHelperSQL.ExecuteSql("insert into PMS_bas_Warehouse(WareHouseID,WareHouseName,StationID) values('A1','in',1),('A2','out',3)");
             CGlobalData.g_NeedCancelOrder.Clear();
             CGlobalData.m_NeedAppendCarrier.Clear();

@@ -71,7 +71,7 @@ namespace Pms.Tests
             Plugin.Initial();
         }
 
-        // 003's CSystemEvent, as SystemStarting's handler
+        // Pms.SystemEvent's CSystemEvent, as SystemStarting's handler
         public object SystemEvent
         {
             get
