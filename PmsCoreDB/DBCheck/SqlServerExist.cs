@@ -10,9 +10,7 @@ namespace PmsCoreDB.DBCheck
         /// </summary>
         public static bool Exist()
         {
-            bool blnExist = false;
-
-            blnExist = Maticsoft.DBUtility.DbHelperSQL.CheckConnect();
+            bool blnExist = Maticsoft.DBUtility.DbHelperSQL.CheckConnect();
             if (blnExist && !Maticsoft.DBUtility.DbHelperSQL.TabExists("PMS_mid_OrderData"))   //新数据库：按 Schema/PmsCoreDB.sql 建表
                 Maticsoft.DBUtility.DbHelperSQL.ExecuteSql(System.IO.File.ReadAllText(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(new System.Uri(typeof(PmsDB).Assembly.CodeBase).LocalPath), "Schema", "PmsCoreDB.sql")));
 
