@@ -309,8 +309,7 @@ namespace PmsCoreDB
 
         public DateTime GetDBTime()
         {
-            string sql = "select GETDATE()";
-            return Convert.ToDateTime(DbHelperSQL.GetSingle(sql));
+            return Convert.ToDateTime(DbHelperSQL.GetSingle("select GETDATE()"));
         }
 
         public void TransformAllTaskBookToHis(string TaskID)
