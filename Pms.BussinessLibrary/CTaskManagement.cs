@@ -54,14 +54,14 @@ namespace Pms.BussinessLibrary
             {
                 if (COrderEventExecute.Instance.OrderException(sOrderData))
                 {
+                    sOrderData.OrderState = (int)EOrderState.Exception_Finished;
+                    PmsCoreDB.DBHost.Instance.OrderData.Update(sOrderData);
                     if (CConfigManager.Instance.SystemConfig.IsDeleteExOrder)
                     {
                         DBHost.Instance.TransformOrderDataToHis(sOrderData.OrderID);
                         string msg = string.Format("OrderID = {0},BookID = {1},AGVID = {2},ErrorCode = {3}！", sOrderData.OrderID, sOrderData.BookID, sOrderData.Carrier, sOrderData.ErrorCode.ToString());
                         CAgvsInterface.AppendTaskDebug("任务异常，数据自动删除", msg, CAgvsInterface.EDebugLevel.Info);
                     }
-                    sOrderData.OrderState = (int)EOrderState.Exception_Finished;
-                    PmsCoreDB.DBHost.Instance.OrderData.Update(sOrderData);
                 }
             }
         }
@@ -477,7 +477,7 @@ namespace Pms.BussinessLibrary
             CTaskCarrier sTaskCarrier;
             CTaskCarrierManager.Instance.m_TaskCarrier.TryRemove(sTaskBook.Carrier, out sTaskCarrier);
 
-            string msg = string.Format("TaskID = {0},OrderID = {1}！", sTaskBook2.TaskID, sTaskBook2.OrderID);
+            string msg = string.Format("TaskID = {0},OrderID = {1}！", sTaskBook.TaskID, sTaskBook.OrderID);
             CAgvsInterface.AppendTaskDebug("Success_任务完成", msg, CAgvsInterface.EDebugLevel.Info);
         }
 
@@ -780,7 +780,7 @@ namespace Pms.BussinessLibrary
                             msg = string.Format("OrderID = {0},TaskID = {1},Token = {2}", sTaskBook.OrderID, sTaskBook.TaskID, args.Token.ToString());
                             CAgvsInterface.AppendTaskDebug("任务已取消-回调取消", msg, CAgvsInterface.EDebugLevel.Info);
                         }
-                        else
+                        else if (args.Carrier != null)
                         {
                             args.Carrier.LogicVariables[0] = args.Token;
                             sTaskBook.Carrier = Convert.ToUInt16(args.Carrier.Index);
@@ -812,7 +812,8 @@ namespace Pms.BussinessLibrary
                 }
                 if (!getTaskBook)
                 {
-                    ProjectManagingSystem.DownwardModule.Instance.ReleaseCarrier(Convert.ToUInt16(args.Carrier.Index), "未找到匹配的任务信息，释放小车", "Task");
+                    if (args.Carrier != null)
+                        ProjectManagingSystem.DownwardModule.Instance.ReleaseCarrier(Convert.ToUInt16(args.Carrier.Index), "未找到匹配的任务信息，释放小车", "Task");
                     CAgvsInterface.AppendTaskDebug("没有匹配到任务信息", msg, CAgvsInterface.EDebugLevel.Info);
                 }
             }

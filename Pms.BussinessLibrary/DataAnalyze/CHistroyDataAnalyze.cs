@@ -71,6 +71,7 @@ namespace Pms.BussinessLibrary.DataAnalyze
                             if (OrderData.OrderState != (int)Pms.Common.SystemEnum.EOrderState.Exception && OrderData.OrderState != (int)Pms.Common.SystemEnum.EOrderState.Exception_Finished)
                             {
                                 OrderData.ErrorCode = (int)Pms.Common.SystemEnum.EErrorCode.ExecuteTask_SystemRestart;
+                                PmsCoreDB.DBHost.Instance.OrderData.Update(OrderData);
                             }
                             PmsCoreDB.DBHost.Instance.TransformOrderDataToHis(OrderData.OrderID);
                         }
@@ -230,6 +231,7 @@ namespace Pms.BussinessLibrary.DataAnalyze
                             if (Model.OrderState != (int)Pms.Common.SystemEnum.EOrderState.Exception)
                             {
                                 Model.ErrorCode = (int)Pms.Common.SystemEnum.EErrorCode.ExecuteTask_SystemRestart;
+                                PmsCoreDB.DBHost.Instance.OrderData.Update(Model);
                             }
                             
                                 PmsCoreDB.DBHost.Instance.TransformOrderDataToHis(Model.OrderID);

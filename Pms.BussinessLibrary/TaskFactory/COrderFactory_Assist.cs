@@ -302,9 +302,10 @@ namespace Pms.BussinessLibrary.TaskFactory
 
                 }
             }
-            catch
+            catch (Exception ex)
             {
-                
+                string msg = "GetTaskStatistics Error：" + ex.Message + ex.StackTrace;
+                CAgvsInterface.AppendDebug("Error", msg, CAgvsInterface.EDebugLevel.Info);
             }
         }
 
