@@ -28,7 +28,7 @@ namespace Pms.EventLibrary.TaskEventArgs
             }
             this._IsEarlyFinishedOrder = false;
             ErrorMsg = "当前有小车正在执行任务，不能提前终止";
-            return true;
+            return false;
         }
 
         public bool IsDefaultNext = true;
