@@ -210,6 +210,7 @@ namespace Pms.InternalInterface.Models
             }
             set
             {
+                BaseOrderData.PosArr = "";
                 foreach(var Pos in value)
                 {
                     BaseOrderData.PosArr += Pos + ",";
