@@ -117,7 +117,7 @@ namespace MixTraffic
             try
             {
                 FileInfo fi = new FileInfo(strDir + "/" + uFileName + ".txt");
-                using (StreamWriter sw = fi.CreateText())
+                using (StreamWriter sw = fi.AppendText())
                     sw.WriteLine(fileContext);
             }
             finally

@@ -175,7 +175,7 @@ namespace MixTraffic
         {
             try
             {
-                IDbCommand idc = session.Connection.CreateCommand();
+                using IDbCommand idc = session.Connection.CreateCommand();
                 idc.CommandText = procedureName;
                 idc.CommandType = CommandType.StoredProcedure;
 

@@ -61,6 +61,7 @@ namespace MixTraffic
         private bool isConnectSuccess = false;
         private bool isReceiveAck = false;
         private bool flag = false;
+        private bool closed = false;
 
         private bool _Analized = true;
         private int _AnalizeErrorTimes = 0;
@@ -103,7 +104,7 @@ namespace MixTraffic
             iCount++;
 
             Thread.Sleep(10 * 1000);
-            while(true)
+            while(!closed)
             {
                 if ((DateTime.Now - idleStartTime).TotalSeconds > 5)
                 {
@@ -211,6 +212,7 @@ namespace MixTraffic
                     {
                         clientSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);       //初始化Socket对象
                         clientSocket.SendTimeout = 2000;
+                        DataRecievedHandler -= new EventHandler<SocketArg>(DataArrivalHandler);
                         DataRecievedHandler += new EventHandler<SocketArg>(DataArrivalHandler);
                         LingerOption lo = new LingerOption(true, 0);
                         clientSocket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.Linger, lo);
@@ -646,7 +648,7 @@ namespace MixTraffic
 
             //异常数据
             readstr = readstr.Substring(0, readstr.LastIndexOf("}}{") + 2);
-            return readstr.Substring(readstr.LastIndexOf("}}{") + 2);
+            return GetLastJsonStr(readstr);
         }
 
         private void ProcessMsgs(byte[] buffer)
@@ -791,6 +793,8 @@ namespace MixTraffic
         //关闭sock发送或接收通道
         public void Close()
         {
+            closed = true;
+            if (clientSocket == null) return;
             if (clientSocket.Connected)
             {
                 try

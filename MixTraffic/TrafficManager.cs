@@ -430,7 +430,7 @@ namespace MixTraffic
                                                     alock.workdirection = dictCommonCluster[alock.areaId].WorkingDirection;
                                                 }
 
-                                                var tempUtc = DateTime.Now.ToString("casunyyyyMMddHHmmssfff") + "_" + alock.agvId + "_" + alock.areaId;
+                                                var tempUtc = DateTime.Now.ToString("'casun'yyyyMMddHHmmssfff") + "_" + alock.agvId + "_" + alock.areaId;
                                                 surCarrierLock.WaitingFlag = tempUtc;
                                                 alock.WaitingFlag = tempUtc;
                                                 TcpResponse tcpRes = new TcpResponse()
@@ -558,7 +558,7 @@ namespace MixTraffic
                                             //AGV不通知，服务器主动申请开始解锁
                                             else if (alock.RequestTime.AddSeconds(3) < DateTime.Now)
                                             {
-                                                var tempUtc = DateTime.Now.ToString("casunryyyyMMddHHmmssfff");
+                                                var tempUtc = DateTime.Now.ToString("'casunr'yyyyMMddHHmmssfff");
 
                                                 alock.WaitingReleaseFlag = tempUtc;
                                                 //转到诊断处 释放锁
@@ -594,7 +594,7 @@ namespace MixTraffic
                                             if (alock.RequestTime.AddSeconds(3) < DateTime.Now)
                                             {
 
-                                                var tempUtc = DateTime.Now.ToString("casunryyyyMMddHHmmssfff");
+                                                var tempUtc = DateTime.Now.ToString("'casunr'yyyyMMddHHmmssfff");
 
                                                 alock.WaitingReleaseFlag = tempUtc;
                                                 TcpResponse tcpRes = new TcpResponse()
@@ -755,6 +755,8 @@ namespace MixTraffic
         private void StopHandler()
         {
             _Running = false;
+            CarrierController.AgvAreaTrafficLocked -= CarrierController_AgvAreaTrafficLocked;
+            CarrierController.DisposeAreaTrafficLock -= CarrierController_DisposeAreaTrafficLock;
         }
 
         public void Dispose()
