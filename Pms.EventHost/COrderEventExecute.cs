@@ -126,7 +126,11 @@ namespace Pms.EventHost
                                 return true;
 
                             }
-                            catch { }
+                            catch (Exception ex)
+                            {
+                                CAgvsInterface.AppendDebug("Error", "调用CancelMove成功，取消事件异常" + Msg + ex.ToString(), CAgvsInterface.EDebugLevel.DEBUG_LEVEL_MAX);
+                                return true;
+                            }
                         }
                         else
                         {
@@ -155,7 +159,10 @@ namespace Pms.EventHost
                         return true;
 
                     }
-                    catch { }
+                    catch (Exception ex)
+                    {
+                        CAgvsInterface.AppendDebug("Error", "取消任务异常" + Msg + ex.ToString(), CAgvsInterface.EDebugLevel.DEBUG_LEVEL_MAX);
+                    }
                     return false;
                 }
                 
