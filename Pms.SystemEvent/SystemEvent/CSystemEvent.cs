@@ -213,6 +213,8 @@ namespace Pms.SystemEvent.SystemEvent
                 catch (Exception ex)
                 {
                     string errorMessage = ex.Message + ex.StackTrace;
+                    CLog.Instance.WriteLog("Error",
+                            string.Format("TaskFactoryThread：{0}", errorMessage));
                     Thread.Sleep(10000);
                 }
             }
