@@ -59,13 +59,15 @@ namespace SqliteServer
 			using (System.Data.SQLite.SQLiteTransaction trans = SqlCon.BeginTransaction()) {
 				foreach (var oneSql in sqls) {
 					try {
-					System.Data.SQLite.SQLiteCommand command = new System.Data.SQLite.SQLiteCommand(oneSql, SqlCon);
+					using System.Data.SQLite.SQLiteCommand command = new System.Data.SQLite.SQLiteCommand(oneSql, SqlCon);
 						Change += command.ExecuteNonQuery();
 					} catch ( Exception e ) {
 						Console.WriteLine("SQLite错误! \r\n数据文件：{0}\r\n错误信息：{1}", FileFullPath,e.Message);
+						Change = -1;
+						break;
 					}
 				}
-				trans.Commit();
+				if (Change >= 0) trans.Commit();
 			}
 			try {
 				SqlCon.Close();
@@ -95,7 +97,7 @@ namespace SqliteServer
 
 			foreach(var oneSql in sqls) {
 				try {
-					System.Data.SQLite.SQLiteCommand command = new System.Data.SQLite.SQLiteCommand(oneSql, SqlCon);
+					using System.Data.SQLite.SQLiteCommand command = new System.Data.SQLite.SQLiteCommand(oneSql, SqlCon);
 					Change += command.ExecuteNonQuery();
 				} catch ( Exception e ) {
 					Console.WriteLine("SQLite错误! \r\n数据文件：{0}\r\n错误信息：{1}", FileFullPath, e.Message);
@@ -117,7 +119,7 @@ namespace SqliteServer
 			int Change = -1;
 			try {
 				SqlCon.Open();
-				System.Data.SQLite.SQLiteCommand command = new System.Data.SQLite.SQLiteCommand(sql, SqlCon);
+				using System.Data.SQLite.SQLiteCommand command = new System.Data.SQLite.SQLiteCommand(sql, SqlCon);
 				Change = command.ExecuteNonQuery();
 				SqlCon.Close();
 			}
@@ -134,7 +136,7 @@ namespace SqliteServer
 			object Result = null;
 			try {
 				SqlCon.Open();
-				System.Data.SQLite.SQLiteCommand command = new System.Data.SQLite.SQLiteCommand(sql, SqlCon);
+				using System.Data.SQLite.SQLiteCommand command = new System.Data.SQLite.SQLiteCommand(sql, SqlCon);
 				Result = command.ExecuteScalar();
 				SqlCon.Close();
 			}
@@ -264,6 +266,7 @@ namespace SqliteServer
 		private void WriteData()
 		{
 			List<string> Querys = new List<string>();
+			List<SettingBlock> Blocks = new List<SettingBlock>();
 			foreach (SettingBlock one in Settings.Values) {
 				if (one.Modificated) {
 					string SqlQuery = null;
@@ -274,10 +277,11 @@ namespace SqliteServer
 							, TableName, SQLiteBase.EscapeLiteral(one.Name), SQLiteBase.EscapeLiteral(one.Content));
 					}
 					Querys.Add(SqlQuery);
-					one.Saved();
+					Blocks.Add(one);
 				}
 			}
-			SQLiteBase.ExecuteTransaction(Querys);
+			if (SQLiteBase.ExecuteTransaction(Querys) >= 0)
+				Blocks.ForEach(block => block.Saved());
 		}
 	}
 	
