@@ -127,7 +127,7 @@ namespace CaltaRel.SystemLog
             try
             {
                 FileInfo fi = new FileInfo(strDir + "/" + uFileName + ".txt");
-                using (StreamWriter sw = fi.CreateText())
+                using (StreamWriter sw = fi.AppendText())
                     sw.WriteLine(fileContext);
             }
             finally
