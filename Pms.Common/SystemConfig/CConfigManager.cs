@@ -169,9 +169,9 @@ namespace Pms.Common.SystemConfig
 
 
             }
-            catch
+            catch (Exception ex)
             {
-
+                CLog.Instance.WriteLog("Error", "SaveSystemConfig Error：" + ex.Message);
             }
         }
 
@@ -216,9 +216,9 @@ namespace Pms.Common.SystemConfig
 
 
             }
-            catch
+            catch (Exception ex)
             {
-
+                CLog.Instance.WriteLog("Error", "SaveWebApiConfig Error：" + ex.Message);
             }
         }
 
@@ -264,9 +264,9 @@ namespace Pms.Common.SystemConfig
 
 
             }
-            catch
+            catch (Exception ex)
             {
-
+                CLog.Instance.WriteLog("Error", "SaveSleepConfig Error：" + ex.Message);
             }
         }
 
