@@ -73,7 +73,7 @@ namespace LocalizationTool
 						formTitle = readNodeAttribute(ctrNode, "text");
 						fc.addControl(new PairItem(formName, formTitle));
 
-						if (ctrNode.ChildNodes.Count > 1)
+						if (ctrNode.ChildNodes.Count > 0)
 						{
 							item = new ControlContent(formName, formTitle);
 							string cName = "", cText = "";
